@@ -1,0 +1,137 @@
+using UnityEngine;
+using System.Collections;
+using System;
+
+/// <summary>
+/// Cleanliness drains from 100 over an hour after a five-minute grace period, as HungerTimer does.
+/// </summary>
+public class CleanTimer : MonoBehaviour {
+
+	public static CleanTimer instance;
+
+	public static int totalTimeWithCooldown = 60 * 60;
+
+	public static string timerString = "CleanTimerStart";
+
+	private IEnumerator cleanNum;
+
+	private DateTime startCooldown;
+	private DateTime endCooldown;
+	private int cooldownseconds = 300;
+	private int totalTimeWithoutCoolDown = 3600 - 300;
+
+    /// <summary>
+    /// Shows dirt on the pet when cleanliness reaches zero.
+    /// </summary>
+    public ShowerheadBehaviour showerhead;
+
+	void Awake()
+	{
+		if (instance == null)
+		{
+			instance = this;
+		}
+	}
+
+	void Start()
+    {
+        SongOfTime.OnResume += SubstractCleanOnReturn;
+		SubstractCleanOnReturn(DateTime.Now);
+		CheckStatus();
+    }
+        
+    void CheckStatus()
+    {
+		StartCleanLoop();
+    }
+
+    public void StartCleanLoop()
+    {
+        if (cleanNum != null)
+            StopCoroutine(cleanNum);
+        cleanNum = SetCleanTimer();
+        StartCoroutine(cleanNum);
+    }
+
+	private IEnumerator SetCleanTimer()
+	{
+		// The start date stays in PlayerPrefs, so drain covers the time the app was closed.
+		while ((UnbiasedTime.Instance.Now() - DateEvents.GetDate("CleanTimerStart")).TotalSeconds <= totalTimeWithCooldown)
+		{
+			int totalSeconds = (int)(UnbiasedTime.Instance.Now() - DateEvents.GetDate("CleanTimerStart")).TotalSeconds;
+
+			if (totalSeconds <= cooldownseconds)
+			{
+				CleanBehaviour.cleanValue = 100f;
+			}
+			else
+			{
+				float Clamp = Mathf.Clamp(totalSeconds - cooldownseconds, 0, totalTimeWithoutCoolDown);
+				// 300 seconds into the drain, cleanliness is about 90.9.
+				CleanBehaviour.cleanValue = 100f - (Clamp / totalTimeWithoutCoolDown) * 100f;
+			}
+			yield return new WaitForSeconds(2);
+		}
+
+		yield return null;
+
+        // Dirt is shown only after the first tutorial and when the pet is not evolving.
+        if (PlayerPrefs.HasKey(TutorialManager.firstTutorialKey) && !ExperienceBehaviour.instance.isEvolving)
+        {
+            showerhead.TurnOnDirt(ExperienceBehaviour.currentAge, true);
+            CleanBehaviour.cleanValue = 0;
+        }
+	}
+
+    private void SubstractCleanOnReturn(DateTime ReturnDate)
+    {
+        StartCleanLoop();    
+    }
+
+	public void RestartTimer()
+	{       
+		StartCleanLoop();
+	}
+
+	public void AddValue(int value = 5)
+    {
+		int currentSeconds = (int)(UnbiasedTime.Instance.Now() - DateEvents.GetDate("CleanTimerStart")).TotalSeconds;
+
+		int Clamp = Mathf.Clamp(currentSeconds - cooldownseconds, 0, totalTimeWithoutCoolDown);
+		// Percent is turned into drain seconds at 33 seconds per percent.
+		value *= totalTimeWithoutCoolDown / 100;
+		// If the remaining drain is within the grace period, the start is reset to now and the
+		// stat is full.
+		if (Clamp - value <= cooldownseconds)
+		{
+			DateEvents.UpdateDatePair("CleanTimerStart", UnbiasedTime.Instance.Now());
+		}
+		else
+		{
+			DateEvents.UpdateDatePair("CleanTimerStart", UnbiasedTime.Instance.Now().AddSeconds(-((Clamp - value) + cooldownseconds)));
+		}
+		StartCleanLoop();
+    }
+
+    public void SetValuePerPercentage(int value = 50)
+    {
+		// At 100 percent or more, the start time is set to now.
+		if (value >= 100)
+		{
+			DateEvents.UpdateDatePair("CleanTimerStart", UnbiasedTime.Instance.Now());
+		}
+		else
+		{
+			DateEvents.UpdateDatePair("CleanTimerStart", UnbiasedTime.Instance.Now().AddSeconds(-(((((float)totalTimeWithoutCoolDown / 100f) * (float)(100 - value)) + cooldownseconds))));
+		}
+		StartCleanLoop();
+    }
+
+	public void EmptyTime()
+	{
+		// MinValue start makes the stat empty at once, and the loop exits on its first check.
+		DateEvents.UpdateDatePair("CleanTimerStart", DateTime.MinValue);
+		CleanBehaviour.cleanValue = 0;
+		StartCleanLoop();
+    }
+}

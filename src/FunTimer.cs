@@ -1,0 +1,7 @@
+using UnityEngine;
+
+/// <summary>
+/// Holds no behaviour; referenced only as a field in RestartTimers.
+/// </summary>
+public class FunTimer : MonoBehaviour {
+}

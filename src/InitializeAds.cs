@@ -1,0 +1,6 @@
+using UnityEngine;
+
+public class InitializeAds : MonoBehaviour {
+	void Awake () {
+	}
+}

@@ -1,0 +1,14 @@
+using UnityEngine;
+
+public enum eRaces{
+    Simple,
+    Clown,
+    Draco,
+    Dessert,
+    Fruit,
+    Gem,
+    Lagoon,
+    Marine,
+    Plant,
+    Zappy
+}

@@ -1,0 +1,18 @@
+using UnityEngine;
+
+/// <summary>
+/// Tutorial steps advance in declared order, so a new step must sit where it runs, before
+/// ENDTUTORIAL.
+/// </summary>
+public enum eTutorialStep {
+			INTRODUCTION,AXOLOTL_DESCRIPTION,PET_TUTORIAL,PET_COMPLIMENT,PET_FINISH,
+			FEED_TUTORIAL,FEED_WAIT_FILL,
+			BAR_TUTORIAL,BAR_TUTORIAL_2,
+			GUNK_ACTIVATE,
+			SHOWER_TUTORIAL,TURN_OFF_SHOWER,
+			TAP_EVOLUTION,DISABLE_TAP_TUTORIAL,
+			SERPENT_REWARD_TUTORIAL,
+			PRESENT_EGG, NEW_EGG_TUTORIAL,
+			SHOW_CHILD, SHOW_CHILD_2,
+			ENDTUTORIAL
+			}
