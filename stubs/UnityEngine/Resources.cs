@@ -1,0 +1,61 @@
+// Stand-in for the Unity engine's Resources: what the host registered under a path, else a blank
+// placeholder for art types, else null.
+using System;
+using System.Collections.Generic;
+using System.Linq;
+
+namespace UnityEngine
+{
+    public static class Resources
+    {
+        static readonly Dictionary<string, Object> assets = new Dictionary<string, Object>();
+        /// <summary>Art types Load answers with a blank placeholder when nothing is registered.</summary>
+        public static readonly List<Type> PlaceholderTypes = new List<Type> { typeof(Sprite), typeof(Texture2D), typeof(Texture), typeof(Material) };
+
+        /// <summary>Host: registers an asset or prefab under a Resources path.</summary>
+        public static void Register(string path, Object asset) => assets[path] = asset;
+
+        public static Object Load(string path) => Load(path, typeof(Object));
+        public static T Load<T>(string path) where T : Object => (T)Load(path, typeof(T));
+        public static Object Load(string path, Type type)
+        {
+            if (assets.TryGetValue(path, out var a))
+            {
+                if (type.IsInstanceOfType(a)) return a;
+                if (a is GameObject g && typeof(Component).IsAssignableFrom(type)) return g.GetComponent(type);
+            }
+            if (!PlaceholderTypes.Any(p => type.IsAssignableFrom(p) && type != typeof(Object))) return null;
+            var t = PlaceholderTypes.First(p => type.IsAssignableFrom(p));
+            var blank = t == typeof(Sprite) ? Sprite.Create(new Texture2D(4, 4), new Rect(0, 0, 4, 4), new Vector2(0.5f, 0.5f))
+                : t == typeof(Texture2D) || t == typeof(Texture) ? new Texture2D(4, 4)
+                : t == typeof(Material) ? new Material((Shader)null)
+                : (Object)Activator.CreateInstance(t, true);
+            blank.name = path.Substring(path.LastIndexOf('/') + 1);
+            assets[path] = blank;
+            return blank;
+        }
+        public static T[] LoadAll<T>(string path) where T : Object
+            => assets.Where(kv => kv.Key.StartsWith(path)).Select(kv => kv.Value).OfType<T>().ToArray();
+        public static void UnloadAsset(Object asset) { }
+        public static AsyncOperation UnloadUnusedAssets() { var op = new AsyncOperation(); op.Complete(); return op; }
+    }
+
+    [AttributeUsage(AttributeTargets.Field)] public sealed class SerializeField : Attribute { }
+    [AttributeUsage(AttributeTargets.Field)] public sealed class HideInInspector : Attribute { }
+    [AttributeUsage(AttributeTargets.Field, AllowMultiple = true)] public class SpaceAttribute : Attribute { public SpaceAttribute() { } public SpaceAttribute(float height) { } }
+    [AttributeUsage(AttributeTargets.Field)] public class HeaderAttribute : Attribute { public HeaderAttribute(string header) { } }
+    [AttributeUsage(AttributeTargets.Field)] public class TooltipAttribute : Attribute { public TooltipAttribute(string tooltip) { } }
+    [AttributeUsage(AttributeTargets.Field)] public class RangeAttribute : Attribute { public RangeAttribute(float min, float max) { } }
+    [AttributeUsage(AttributeTargets.Field)] public class TextAreaAttribute : Attribute { public TextAreaAttribute() { } public TextAreaAttribute(int min, int max) { } }
+    [AttributeUsage(AttributeTargets.Field)] public class MultilineAttribute : Attribute { public MultilineAttribute() { } }
+    [AttributeUsage(AttributeTargets.Class)] public sealed class ExecuteInEditMode : Attribute { }
+    [AttributeUsage(AttributeTargets.Class)] public sealed class DisallowMultipleComponent : Attribute { }
+    [AttributeUsage(AttributeTargets.Class)] public sealed class CreateAssetMenuAttribute : Attribute
+    {
+        public string fileName { get; set; }
+        public string menuName { get; set; }
+        public int order { get; set; }
+    }
+    [AttributeUsage(AttributeTargets.Method)] public class ContextMenu : Attribute { public ContextMenu(string itemName) { } }
+    [AttributeUsage(AttributeTargets.Class)] public sealed class AddComponentMenu : Attribute { public AddComponentMenu(string menuName) { } }
+}

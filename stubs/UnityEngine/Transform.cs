@@ -1,0 +1,165 @@
+// Stand-in for the Unity engine's Transform and RectTransform: the object hierarchy and its
+// local and world position, rotation and scale.
+using System.Collections;
+using System.Collections.Generic;
+using UnityStandIn;
+
+namespace UnityEngine
+{
+    public enum Space { World, Self }
+
+    public class Transform : Component, IEnumerable
+    {
+        internal readonly List<Transform> children = new List<Transform>();
+        internal Transform parentT;
+        Vector3 localPos;
+        Quaternion localRot = Quaternion.identity;
+        Vector3 localScl = Vector3.one;
+
+        internal void CopyTo(Transform t)
+        {
+            t.localPos = localPos; t.localRot = localRot; t.localScl = localScl; t.parentT = parentT;
+            t.children.AddRange(children);
+            foreach (var c in children) c.parentT = t;
+            if (parentT != null) parentT.children[parentT.children.IndexOf(this)] = t;
+        }
+
+        public Vector3 localPosition { get => localPos; set => localPos = value; }
+        public Quaternion localRotation { get => localRot; set => localRot = value; }
+        public Vector3 localScale { get => localScl; set => localScl = value; }
+        public Vector3 localEulerAngles { get => localRot.eulerAngles; set => localRot = Quaternion.Euler(value); }
+
+        public Vector3 position
+        {
+            get => parentT == null ? localPos : parentT.TransformPoint(localPos);
+            set => localPos = parentT == null ? value : parentT.InverseTransformPoint(value);
+        }
+        public Quaternion rotation
+        {
+            get => parentT == null ? localRot : parentT.rotation * localRot;
+            set => localRot = parentT == null ? value : Quaternion.Inverse(parentT.rotation) * value;
+        }
+        public Vector3 eulerAngles { get => rotation.eulerAngles; set => rotation = Quaternion.Euler(value); }
+        public Vector3 lossyScale => parentT == null ? localScl : Vector3.Scale(parentT.lossyScale, localScl);
+
+        public Vector3 up { get => rotation * Vector3.up; set => rotation = Quaternion.FromToRotation(Vector3.up, value); }
+        public Vector3 right { get => rotation * Vector3.right; set => rotation = Quaternion.FromToRotation(Vector3.right, value); }
+        public Vector3 forward => rotation * Vector3.forward;
+
+        public Vector3 TransformPoint(Vector3 p) => position + rotation * Vector3.Scale(lossyScale, p);
+        public Vector3 InverseTransformPoint(Vector3 p)
+        {
+            var local = Quaternion.Inverse(rotation) * (p - position);
+            var s = lossyScale;
+            return new Vector3(s.x == 0 ? 0 : local.x / s.x, s.y == 0 ? 0 : local.y / s.y, s.z == 0 ? 0 : local.z / s.z);
+        }
+        public Vector3 TransformDirection(Vector3 d) => rotation * d;
+        public Vector3 InverseTransformDirection(Vector3 d) => Quaternion.Inverse(rotation) * d;
+
+        public Transform parent { get => parentT; set => SetParent(value, true); }
+        public void SetParent(Transform p) => SetParent(p, true);
+        public void SetParent(Transform p, bool worldPositionStays)
+        {
+            if (p == parentT) return;
+            bool wasActive = gameObject.activeInHierarchy;
+            Vector3 wp = position; Quaternion wr = rotation; Vector3 ws = lossyScale;
+            parentT?.children.Remove(this);
+            parentT = p;
+            if (p != null) { p.children.Add(this); gameObject.scene = p.gameObject.scene; }
+            if (worldPositionStays)
+            {
+                position = wp; rotation = wr;
+                var ps = p == null ? Vector3.one : p.lossyScale;
+                localScl = new Vector3(ps.x == 0 ? ws.x : ws.x / ps.x, ps.y == 0 ? ws.y : ws.y / ps.y, ps.z == 0 ? ws.z : ws.z / ps.z);
+            }
+            if (wasActive != gameObject.activeInHierarchy && !Engine.Building(gameObject))
+                Engine.HierarchyActiveChanged(gameObject, !wasActive);
+        }
+        public void SetPositionAndRotation(Vector3 p, Quaternion r) { position = p; rotation = r; }
+
+        public Transform root => parentT == null ? this : parentT.root;
+        public int childCount => children.Count;
+        public Transform GetChild(int index) => children[index];
+        public int GetSiblingIndex() => parentT == null ? 0 : parentT.children.IndexOf(this);
+        public void SetSiblingIndex(int index)
+        {
+            if (parentT == null) return;
+            parentT.children.Remove(this);
+            parentT.children.Insert(Mathf.Clamp(index, 0, parentT.children.Count), this);
+        }
+        public void SetAsFirstSibling() => SetSiblingIndex(0);
+        public void SetAsLastSibling() => SetSiblingIndex(int.MaxValue);
+        public bool IsChildOf(Transform p) { for (var t = this; t != null; t = t.parentT) if (t == p) return true; return false; }
+        public void DetachChildren() { foreach (var c in children.ToArray()) c.SetParent(null); }
+
+        public Transform Find(string n)
+        {
+            var parts = n.Split(new[] { '/' }, 2);
+            foreach (var c in children)
+                if (c.name == parts[0])
+                {
+                    if (parts.Length == 1) return c;
+                    var f = c.Find(parts[1]);
+                    if (f != null) return f;
+                }
+            return null;
+        }
+        public Transform FindChild(string n) => Find(n);
+
+        public void Translate(Vector3 t) => Translate(t, Space.Self);
+        public void Translate(float x, float y, float z) => Translate(new Vector3(x, y, z), Space.Self);
+        public void Translate(Vector3 t, Space relativeTo) => position += relativeTo == Space.World ? t : TransformDirection(t);
+        public void Translate(Vector3 t, Transform relativeTo) => position += relativeTo == null ? t : relativeTo.TransformDirection(t);
+        public void Rotate(Vector3 euler) => Rotate(euler, Space.Self);
+        public void Rotate(float x, float y, float z) => Rotate(new Vector3(x, y, z), Space.Self);
+        public void Rotate(Vector3 euler, Space relativeTo)
+        {
+            var q = Quaternion.Euler(euler);
+            if (relativeTo == Space.Self) localRot = localRot * q; else rotation = q * rotation;
+        }
+        public void Rotate(Vector3 axis, float angle) => Rotate(axis, angle, Space.Self);
+        public void Rotate(Vector3 axis, float angle, Space relativeTo)
+        {
+            var q = Quaternion.AngleAxis(angle, axis);
+            if (relativeTo == Space.Self) localRot = localRot * q; else rotation = q * rotation;
+        }
+        public void RotateAround(Vector3 point, Vector3 axis, float angle)
+        {
+            var q = Quaternion.AngleAxis(angle, axis);
+            position = point + q * (position - point);
+            rotation = q * rotation;
+        }
+        public void LookAt(Transform target) => LookAt(target.position);
+        public void LookAt(Vector3 worldPosition)
+        {
+            var d = worldPosition - position;
+            if (d != Vector3.zero) rotation = Quaternion.LookRotation(d);
+        }
+
+        public IEnumerator GetEnumerator() => children.ToArray().GetEnumerator();
+    }
+
+    public class RectTransform : Transform
+    {
+        public Vector2 sizeDelta { get; set; } = new Vector2(100, 100);
+        public Vector2 anchoredPosition { get => localPosition; set => localPosition = new Vector3(value.x, value.y, localPosition.z); }
+        public Vector3 anchoredPosition3D { get => localPosition; set => localPosition = value; }
+        public Vector2 anchorMin { get; set; } = new Vector2(0.5f, 0.5f);
+        public Vector2 anchorMax { get; set; } = new Vector2(0.5f, 0.5f);
+        public Vector2 pivot { get; set; } = new Vector2(0.5f, 0.5f);
+        public Vector2 offsetMin { get; set; }
+        public Vector2 offsetMax { get; set; }
+        public Rect rect => new Rect(-pivot.x * sizeDelta.x, -pivot.y * sizeDelta.y, sizeDelta.x, sizeDelta.y);
+        public void SetSizeWithCurrentAnchors(Axis axis, float size)
+            => sizeDelta = axis == Axis.Horizontal ? new Vector2(size, sizeDelta.y) : new Vector2(sizeDelta.x, size);
+        public void GetWorldCorners(Vector3[] corners)
+        {
+            var r = rect;
+            corners[0] = TransformPoint(new Vector3(r.xMin, r.yMin));
+            corners[1] = TransformPoint(new Vector3(r.xMin, r.yMax));
+            corners[2] = TransformPoint(new Vector3(r.xMax, r.yMax));
+            corners[3] = TransformPoint(new Vector3(r.xMax, r.yMin));
+        }
+        public enum Axis { Horizontal, Vertical }
+    }
+}
