@@ -49,7 +49,7 @@ public class AnimatedGameText : MonoBehaviour
         Debug.Log("Test");
     }
 
-    void OnEanble()
+    void OnEnable()
     {
         label.UpdateText(string.Empty);
         if (TriggerOnEnable)

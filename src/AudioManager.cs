@@ -14,35 +14,6 @@ using UnityEngine.Audio;
 /// Order matters: the clip at index i in Clips is stored under the value i, so Clips[3] plays as
 /// EggHatch.
 /// </summary>
-public enum eSoundClips
-{
-    OpenBook,
-    CloseBookMaxDuration,
-    CloseBook,
-    EggHatch,
-    EggCrack,
-    Reveal_1,
-    Reveal_2,
-    AxolotlJump,
-    EvolutionForm,
-    EvolutionStart,
-    BFD,
-    Clap_1,
-    Clap_2,
-    Clap_3,
-    ButtonMove,
-    ButtonSelect,
-    Audience,
-    Party,
-    ClickEvo,
-    PlayDecollage,
-    JumpSnake,
-    Music_Tutorial,
-    Music_Citato,
-    StarPower,
-    Music_Box,
-    EvoUnlocked
-}
 public class AudioManager : MonoBehaviour
 {
     public AudioSource MusicSource;

@@ -97,11 +97,7 @@ public class AxolScreenShare : MonoBehaviour
 
         toShare = LanguageWizard.GetGameText(shareMessage[Random.Range(0, shareMessage.Length)]);
 
-        // GiveReward is passed as the finish callback and also called directly below, so a
-        // completed share pays twice.
         SocialShareState.ShareMedia(toShare, screenshot, toDisableAtEnd, GiveReward);
-
-        GiveReward();
     }
 
     void GiveReward()

@@ -2,19 +2,6 @@ using System;
 using System.Collections.Generic;
 using UnityEngine;
 
-public enum eChestTypes {
-    Chest1,
-    Chest2,
-    Chest3
-}
-
-public enum eChestSlotState {
-    Empty,
-    Brewing,
-    Locked,
-    Ready
-}
-
 /// <summary>
 /// Static registry of chest slots whose state lives entirely in PlayerPrefs, keyed by slot index;
 /// slot objects only draw and react to it.

@@ -197,6 +197,7 @@ public class ChestSlot: MonoBehaviour {
     }
 
     private void TryOpenWithAds() {
+        HyperAds.instance.ShowRewardedVideo(e_TypeOfReward.none, Open);
     }
 
 	public void OnTap () {

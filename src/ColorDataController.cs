@@ -84,9 +84,7 @@ public static class ColorDataController
     {
         if (!UnlockedColors.Contains(type))
         {
-            // Writes the ADULT_ key, while the UnlockedColors loader reads keys without ADULT_. So
-            // after a reload this colour counts as an adult colour, not a normal one.
-            PlayerPrefs.SetInt(ColorLockString + "ADULT_" + type, 1);
+            PlayerPrefs.SetInt(ColorLockString + type, 1);
             UnlockedColors.Add(type);
         }
     }

@@ -1,5 +1,4 @@
 using UnityEngine;
-using Data;
 
 /// <summary>
 /// Hides its own GameObject, for example when called from a UI event.

@@ -8,9 +8,6 @@ using UnityEngine.EventSystems;
 /// </summary>
 public class DragFood : MonoBehaviour, IDragHandler, IEndDragHandler, IBeginDragHandler
 {
-    /// <summary>
-    /// Static, so shared by every food item; nothing shown sets it back to false.
-    /// </summary>
     public static bool canDrag = true;
     public bool isFree;
     public int price;
@@ -51,6 +48,7 @@ public class DragFood : MonoBehaviour, IDragHandler, IEndDragHandler, IBeginDrag
             }
             else
             {
+                canDrag = false;
                 Debug.Log("DONT HAVE MONEY YOU POOR SOUL");
             }            
         }

@@ -2,7 +2,6 @@ using System;
 using UnityEngine;
 using TMPro;
 
-using UI;
 
 /// <summary>
 /// Drives the daily sale reset: once the stored trigger time passes, it schedules the next one,

@@ -3,7 +3,6 @@ using UnityEngine;
 using ZenmeNo;
 using UnityEngine.Purchasing;
 
-using UI;
 
 /// <summary>
 /// Buys the fixed in-app deals and redraws the cards after a purchase.

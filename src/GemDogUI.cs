@@ -89,7 +89,7 @@ public class GemDogUI : MonoBehaviour
 
     public void OpenGamaStore(SellSlot slot)
     {
-
+        CanvasManager.instance.OpenShop();
     }
 
     public void DrawStore()

@@ -80,17 +80,14 @@ public class Inventory : MonoBehaviour {
         }
     }
 
-    /// <summary>
-    /// Reads the cache without loading first; before the first load the balance is 0 and any
-    /// positive price fails.
-    /// </summary>
     public static bool CanUseCoins ( int Price ) {
+        if ( dataLoaded == false ) {
+            Inventory.LoadSavedData ();
+        }
+
         return GoldCount - Price >= 0;
     }
 
-    /// <summary>
-    /// Also skips loading; if unloaded, SaveData does not persist the change.
-    /// </summary>
     public static bool PurchaseWithCoins ( int Price ) {
         if ( CanUseCoins( Price ) ) {
             GoldCount = GoldCount - Price;
@@ -121,6 +118,10 @@ public class Inventory : MonoBehaviour {
 
 
     public static bool CanUseGems ( int Price ) {
+        if ( dataLoaded == false ) {
+            Inventory.LoadSavedData ();
+        }
+
         return GemCount - Price >= 0;
     }
 

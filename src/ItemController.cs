@@ -42,7 +42,7 @@ public static class ItemController {
         }
     }
 
-    public static Sprite GetSprite(int Id, int RoomId)
+    public static Sprite GetSprite(int Id, int RoomId = 0)
     {
 
         if (itemSprites[Id] == null)

@@ -154,7 +154,7 @@ public static class LanguageWizard
     /// <summary>
     /// Column index is language ID plus 1; rooms other than 0 get a fixed placeholder string.
     /// </summary>
-    public static string GetItemDescription(int id, int room)
+    public static string GetItemDescription(int id, int room = 0)
     {
         switch(room)
         {

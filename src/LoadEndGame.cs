@@ -5,9 +5,6 @@ using UnityEngine;
 /// </summary>
 public class LoadEndGame : MonoBehaviour
 {
-    /// <summary>
-    /// Never reset, so each re-enable adds to the count from the previous time.
-    /// </summary>
     private int currentLevel;
     public GameObject[] axolotlsObjs;
     public GameObject[] stonesMold;
@@ -17,6 +14,7 @@ public class LoadEndGame : MonoBehaviour
 
     private void OnEnable() 
     {
+        currentLevel = 0;
         CheckAxolotlsUnlock();
         CheckEndGameLevel();
     }

@@ -102,7 +102,7 @@ public class PetBehaviour : MonoBehaviour
     /// <summary>
     /// startPos must be captured before the walk starts, since the lerp runs from it.
     /// </summary>
-    public void CallTargetMovement(Vector3 targetPos, float targetSpeed, Action OnEndPath) {
+    public void CallTargetMovement(Vector3 targetPos, float targetSpeed = 0.03f, Action OnEndPath = null) {
         StopMoving();
 
         startPos = instance.transform.position;
