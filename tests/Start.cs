@@ -1,0 +1,22 @@
+using System.Linq;
+using Play;
+using UnityEngine;
+using UnityEngine.SceneManagement;
+using UnityStandIn;
+using Xunit;
+
+[assembly: CollectionBehavior(DisableTestParallelization = true)]
+
+public class Start
+{
+    [Fact]
+    public void SplashHandsOverToTheGameScene()
+    {
+        Host.Boot();
+        Assert.Equal("Splash", SceneManager.GetActiveScene().name);
+        Assert.True(Host.TapSplashAndWait());
+        Assert.Equal((int)eSceneIndex.GAME, SceneManager.GetActiveScene().buildIndex);
+        Assert.False(SceneManager.GetSceneByName("Splash").isLoaded);
+        Assert.Null(GameObject.Find("ProgressBar"));
+    }
+}
