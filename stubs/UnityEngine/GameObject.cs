@@ -69,6 +69,7 @@ namespace UnityEngine
                 return rt;
             }
             var c = (Component)Activator.CreateInstance(type, true);
+            Serialization.FillDefaults(c, 0);
             return AddInternal(c, true);
         }
 

@@ -149,6 +149,7 @@ namespace UnityEngine
         public static ScriptableObject CreateInstance(Type type)
         {
             var so = (ScriptableObject)Activator.CreateInstance(type, true);
+            Serialization.FillDefaults(so, 0);
             so.name = "";
             Messages.Send(so, "Awake");
             Messages.Send(so, "OnEnable");
