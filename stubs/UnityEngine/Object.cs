@@ -9,7 +9,7 @@ using UnityStandIn;
 
 namespace UnityEngine
 {
-    public enum HideFlags { None = 0, HideAndDontSave = 61 }
+    public enum HideFlags { None = 0, DontSave = 52, HideAndDontSave = 61 }
     public enum SendMessageOptions { RequireReceiver, DontRequireReceiver }
 
     public class Object

@@ -10,7 +10,7 @@ namespace UnityEngine
     {
         static readonly Dictionary<string, Object> assets = new Dictionary<string, Object>();
         /// <summary>Art types Load answers with a blank placeholder when nothing is registered.</summary>
-        public static readonly List<Type> PlaceholderTypes = new List<Type> { typeof(Sprite), typeof(Texture2D), typeof(Texture), typeof(Material) };
+        public static readonly List<Type> PlaceholderTypes = new List<Type> { typeof(Sprite), typeof(Texture2D), typeof(Texture), typeof(Material), typeof(AudioClip) };
 
         /// <summary>Host: registers an asset or prefab under a Resources path.</summary>
         public static void Register(string path, Object asset) => assets[path] = asset;
@@ -29,6 +29,7 @@ namespace UnityEngine
             var blank = t == typeof(Sprite) ? Sprite.Create(new Texture2D(4, 4), new Rect(0, 0, 4, 4), new Vector2(0.5f, 0.5f))
                 : t == typeof(Texture2D) || t == typeof(Texture) ? new Texture2D(4, 4)
                 : t == typeof(Material) ? new Material((Shader)null)
+                : t == typeof(AudioClip) ? AudioClip.Create("", 44100, 1, 44100, false)
                 : (Object)Activator.CreateInstance(t, true);
             blank.name = path.Substring(path.LastIndexOf('/') + 1);
             assets[path] = blank;
@@ -40,8 +41,8 @@ namespace UnityEngine
         public static AsyncOperation UnloadUnusedAssets() { var op = new AsyncOperation(); op.Complete(); return op; }
     }
 
-    [AttributeUsage(AttributeTargets.Field)] public sealed class SerializeField : Attribute { }
-    [AttributeUsage(AttributeTargets.Field)] public sealed class HideInInspector : Attribute { }
+    public sealed class SerializeField : Attribute { }
+    public sealed class HideInInspector : Attribute { }
     [AttributeUsage(AttributeTargets.Field, AllowMultiple = true)] public class SpaceAttribute : Attribute { public SpaceAttribute() { } public SpaceAttribute(float height) { } }
     [AttributeUsage(AttributeTargets.Field)] public class HeaderAttribute : Attribute { public HeaderAttribute(string header) { } }
     [AttributeUsage(AttributeTargets.Field)] public class TooltipAttribute : Attribute { public TooltipAttribute(string tooltip) { } }
