@@ -10,7 +10,7 @@ namespace UnityEngine
     {
         static readonly Dictionary<string, Object> assets = new Dictionary<string, Object>();
         /// <summary>Art types Load answers with a blank placeholder when nothing is registered.</summary>
-        public static readonly List<Type> PlaceholderTypes = new List<Type> { typeof(Sprite), typeof(Texture2D), typeof(Texture), typeof(Material), typeof(TMPro.TMP_FontAsset) };
+        public static readonly List<Type> PlaceholderTypes = new List<Type> { typeof(Sprite), typeof(Texture2D), typeof(Texture), typeof(Material), typeof(AudioClip), typeof(TMPro.TMP_FontAsset) };
 
         /// <summary>Host: registers an asset or prefab under a Resources path.</summary>
         public static void Register(string path, Object asset) => assets[path] = asset;
@@ -29,6 +29,7 @@ namespace UnityEngine
             var blank = t == typeof(Sprite) ? Sprite.Create(new Texture2D(4, 4), new Rect(0, 0, 4, 4), new Vector2(0.5f, 0.5f))
                 : t == typeof(Texture2D) || t == typeof(Texture) ? new Texture2D(4, 4)
                 : t == typeof(Material) ? new Material((Shader)null)
+                : t == typeof(AudioClip) ? AudioClip.Create("", 44100, 1, 44100, false)
                 : (Object)Activator.CreateInstance(t, true);
             blank.name = path.Substring(path.LastIndexOf('/') + 1);
             assets[path] = blank;
