@@ -20,3 +20,13 @@ public class Start
         Assert.Null(GameObject.Find("ProgressBar"));
     }
 }
+
+static class TestSetup
+{
+    [System.Runtime.CompilerServices.ModuleInitializer]
+    internal static void UseOwnDataFolder()
+    {
+        Application.persistentDataPath = System.IO.Path.Combine(System.IO.Path.GetTempPath(), "axolotl-tests");
+        UnityEngine.Debug.Quiet = true;
+    }
+}

@@ -46,7 +46,7 @@ namespace Play
         /// active and the splash unloaded.</summary>
         public static bool TapSplashAndWait()
         {
-            Object.FindObjectOfType<RensaVia.SplashSceneLoader>().LoadGame();
+            UnityEngine.Object.FindObjectOfType<RensaVia.SplashSceneLoader>().LoadGame();
             return Engine.RunUntil(() => SceneManager.GetActiveScene().buildIndex == (int)eSceneIndex.GAME
                 && SceneManager.sceneCount == 1, 20f);
         }

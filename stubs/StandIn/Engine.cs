@@ -220,18 +220,36 @@ namespace UnityStandIn
         /// <summary>Starts again after Quit, keeping the saved PlayerPrefs file.</summary>
         public static void Restart(params Assembly[] game) => Reset(false, game);
 
+        static readonly Dictionary<FieldInfo, object> initial = new Dictionary<FieldInfo, object>();
+        static readonly HashSet<Assembly> snapshotted = new HashSet<Assembly>();
+
+        /// <summary>Puts every static field of the game back to the value its initializer gave
+        /// (collections as fresh copies), as entering play mode does.</summary>
         static void ResetStatics(Assembly asm)
         {
+            bool first = snapshotted.Add(asm);
             foreach (var t in asm.GetTypes())
             {
                 if (t.IsGenericTypeDefinition) continue;
+                if (first) RuntimeHelpers.RunClassConstructor(t.TypeHandle);
                 foreach (var f in t.GetFields(BindingFlags.Static | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly))
                 {
-                    if (f.IsLiteral || f.IsInitOnly) continue;
-                    try { f.SetValue(null, f.FieldType.IsValueType ? Activator.CreateInstance(f.FieldType) : null); } catch { }
+                    if (f.IsLiteral) continue;
+                    if (first) { initial[f] = Fresh(f.GetValue(null)); continue; }
+                    if (f.IsInitOnly) continue;
+                    f.SetValue(null, Fresh(initial[f]));
                 }
-                try { t.TypeInitializer?.Invoke(null, null); } catch { }
             }
+        }
+
+        static object Fresh(object v)
+        {
+            if (v is Array a) return a.Clone();
+            var t = v?.GetType();
+            if (t == null || !t.IsGenericType || !(v is System.Collections.IEnumerable)) return v;
+            var copy = t.GetConstructors().FirstOrDefault(c => c.GetParameters().Length == 1 && c.GetParameters()[0].ParameterType.IsGenericType
+                && c.GetParameters()[0].ParameterType.GetGenericTypeDefinition() == typeof(IEnumerable<>));
+            return copy != null ? copy.Invoke(new[] { v }) : Activator.CreateInstance(t);
         }
     }
 }
