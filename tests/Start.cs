@@ -1,8 +1,6 @@
-using System.Linq;
 using Play;
 using UnityEngine;
 using UnityEngine.SceneManagement;
-using UnityStandIn;
 using Xunit;
 
 [assembly: CollectionBehavior(DisableTestParallelization = true)]
@@ -10,14 +8,20 @@ using Xunit;
 public class Start
 {
     [Fact]
-    public void SplashHandsOverToTheGameScene()
+    public void SplashHandsOverToTheGameSceneWithItsManagersStarted()
     {
         Host.Boot();
         Assert.Equal("Splash", SceneManager.GetActiveScene().name);
+        Assert.Equal(0.8f, AudioListener.volume);
         Assert.True(Host.TapSplashAndWait());
         Assert.Equal((int)eSceneIndex.GAME, SceneManager.GetActiveScene().buildIndex);
         Assert.False(SceneManager.GetSceneByName("Splash").isLoaded);
         Assert.Null(GameObject.Find("ProgressBar"));
+        Assert.NotNull(CanvasManager.instance);
+        Assert.NotNull(AudioManager.instance);
+        Assert.NotNull(ExperienceBehaviour.instance);
+        Assert.NotNull(FirstTutorial.instance);
+        Assert.True(TutorialManager.OnMainTutorial);
     }
 }
 

@@ -38,6 +38,8 @@ namespace Play
         {
             Engine.Reset(deletePrefs, typeof(Inventory).Assembly);
             Scenes.Register();
+            UnityStandIn.Servers.PromoCodeServer.Register(RensaVia.NetPromo.NetState.URL);
+            UnityStandIn.Servers.CrossPromotionServer.Register(RensaVia.CrossPromotion.CrossPromotionState.URL);
             SceneManager.LoadScene((int)eSceneIndex.SPLASH);
             Engine.RunFrames(2);
         }
@@ -51,10 +53,12 @@ namespace Play
                 && SceneManager.sceneCount == 1, 20f);
         }
 
-        /// <summary>Boots and hands over to the game scene.</summary>
-        public static void StartGame(bool deletePrefs = true)
+        /// <summary>Boots and hands over to the game scene; beforeGame runs first (for instance to
+        /// set saved PlayerPrefs as an earlier session would have left them).</summary>
+        public static void StartGame(bool deletePrefs = true, Action beforeGame = null)
         {
             Boot(deletePrefs);
+            beforeGame?.Invoke();
             if (!TapSplashAndWait()) throw new InvalidOperationException("the splash did not hand over to the game scene");
         }
     }

@@ -33,7 +33,8 @@ namespace UnityStandIn
             rootCopy.name = go.name + "(Clone)";
             var t = rootCopy.transform;
             t.parentT = null;
-            rootCopy.scene = parent != null ? parent.gameObject.scene : UnityEngine.SceneManagement.SceneManager.SceneForNewObjects;
+            var scene = parent != null ? parent.gameObject.scene : UnityEngine.SceneManagement.SceneManager.SceneForNewObjects;
+            foreach (var copy in map.Values) if (copy is GameObject g) g.scene = scene;
             if (parent != null)
             {
                 if (worldStays || position.HasValue) { parent.children.Add(t); t.parentT = parent; t.position = go.transform.position; t.rotation = go.transform.rotation; }

@@ -35,6 +35,15 @@ namespace UnityStandIn
         public static IEnumerable<GameObject> AllObjects() => objects.Where(o => !o.destroyed).ToArray();
         internal static bool Building(GameObject go) => building.Count > 0 && building.Contains(go.scene);
 
+        /// <summary>Host: turns an object built in a scene builder into a prefab asset: it leaves
+        /// the scene, gets no messages and serves as the original for Instantiate.</summary>
+        public static T MakePrefab<T>(T asset) where T : Component { MakePrefab(asset.gameObject); return asset; }
+        public static GameObject MakePrefab(GameObject asset)
+        {
+            foreach (var g in Subtree(asset)) { objects.Remove(g); g.scene = default; }
+            return asset;
+        }
+
         /// <summary>Runs an action at the start of the next frame.</summary>
         public static void NextFrame(Action a) => nextFrame.Add(a);
 
