@@ -5,7 +5,7 @@ using UnityEngine.EventSystems;
 using UnityStandIn;
 
 /// <summary>What the tests do as a player or a host would: start the game, tap, drag, wait.</summary>
-static class Game
+static partial class Game
 {
     /// <summary>Starts from the splash with fresh PlayerPrefs; tutorialDone saves the first
     /// tutorial's key first, as a player who finished it would have.</summary>
