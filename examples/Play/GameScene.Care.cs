@@ -39,7 +39,8 @@ namespace Play
             skin.defaultMaterial = new Material((Shader)null);
 
             var skinner = Add<Skinner>("Skinner", managers.transform);
-            int colours = System.Enum.GetValues(typeof(eAxolType)).Length - 1;
+            // One skin per eAxolType value: a new egg's random pick can be any of them, the last too.
+            int colours = System.Enum.GetValues(typeof(eAxolType)).Length;
             skinner.axolotls = Many(colours, i =>
             {
                 var type = ScriptableObject.CreateInstance<AxolotlType>();
@@ -52,15 +53,15 @@ namespace Play
                     typeof(AxolotlType).GetField(part).SetValue(type, Art(type.name + "_" + part));
                 return type;
             });
-            skinner.eggs = Many(colours + 1, i => Art("Egg" + i));
-            skinner.eggEmoji = Many(colours + 1, i => Art("EggEmoji" + i));
+            skinner.eggs = Many(colours, i => Art("Egg" + i));
+            skinner.eggEmoji = Many(colours, i => Art("EggEmoji" + i));
             AxolMaterialPair Pair() => new AxolMaterialPair { main = new Material((Shader)null), gillId = new[] { 0 }, patternId = new[] { 0 } };
-            typeof(Skinner).GetField("babyPairs", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance).SetValue(skinner, Many(colours + 1, i => Pair()));
-            typeof(Skinner).GetField("childPairs", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance).SetValue(skinner, Many(colours + 1, i => Pair()));
-            skinner.adultPairs = Many(colours + 1, i => new AxolAdultType { materials = new[] { Pair() } });
+            typeof(Skinner).GetField("babyPairs", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance).SetValue(skinner, Many(colours, i => Pair()));
+            typeof(Skinner).GetField("childPairs", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance).SetValue(skinner, Many(colours, i => Pair()));
+            skinner.adultPairs = Many(colours, i => new AxolAdultType { materials = new[] { Pair() } });
             skinner.adultPattern = Many(2, i => new AxolPattern { bodyParts = Many(3, j => Art("Pattern" + i + "_" + j)) });
             skinner.adultGills = Many(2, i => new AxolGills { gillID = i, gillsSprites = Art("Gills" + i), gillsMaterials = new Material((Shader)null) });
-            skinner.axolotlSimplifiedColors = Many(colours + 1, i => Color.white);
+            skinner.axolotlSimplifiedColors = Many(colours, i => Color.white);
 
             var camDrag = camera.gameObject.AddComponent<CameraDrag>();
             camera.gameObject.AddComponent<BoxCollider2D>().size = new Vector2(60, 40);
@@ -117,9 +118,10 @@ namespace Play
             cleanB.cleanTimer = clean;
             var drops = Add<ManageDropParticles>("Drops", world.transform);
             drops.showerheadBehaviour = shower;
-            drops.ps = Add<ParticleSystem>("Water", drops.transform);
-            drops.ps.transform.rotation = Quaternion.Euler(90, 0, 0);
+            drops.ps = drops.gameObject.AddComponent<ParticleSystem>();
+            drops.transform.rotation = Quaternion.Euler(90, 0, 0);
             drops.ps.trigger.SetCollider(0, pet.GetComponent<Collider2D>());
+            drops.offset = 3;
             cleanB.dropManager = drops;
 
             var sleepB = Add<SleepBehaviour>("SleepBehaviour", managers.transform);
@@ -132,7 +134,8 @@ namespace Play
             var cm = CanvasManager();
             cm.foodMenu = hungerB.menu;
             cm.loveButton = Btn("LoveButton", mainUI.transform, loveB.Trigger);
-            cm.foodButton = Btn("FoodButton", mainUI.transform, () => hungerB.EnableUI(hungerB.menu));
+            cm.foodButton = Btn("FoodButton", mainUI.transform, () => { hungerB.EnableUI(hungerB.menu); if (hungerB.menu.activeSelf) hungerB.Trigger(); });
+            Btn("ShowerButton", mainUI.transform, cleanB.Trigger);
             cm.sleepButton = Btn("SleepButton", mainUI.transform, sleepB.Trigger);
             cm.playButton = Btn("PlayButton", mainUI.transform, null);
 
@@ -140,7 +143,7 @@ namespace Play
             particles.ParticleTargets = Many(5, i => Obj("ParticleTarget" + (eParticleTarget)i, world.transform).transform);
             particles.ParticleSprites = Many(6, i => Art("ParticleSprite" + i));
             particles.particleColors = Many(6, i => Color.white);
-            var curved = Add<CurvedAnimation>("CurvedParticle", world.transform);
+            var curved = Add<CurvedAnimation>("CurvedParticle", world.transform, false);
             curved._renderer = curved.gameObject.AddComponent<SpriteRenderer>();
             curved.particles = new GameObject[0];
             particles.prefab = Engine.MakePrefab(curved);
@@ -149,16 +152,27 @@ namespace Play
             stickers.goldSprite = Art("gold"); stickers.coinSprite = Art("coin"); stickers.mapSprite = Art("map");
             stickers.stickerColors = Many(3, i => Color.white);
             stickers.stickerTarget = particles.ParticleTargets[0];
-            var sticker = Add<StickerParticle>("StickerParticle", world.transform);
+            var sticker = Add<StickerParticle>("StickerParticle", world.transform, false);
             sticker.mRenderer = sticker.gameObject.AddComponent<SpriteRenderer>();
             sticker.gameObject.AddComponent<CircleCollider2D>();
-            sticker.tween = sticker.gameObject.AddComponent<ScaleTweener>();
+            sticker.tween = Tweener(sticker.gameObject);
             sticker.translationCurve = AnimationCurve.Linear(0, 0, 1, 1);
             stickers.ParticlePrefab = Engine.MakePrefab(sticker);
-            stickers.barTween = Add<ScaleTweener>("StickerBar", mainUI.transform);
+            stickers.barTween = Tweener(Obj("StickerBar", mainUI.transform));
 
             var emitters = Add<ParticleEmitterController>("ParticleEmitterController", world.transform);
             emitters.systems = Many(2, i => Add<ParticleSystem>(((ParticleEmitterController.eParticleType)i).ToString(), emitters.transform));
+        }
+
+        // A scale tween with its pop curve (the curve is a private serialized field of the tweener).
+        static ScaleTweener Tweener(GameObject go)
+        {
+            var tween = go.AddComponent<ScaleTweener>();
+            var flags = System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance;
+            typeof(CurveTweener).GetField("mCurve", flags).SetValue(typeof(ScaleTweener).GetField("tweener", flags).GetValue(tween),
+                new AnimationCurve(new Keyframe { time = 0 }, new Keyframe { time = 0.1f, value = 0.2f }, new Keyframe { time = 0.2f }));
+            tween.OriginalScale = Vector3.one;
+            return tween;
         }
 
         static CanvasManager CanvasManager() => canvas.GetComponentInChildren<CanvasManager>(true);
@@ -184,7 +198,6 @@ namespace Play
             evo.bfdBackground = Obj("BfdBackground", evo.BFD.transform).transform;
             evo.bfdParticle = Obj("BfdParticle", evo.BFD.transform);
             evo.bfdPetPos = Obj("BfdPetPos", world.transform).transform;
-            evo.releaseObj = Obj("Release", evo.BFD.transform, false);
             evo.evoBacklight = Obj("EvoBacklight", world.transform, false);
             evo.hungBehRef = managers.GetComponentInChildren<HungerBehaviour>(true);
             evo.lovBehRef = managers.GetComponentInChildren<LoveBehaviour>(true);

@@ -55,6 +55,7 @@ namespace Play
             BuildMinigames();
             BuildMoney();
             BuildBook();
+            BuildRelease();
             BuildServices();
             BuildTutorials();
         }
