@@ -134,7 +134,8 @@ namespace Play
             var cm = CanvasManager();
             cm.foodMenu = hungerB.menu;
             cm.loveButton = Btn("LoveButton", mainUI.transform, loveB.Trigger);
-            cm.foodButton = Btn("FoodButton", mainUI.transform, () => { hungerB.EnableUI(hungerB.menu); if (hungerB.menu.activeSelf) hungerB.Trigger(); });
+            cm.foodButton = Btn("FoodButton", mainUI.transform, hungerB.Trigger);
+            cm.foodButton.onClick.AddListener(() => hungerB.EnableUI(hungerB.menu));
             Btn("ShowerButton", mainUI.transform, cleanB.Trigger);
             cm.sleepButton = Btn("SleepButton", mainUI.transform, sleepB.Trigger);
             cm.playButton = Btn("PlayButton", mainUI.transform, null);
