@@ -82,7 +82,7 @@ namespace UnityStandIn
         {
             if (v == null) return null;
             if (map.TryGetValue(v, out var m)) return m;
-            if (v is UnityEngine.Object || v is Delegate || depth > 3) return v;
+            if (v is UnityEngine.Object || v is Delegate || depth > 10) return v;
             if (v is Array arr)
             {
                 var copy = (Array)arr.Clone();

@@ -84,7 +84,9 @@ namespace UnityEngine.UI
     public class Slider : Selectable
     {
         float _value;
-        public float value { get => _value; set => _value = Mathf.Clamp01(value); }
+        public class SliderEvent : UnityEvent<float> { }
+        public SliderEvent onValueChanged { get; set; } = new SliderEvent();
+        public float value { get => _value; set { var v = Mathf.Clamp01(value); if (v != _value) { _value = v; onValueChanged.Invoke(v); } } }
     }
 
     public class ScrollRect : MonoBehaviour { }
