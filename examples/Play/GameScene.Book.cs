@@ -230,7 +230,9 @@ namespace Play
 
             var audio = managers.GetComponentInChildren<AudioManager>(true);
             Btn("Mute", st, audio.MuteSound);
-            Btn("Unmute", st, audio.UnMuteSound).gameObject.AddComponent<PlaySound>().clip = eSoundClips.tapburbuja;
+            var unmute = Btn("Unmute", st, audio.UnMuteSound).gameObject.AddComponent<PlaySound>();
+            unmute.clip = eSoundClips.tapburbuja;
+            unmute.GetComponent<Button>().onClick.AddListener(unmute.Play);
             var music = Add<Slider>("MusicVolume", st);
             music.value = 1;
             music.onValueChanged.AddListener(audio.SetNewMusicVolume);
