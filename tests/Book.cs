@@ -106,6 +106,13 @@ public class Book
         Assert.Equal(new[] { teal.head, teal.tail, teal.body, teal.limbs }, loader.body.Take(4).Select(r => r.sprite));
         Assert.Equal(teal.mainGills, loader.gills[1].sprite);
         Assert.Equal(teal.emoji, loader.emoji.sprite);
+        var items = cm.axologPage.GetComponent<AxologPage>();
+        Game.Click(Game.Go("Canvas/BookMenu/Axolog/AxologPage/PreviousItems"));
+        Assert.Equal(8, items.PageID);
+        Assert.All(items.slots, s => Assert.False(s.display.enabled));
+        Game.Click(Game.Go("Canvas/BookMenu/Axolog/AxologPage/NextItems"));
+        Assert.Equal(new[] { 0, 1, 2, 3 }, items.slots.Select(s => s.itemID));
+        Assert.All(items.slots, s => Assert.True(s.display.enabled && !s.button.interactable));
         Game.Click(Game.Go("Canvas/BookMenu/Axolog/AxologPage/Back"));
         Assert.True(cm.axologIndex.activeSelf);
         Assert.Equal(0, loader.PageID);
@@ -192,11 +199,11 @@ public class Book
         {
             Game.BookTutorialDone();
             for (int h = 0; h < 3; h++)
-                for (int s = 0; s < HabitatController.GetHabitatLength(h); s++) HabitatController.SetHabitatSlotBranch(h, s, 1);
+                for (int s = 0; s < HabitatController.GetHabitatLength(h); s++) { HabitatController.SetHabitatSlotBranch(h, s, 1); HabitatController.SetHabitatSlotSubType(h, s, 0); }
         });
         var ui = cm.habitatUI.GetComponent<HabitatUI>();
         ui.TrySetReleasedAxolotl(4, 0);
-        Assert.Equal(-1, HabitatController.GetHabitatSlotSubType(2, 11));
+        Assert.Equal(1, HabitatController.GetHabitatSlotBranch(2, 11));
         OpenPage("HabitatBookmark");
         Game.Seconds(2.5f);
         Assert.False(ui.HabitatBFD.gameObject.activeSelf);
@@ -205,20 +212,24 @@ public class Book
     }
 
     [Fact]
-    public void TheEndScreenShowsTheUnlockedAxolotlsAndTheSameBackdropOnEveryOpening()
+    public void TheEndScreenShowsTheUnlockedAxolotlsAndTheBackdropForTheirCountOnEveryOpening()
     {
-        Game.Start(beforeGame: () => { Game.BookTutorialDone(); foreach (var c in new[] { eAxolType.Blue, eAxolType.Pink, eAxolType.Teal }) AxolotlEvolution.SetUnlockedAxolotl(c); });
+        Game.Start(beforeGame: () => { Game.BookTutorialDone(); AxolotlEvolution.SetUnlockedAxolotl(eAxolType.Teal); });
         var end = Game.Go("Canvas/EndGame").GetComponent<LoadEndGame>();
         OpenPage("PathBookmark");
-        for (int i = 0; i < 2; i++)
+        void Open(int[] shown, bool algae)
         {
             Game.Click(Game.Go("Canvas/BookMenu/SerpentPath/EndGameButton"));
-            Assert.Equal(new[] { 0, 4, 7 }, end.axolotlsObjs.Select((o, k) => o.activeSelf ? k : -1).Where(k => k >= 0));
-            Assert.True(end.stonesMold.All(m => m.activeSelf) && end.algae.activeSelf);
-            Assert.False(end.dirtWater.activeSelf || end.backlight.activeSelf);
+            Assert.Equal(shown, end.axolotlsObjs.Select((o, k) => o.activeSelf ? k : -1).Where(k => k >= 0));
+            Assert.Equal(algae, end.algae.activeSelf);
+            Assert.False(end.dirtWater.activeSelf || end.backlight.activeSelf || end.stonesMold.Any(m => m.activeSelf));
             Game.Click(Game.Go("Canvas/EndGame/Close"));
             Assert.False(end.gameObject.activeSelf);
         }
+        Open(new[] { 7 }, false);
+        AxolotlEvolution.SetUnlockedAxolotl(eAxolType.Pink);
+        Open(new[] { 4, 7 }, true);
+        Open(new[] { 4, 7 }, true);
     }
 }
 

@@ -3,7 +3,6 @@
 // menus, visual helpers) and tutorials.
 using System.Linq;
 using System.Reflection;
-using RensaVia.CrossPromotion;
 using TMPro;
 using UnityEngine;
 using UnityEngine.UI;
@@ -397,11 +396,15 @@ namespace Play
             first.animText = Dialog("AnimText", first.dialog.transform);
             first.dialogArrow = Obj("DialogArrow", first.dialog.transform);
             first.nextButtonPanel = Obj("NextButtonPanel", first.dialog.transform);
-            foreach (var f in new[] { "tutorialHand", "evoTap", "dirtPassing", "screenBlock", "signalArrow", "showerArrow", "gachaHand", "foodHand", "retryButtonGacha", "activities" })
+            foreach (var f in new[] { "tutorialHand", "evoTap", "dirtPassing", "screenBlock", "signalArrow", "showerArrow", "gachaHand", "retryButtonGacha", "activities" })
                 Set(first, f, Obj(f, tutorialUI.transform, false));
             first.screenBlock.AddComponent<NonDrawingGraphic>();
             first.showerhead = world.GetComponentInChildren<ShowerheadBehaviour>(true);
             first.hBehavRef = managers.GetComponentInChildren<HungerBehaviour>(true);
+            var foodHand = Add<DragFood>("FoodHand", first.hBehavRef.menu.transform, false);
+            foodHand.isFree = true; foodHand.mask = PetMask; foodHand.hungBehavRef = first.hBehavRef;
+            foodHand.startTrans = first.hBehavRef.foods[0].GetComponent<DragFood>().startTrans;
+            first.foodHand = foodHand.gameObject;
             first.minigameMenu = mainUI.GetComponentInChildren<MiniGameMenu>(true);
             pet.GetComponent<ExperienceBehaviour>().firstTutRef = first;
 

@@ -117,7 +117,7 @@ namespace Play
             cleanB.cleanTimer = clean;
             var drops = Add<ManageDropParticles>("Drops", world.transform);
             drops.showerheadBehaviour = shower;
-            drops.ps = Add<ParticleSystem>("Water", drops.transform);
+            drops.ps = drops.gameObject.AddComponent<ParticleSystem>();
             drops.ps.transform.rotation = Quaternion.Euler(90, 0, 0);
             drops.ps.trigger.SetCollider(0, pet.GetComponent<Collider2D>());
             cleanB.dropManager = drops;
@@ -132,7 +132,7 @@ namespace Play
             var cm = CanvasManager();
             cm.foodMenu = hungerB.menu;
             cm.loveButton = Btn("LoveButton", mainUI.transform, loveB.Trigger);
-            cm.foodButton = Btn("FoodButton", mainUI.transform, () => hungerB.EnableUI(hungerB.menu));
+            cm.foodButton = Btn("FoodButton", mainUI.transform, () => { hungerB.EnableUI(hungerB.menu); hungerB.Trigger(); });
             cm.sleepButton = Btn("SleepButton", mainUI.transform, sleepB.Trigger);
             cm.playButton = Btn("PlayButton", mainUI.transform, null);
 
