@@ -86,7 +86,7 @@ public class Book
         OpenPage("AxologBookmark");
         var loader = cm.axologIndex.GetComponent<AxologLoader>();
         Assert.Equal(unlocked, loader.unlockedAxos.Select(a => a.identifier));
-        Assert.Equal(new[] { eAxolType.Blue }, loader.lockedAxos.Select(a => a.identifier));
+        Assert.Equal(new[] { eAxolType.Blue, eAxolType.RANDOM }, loader.lockedAxos.Select(a => a.identifier));
         Assert.All(loader.colorButtons, b => Assert.True(b.interactable));
         Assert.Equal(loader.unlockedAxos[5].head, loader.iconHeads[5].sprite);
 
@@ -108,7 +108,7 @@ public class Book
         Assert.Equal(teal.emoji, loader.emoji.sprite);
         var items = cm.axologPage.GetComponent<AxologPage>();
         Game.Click(Game.Go("Canvas/BookMenu/Axolog/AxologPage/PreviousItems"));
-        Assert.Equal(8, items.PageID);
+        Assert.Equal(Skinner.instance.axolotls.Length, items.PageID);
         Assert.All(items.slots, s => Assert.False(s.display.enabled));
         Game.Click(Game.Go("Canvas/BookMenu/Axolog/AxologPage/NextItems"));
         Assert.Equal(new[] { 0, 1, 2, 3 }, items.slots.Select(s => s.itemID));

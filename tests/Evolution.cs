@@ -13,13 +13,13 @@ public class Evolution
     public void TenTapsOnTheEggHatchIt()
     {
         Game.Start();
-        Game.Tap(9);
+        Game.TapPet(9);
         Assert.Equal(4.5f, ExperienceBehaviour.experienceValue);
         Assert.True(Evo.evolutionSteps[8].activeSelf);
         Assert.False(Evo.evolutionStepsDark[8].activeSelf);
         Game.Seconds(3);
         Assert.Equal(eAxolotlAge.EGG, Age);
-        Game.Tap(1);
+        Game.TapPet(1);
         Game.Seconds(0.2f);
         Assert.True(Evo.BFD.activeSelf);
         Game.Seconds(2.5f);
@@ -52,10 +52,10 @@ public class Evolution
         Game.Click(Evo.evolutionButton);
         Game.Seconds(1);
         Assert.Equal(pet.CenterPosition.position, pet.transform.position);
-        Game.Tap(9);
+        Game.TapPet(9);
         Game.Seconds(3);
         Assert.Equal(eAxolotlAge.CHILD, Age);
-        Game.Tap(3);
+        Game.TapPet(3);
         Game.Seconds(3);
         Assert.Equal(eAxolotlAge.ADULT, Age);
         Assert.True(ColorDataController.IsAdultColorUnlocked(AxolotlEvolution.GetAxolotlIdentifier()));
@@ -69,7 +69,7 @@ public class Evolution
     {
         Game.Start(beforeGame: () => { AxolotlEvolution.SetAge(eAxolotlAge.ADULT); AxolotlEvolution.SetExp(55); AxolotlEvolution.SetAxolotlIdentifier(eAxolType.Pink); });
         Game.Click(Evo.evolutionButton);
-        Game.Tap(10);
+        Game.TapPet(10);
         Game.Seconds(0.5f);
         Assert.True(Evo.releaseObj.activeSelf);
         Game.Click(GameObject.Find("ReleaseButton"));
@@ -215,7 +215,7 @@ public class Evolution
 static partial class Game
 {
     /// <summary>Taps the pet n times, a frame apart.</summary>
-    public static void Tap(int n)
+    public static void TapPet(int n)
     {
         for (int i = 0; i < n; i++) { Click(Scenes.pet); Engine.RunFrames(1); }
     }
