@@ -22,7 +22,7 @@ namespace Play
             var book = cm.bookMenu.transform;
             cm.habitatUI = Obj("HabitatUI", book, false);
             cm.hats = Obj("Hats", book, false);
-            cm.shop = Obj("Shop", book, false);
+            cm.shop ??= Obj("Shop", book, false);
             cm.Shop = cm.shop;
             cm.axolog = Obj("Axolog", book, false);
             cm.axologIndex = Obj("AxologIndex", cm.axolog.transform);
@@ -53,7 +53,7 @@ namespace Play
         {
             var gemDog = Add<GemDogManager>("GemDogManager", managers.transform);
             gemDog.TimeLeftLabel = Label("DailyRewardTime", mainUI.transform);
-            gemDog.dailyNotification = GameObject.Find("DailyBadge") ?? Obj("DailyBadge", mainUI.transform, false);
+            gemDog.dailyNotification = canvas.GetComponentInChildren<GemDogUI>(true).dailyNotification;
             gemDog.gemdogUI = canvas.GetComponentInChildren<GemDogUI>(true);
             Add<HyperNetActions>("HyperNetActions", managers.transform);
         }
