@@ -216,7 +216,7 @@ public class Snake
         Game.Start();
         Game.Click(Game.Named("SnakeBubble"));
         Engine.RunFrames(2);
-        Assert.Equal("Snake", UnityEngine.SceneManagement.SceneManager.GetActiveScene().name);
+        Assert.True(Game.Named("SnakeGame").activeInHierarchy);
         return Game.Find<SnakePlayer>();
     }
 

@@ -9,7 +9,6 @@ namespace Play
 {
     public static partial class Scenes
     {
-        public const int SnakeScene = 2;
 
         static void BuildChests()
         {
@@ -166,7 +165,9 @@ namespace Play
 
             var fun = cm.funMenu.AddComponent<FunBehaviour>();
             fun.fillImage = Add<Image>("FunFill", fun.transform);
-            Add<Button>("SnakeBubble", menu.transform).onClick.AddListener(() => fun.StartGame("Snake"));
+            var snake = Obj("SnakeGame", world.transform, false);
+            BuildSnake(snake.transform);
+            Add<Button>("SnakeBubble", menu.transform).onClick.AddListener(() => snake.SetActive(true));
 
             var party = Add<PartyEnable>("PartyEnable", managers.transform);
             party.partyButton = Btn("PartyButton", mainUI.transform, party.StartParty, false).gameObject;
@@ -275,20 +276,15 @@ namespace Play
             fly.SceneCatObject = Btn("GoldenCat", fly.transform, fly.GiveReward, false).gameObject;
         }
 
-        /// <summary>The snake minigame's scene (FunBehaviour.StartGame("Snake"); SnakePlayer.LoadMainScene goes back).</summary>
-        static void BuildSnake()
+        /// <summary>The snake minigame, in the game scene (the build has no scene of its own for it);
+        /// SnakePlayer.LoadMainScene goes back by loading the game scene again.</summary>
+        static void BuildSnake(Transform root)
         {
-            var cam = Add<Camera>("Main Camera");
-            cam.tag = "MainCamera";
-            cam.orthographic = true;
-            cam.orthographicSize = 16f;
-            cam.transform.position = new Vector3(0, 0, -10);
-            var input = Add<InputManager>("InputManager");
-            var ui = Obj("Canvas");
+            var input = managers.GetComponentInChildren<InputManager>(true);
+            var ui = Obj("SnakeUI", root);
             ui.AddComponent<Canvas>();
-            Add<FunBehaviour>("Fun", ui.transform).fillImage = Add<Image>("FunFill", ui.transform);
 
-            var player = Add<SnakePlayer>("Player");
+            var player = Add<SnakePlayer>("Player", root);
             player.tag = "Player";
             player.gameObject.AddComponent<CapsuleCollider2D>().size = new Vector2(1, 1.5f);
             player.gameObject.AddComponent<SpriteRenderer>().sprite = Art("Snake");
@@ -299,7 +295,7 @@ namespace Play
 
             GameObject Thing(string name, string tag, float radius)
             {
-                var go = Obj(name);
+                var go = Obj(name, root);
                 go.tag = tag;
                 go.AddComponent<SpriteRenderer>().sprite = Art(tag);
                 var c = go.AddComponent<CircleCollider2D>();
@@ -309,7 +305,7 @@ namespace Play
             for (int i = 0; i < 3; i++) Thing("Collectible" + i, "Collectible", 0.5f).AddComponent<Collectible>();
             var hazard = Thing("Hazard", "Hazard", 0.6f).AddComponent<Hazard>();
             hazard.minLife = 5; hazard.maxLife = 8;
-            Add<HazardsSpawner>("HazardsSpawner").hazardObj = Engine.MakePrefab(hazard);
+            Add<HazardsSpawner>("HazardsSpawner", root).hazardObj = Engine.MakePrefab(hazard);
             var coin = Thing("Coin", "Coin", 0.5f);
             coin.AddComponent<CircleCollider2D>().radius = 0.5f; // the solid one, for the collision with the player
             var timer = coin.AddComponent<Coin>();

@@ -12,7 +12,6 @@ namespace Play
         {
             SceneManager.Register((int)eSceneIndex.SPLASH, "Splash", BuildSplash);
             SceneManager.Register((int)eSceneIndex.GAME, "Game", BuildGame);
-            SceneManager.Register(SnakeScene, "Snake", BuildSnake);
         }
 
         // ---- helpers the scenes share ----
