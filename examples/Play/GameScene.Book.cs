@@ -381,7 +381,7 @@ namespace Play
 
         static void BuildTutorials()
         {
-            var tm = managers.GetComponent<TutorialManager>() ?? managers.GetComponentInChildren<TutorialManager>(true);
+            var tm = managers.GetComponentInChildren<TutorialManager>(true);
             tm.exploreBubble = Obj("ExploreBubble", mainUI.transform, false);
             tm.chests = Obj("ChestsBubble", mainUI.transform, false);
             tm.loveBubble = Obj("LoveBubble", mainUI.transform, false);
@@ -396,8 +396,9 @@ namespace Play
             first.animText = Dialog("AnimText", first.dialog.transform);
             first.dialogArrow = Obj("DialogArrow", first.dialog.transform);
             first.nextButtonPanel = Obj("NextButtonPanel", first.dialog.transform);
-            foreach (var f in new[] { "tutorialHand", "evoTap", "dirtPassing", "screenBlock", "signalArrow", "showerArrow", "gachaHand", "retryButtonGacha", "activities" })
+            foreach (var f in new[] { "tutorialHand", "evoTap", "dirtPassing", "screenBlock", "signalArrow", "showerArrow", "gachaHand", "activities" })
                 Set(first, f, Obj(f, tutorialUI.transform, false));
+            first.retryButtonGacha = canvas.transform.Find("EggGacha/Retry").gameObject;
             first.screenBlock.AddComponent<NonDrawingGraphic>();
             first.showerhead = world.GetComponentInChildren<ShowerheadBehaviour>(true);
             first.hBehavRef = managers.GetComponentInChildren<HungerBehaviour>(true);

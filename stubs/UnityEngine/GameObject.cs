@@ -21,12 +21,9 @@ namespace UnityEngine
             this.name = name;
             scene = SceneManager.SceneForNewObjects;
             Engine.Register(this);
-            AddInternal(typeof(Transform) == null ? null : NewTransform(), false);
+            AddInternal(new Transform(), false);
             foreach (var t in types) AddComponent(t);
         }
-        internal GameObject(bool forClone) { }
-
-        Transform NewTransform() => new Transform();
 
         public Transform transform => (Transform)components[0];
         public GameObject gameObject => this;
@@ -48,7 +45,6 @@ namespace UnityEngine
             c.go = this;
             c.name = name;
             components.Add(c);
-            if (c is Transform t && t.go.components.Count == 1) { }
             if (lifecycle && activeInHierarchy && !Engine.Building(this)) Engine.Activate(c);
             return c;
         }
