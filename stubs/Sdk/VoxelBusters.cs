@@ -1,5 +1,5 @@
 // Stand-in for the VoxelBusters Native Plugins (device services): local notifications kept in the
-// device's list, readable by the host (emptied by Engine.Reset), and a share sheet that opens and
+// device's list, readable by the host (emptied for a new device), and a share sheet that opens and
 // closes, answering its callback with a closed result.
 using System;
 using System.Collections.Generic;
@@ -28,7 +28,7 @@ namespace VoxelBusters.NativePlugins
     {
         /// <summary>The device's scheduled notifications, delivered (fire date past) or pending.</summary>
         public readonly List<CrossPlatformNotification> Scheduled = new List<CrossPlatformNotification>();
-        internal NotificationService() => Engine.Resetting += Scheduled.Clear;
+        internal NotificationService() => Engine.NewDevice += Scheduled.Clear;
         public string ScheduleLocalNotification(CrossPlatformNotification notification) { Scheduled.Add(notification); return Guid.NewGuid().ToString(); }
         /// <summary>Removes the delivered ones from the notification bar.</summary>
         public void ClearNotifications() => Scheduled.RemoveAll(n => n.FireDate <= DateTime.Now);

@@ -24,7 +24,7 @@ namespace UnityStandIn.Servers
     {
         static readonly JsonObject codes = Http.Data("promo-codes.json").AsObject();
         static readonly HashSet<(string, string)> claimed = new HashSet<(string, string)>();
-        static PromoCodeServer() => Engine.Resetting += claimed.Clear;
+        static PromoCodeServer() => Engine.NewDevice += claimed.Clear;
 
         /// <summary>Host: answers at this URL (the game's NetState.URL).</summary>
         public static void Register(string url)

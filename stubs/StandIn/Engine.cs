@@ -28,6 +28,9 @@ namespace UnityStandIn
         public static event Action FrameUpdate;
         /// <summary>Called by Reset, for the stand-in's parts that keep state.</summary>
         public static event Action Resetting;
+        /// <summary>Called by a Reset that deletes the saved prefs, as for a new device: the device's
+        /// and the servers' state go too, while a Restart keeps them.</summary>
+        public static event Action NewDevice;
 
         class Invoke { public MonoBehaviour Target; public string Method; public float At, Repeat; }
 
@@ -223,6 +226,7 @@ namespace UnityStandIn
             PlayerPrefs.Reset(deletePrefsFile);
             SceneManager.Reset();
             Resetting?.Invoke();
+            if (deletePrefsFile) NewDevice?.Invoke();
             foreach (var asm in game) ResetStatics(asm);
         }
 
