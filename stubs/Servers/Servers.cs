@@ -19,7 +19,7 @@ namespace UnityStandIn.Servers
 
     /// <summary>The promo-code claim server: a POST of uuid and reward (the code) answers the code's
     /// Reward from promo-codes.json, once per uuid; an unknown code answers 404, a used one 409.
-    /// Engine.Reset forgets the claims.</summary>
+    /// A new device (Engine.Reset deleting the prefs) forgets the claims.</summary>
     public static class PromoCodeServer
     {
         static readonly JsonObject codes = Http.Data("promo-codes.json").AsObject();
