@@ -1,6 +1,5 @@
 using System.Linq;
 using UnityEngine;
-using UnityEngine.EventSystems;
 using UnityStandIn;
 
 static partial class Game
@@ -11,11 +10,10 @@ static partial class Game
     /// <summary>Before the game: love, food and cleanliness were all just filled.</summary>
     public static void FullStats()
     {
-        foreach (var key in new[] { LoveTimer.timerString, HungerTimer.timerString, CleanTimer.timerString }) DateEvents.UpdateDatePair(key, System.DateTime.Now);
+        foreach (var key in new[] { LoveTimer.timerString, HungerTimer.timerString, CleanTimer.timerString }) StatFrom(key, 0);
     }
     public static bool ShopOpen => CanvasManager.instance.Shop.activeInHierarchy;
     public static int CoinStickers() => UnityEngine.Object.FindObjectsOfType<StickerParticle>().Count(s => s.gameObject.activeInHierarchy && s.type == eSticker.Coin);
-    public static void PressOn(Component c) => ExecuteEvents.Execute(c.gameObject, new PointerEventData(null), ExecuteEvents.pointerDownHandler);
 
     /// <summary>A finger down at one screen point and up at another, a few frames apart.</summary>
     public static void SwipeScreen(Vector2 from, Vector2 to)

@@ -1,6 +1,7 @@
 using System.Linq;
 using Play;
 using UnityEngine;
+using UnityEngine.EventSystems;
 using UnityStandIn;
 using Xunit;
 
@@ -126,7 +127,7 @@ public class BubblePop
     static float Pop(Bubble b)
     {
         var fill = b.fill;
-        Game.PressOn(b);
+        Game.Send(b, ExecuteEvents.pointerDownHandler);
         Assert.True(Engine.RunUntil(() => b.GetComponent<Animator>().Triggered.Contains("Pop"), 2));
         return fill.fillAmount;
     }
