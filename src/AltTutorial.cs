@@ -72,29 +72,29 @@ public class AltTutorial : MonoBehaviour
     }
     void FirstStep()
     {
-        // The row index is 14 plus the step: step 0 reads row 14 and sprite 0, and step 3 reads
-        // row 17 and sprite 3, so tutorialImages needs at least four entries.
-        tutorialText.text = Google2u.Game.Instance.Rows[14 + currentStep]._EN;
+        // The row index is 20 plus the step: step 0 reads row 20 (tutorial_book_1) and sprite 0,
+        // and step 3 reads row 23 and sprite 3, so tutorialImages needs at least four entries.
+        tutorialText.text = Google2u.Game.Instance.Rows[20 + currentStep]._EN;
         iconography.sprite = tutorialImages[currentStep];
 
     }
 
     void SecondStep()
     {
-        tutorialText.text = Google2u.Game.Instance.Rows[14 + currentStep]._EN;
+        tutorialText.text = Google2u.Game.Instance.Rows[20 + currentStep]._EN;
         iconography.sprite = tutorialImages[currentStep];
 
     }
 
     void ThirdStep()
     {
-        tutorialText.text = Google2u.Game.Instance.Rows[14 + currentStep]._EN;
+        tutorialText.text = Google2u.Game.Instance.Rows[20 + currentStep]._EN;
         iconography.sprite = tutorialImages[currentStep];
     }
 
     void FourthStep()
     {
-        tutorialText.text = Google2u.Game.Instance.Rows[14 + currentStep]._EN;
+        tutorialText.text = Google2u.Game.Instance.Rows[20 + currentStep]._EN;
         iconography.sprite = tutorialImages[currentStep];
     }
 

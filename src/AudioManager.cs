@@ -12,7 +12,7 @@ using UnityEngine.Audio;
 
 /// <summary>
 /// Order matters: the clip at index i in Clips is stored under the value i, so Clips[3] plays as
-/// EggHatch.
+/// burbujasTrepando.
 /// </summary>
 public class AudioManager : MonoBehaviour
 {

@@ -115,6 +115,7 @@ public static class AxolotlEvolution {
             ExperienceBehaviour.instance.UpdateCurrentSticker();
         }
         SetUnlockedAxolotl((eAxolType)randomColor);
+        ColorDataController.UnlockColor((eAxolType)randomColor);
     }
 
     public static eAxolType GetAxolotlIdentifier() {

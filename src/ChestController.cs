@@ -19,15 +19,15 @@ public static class ChestController {
     private static string ChestSlotKey = "CHEST_SLOT_";
 
 	/// <summary>
-	/// Keyed by ChestSlot.id; AddChest throws on a duplicate id, so each id must be registered
-	/// once.
+	/// Keyed by ChestSlot.id; AddChest replaces a slot registered under the same id (the scene
+	/// loaded again).
 	/// </summary>
 	private static Dictionary<int, ChestSlot> ActiveChests =  new Dictionary<int, ChestSlot> ();
 
 	private static int TotalChests = 3;
 
     public static void AddChest( ChestSlot slot ) {
-        ActiveChests.Add ( slot.id, slot );
+        ActiveChests[slot.id] = slot;
     }
 
 	/// <summary>

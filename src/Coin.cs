@@ -48,7 +48,7 @@ public class Coin : MonoBehaviour {
     {
         if(col.gameObject.CompareTag("Player"))
         {
-            PlayerPrefs.SetInt("MONEY_AMMOUNT_", PlayerPrefs.GetInt("MONEY_AMMOUNT_") + 5);
+            Inventory.AddCoins(5);
         }
     }
 }

@@ -53,6 +53,7 @@ public class ReleaseEvent : MonoBehaviour {
 		releaseNet.SetActive(false);
 		releaseBFD.SetActive(false);
 
+		habitat.TrySetReleasedAxolotl((int)AxolotlEvolution.GetAxolotlIdentifier(), 0);
 		// ChangeToHab also adds the axolotl to the path, so calling both adds it twice.
 		serpentPath.AddAxolotlToPath(AxolotlEvolution.GetAxolotlIdentifier());
 

@@ -105,6 +105,11 @@ public class TreasureHuntBehaviour : MonoBehaviour
 			// Rises 25 units, then OnTargetFound starts the descent.
 			PetBehaviour.instance.CallTargetMovement(new Vector3(PetBehaviour.instance.transform.position.x, PetBehaviour.instance.transform.position.y + 25f, PetBehaviour.instance.transform.position.z), 0.015f, OnTargetFound);
 			value = 0;
+
+			if (!PlayerPrefs.HasKey(TutorialManager.chestTutorialKey))
+			{
+				ChestTutorial.instance.PlayStep(eChestTutotrialStep.WAITFOR_TRAVEL);
+			}
 		}
 		else
 		{
@@ -180,6 +185,11 @@ public class TreasureHuntBehaviour : MonoBehaviour
 			ItemController.UnlockItem(itemPosition, 0);
 			Pearltle.canOpen = true;
 			CarriesChest = false;
+
+			if (!PlayerPrefs.HasKey(TutorialManager.chestTutorialKey))
+			{
+				ChestTutorial.instance.PlayStep(eChestTutotrialStep.TAKE_TREASURE);
+			}
 		}
 		else
 		{

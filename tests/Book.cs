@@ -155,10 +155,10 @@ public class Book
     [Fact]
     public void AReleasedAxolotlTakesTheFirstFreeHabitatSlotAndShowsWhenTheHabitatOpens()
     {
-        Game.Start(beforeGame: Game.BookTutorialDone);
+        Game.Start(beforeGame: () => { Game.BookTutorialDone(); Game.Adult(eAxolType.Orange); });
         var ui = cm.habitatUI.GetComponent<HabitatUI>();
-        ui.TrySetReleasedAxolotl(3, 0);
-        Assert.Equal(3, HabitatController.GetHabitatSlotBranch(0, 0));
+        Game.ReleaseAdult();
+        Assert.Equal((int)eAxolType.Orange, HabitatController.GetHabitatSlotBranch(0, 0));
         OpenPage("HabitatBookmark");
         var habitat = ui.currentHabitat;
         Assert.Equal(0, habitat.HabitatId);

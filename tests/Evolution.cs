@@ -67,13 +67,8 @@ public class Evolution
     [Fact]
     public void AnAdultIsReleasedOntoTheSerpentPathAndANewEggFollows()
     {
-        Game.Start(beforeGame: () => { AxolotlEvolution.SetAge(eAxolotlAge.ADULT); AxolotlEvolution.SetExp(55); AxolotlEvolution.SetAxolotlIdentifier(eAxolType.Pink); });
-        Game.Click(Evo.evolutionButton);
-        Game.TapPet(10);
-        Game.Seconds(0.5f);
-        Assert.True(Evo.releaseObj.activeSelf);
-        Game.Click(GameObject.Find("ReleaseButton"));
-        Game.Seconds(3.5f);
+        Game.Start(beforeGame: () => Game.Adult(eAxolType.Pink));
+        Game.ReleaseAdult();
         var path = CanvasManager.instance.snakePath;
         Assert.Equal(1, SerpentPath.GetTotalPath());
         Assert.Equal((int)eAxolType.Pink, PlayerPrefs.GetInt("SERPENTPATH_COLORA_0"));
@@ -83,6 +78,7 @@ public class Evolution
         Assert.Equal(0, ExperienceBehaviour.experienceValue);
         Assert.Equal(0, HungerBehaviour.hungerValue);
         Assert.True(Evo.axolotlPrefabs[0].activeSelf);
+        Assert.Contains(AxolotlEvolution.GetAxolotlIdentifier(), ColorDataController.UnlockedColors);
 
         Game.Click(path.exitButton);
         Assert.False(Evo.releaseObj.activeSelf);
@@ -214,6 +210,18 @@ public class Evolution
 
 static partial class Game
 {
+    /// <summary>Before the game: the pet is an adult of that colour, ready to be released.</summary>
+    public static void Adult(eAxolType colour) { AxolotlEvolution.SetAge(eAxolotlAge.ADULT); AxolotlEvolution.SetExp(55); AxolotlEvolution.SetAxolotlIdentifier(colour); }
+    /// <summary>Releases the adult as the player does: the evolve button, ten taps, the net.</summary>
+    public static void ReleaseAdult()
+    {
+        Click(ExperienceBehaviour.instance.evolutionButton);
+        TapPet(10);
+        Seconds(0.5f);
+        Assert.True(ExperienceBehaviour.instance.releaseObj.activeSelf);
+        Click(GameObject.Find("ReleaseButton"));
+        Seconds(3.5f);
+    }
     /// <summary>Taps the pet n times, a frame apart.</summary>
     public static void TapPet(int n)
     {

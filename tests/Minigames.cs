@@ -259,7 +259,7 @@ public class Snake
         Assert.True(Engine.RunUntil(() => coin.transform.position.x > -20, 5.1f));
         coin.transform.position = p.position;
         Engine.RunFrames(2);
-        Assert.Equal(5, PlayerPrefs.GetInt("MONEY_AMMOUNT_"));
+        Assert.Equal(5, Inventory.GetCoinCount());
         Assert.True(coin.transform.position.x < -100);
 
         Assert.True(Engine.RunUntil(() => spawner.hazardsOn.Count > 0, 5.1f));

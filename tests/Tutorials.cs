@@ -81,23 +81,29 @@ public class Tutorials
     }
 
     [Fact]
-    public void TheChestTutorialShowsItsStepsAndSavesItsKeyAtTheEnd()
+    public void TheChestTutorialRunsThroughAPaidHuntSavesItsKeyAndIsNotPlayedAgain()
     {
-        Game.Start(beforeGame: () => ChestController.SetChest(0, eChestTypes.Normal, 3, System.DateTime.Now));
+        Game.Start(beforeGame: () => { ChestController.SetChest(0, eChestTypes.Normal, 3, System.DateTime.Now); PlayerPrefs.SetInt("goodtears", 50); });
         var chest = ChestTutorial.instance;
-        Game.Click(Game.Go("Canvas/MainUI/TreasureHuntButton"));
+        var hunt = TreasureHuntBehaviour.instance;
+        Game.Click(hunt.treasureHuntButton);
         Assert.True(chest.popUp.activeSelf && chest.tapHand.activeSelf && TutorialManager.instance.exploreBubble.activeSelf && TutorialManager.instance.chests.activeSelf);
         Assert.False(chest.nextButton.activeSelf);
         Assert.False(ChestController.isSlotFilled(0));
-        chest.PlayStep(eChestTutotrialStep.WAITFOR_TRAVEL);
+        Game.Click(Game.Named("Travel"));
         Assert.False(chest.tapHand.activeSelf);
-        chest.PlayStep(eChestTutotrialStep.TAKE_TREASURE);
+        Assert.True(Engine.RunUntil(() => hunt.CarriesChest, 10));
+        Game.Click(Play.Scenes.pet);
         Assert.True(chest.nextButton.activeSelf && chest.dialogArrow.activeSelf);
         Assert.False(PlayerPrefs.HasKey(TutorialManager.chestTutorialKey));
         Game.Continue();
         Assert.Equal("DONE", PlayerPrefs.GetString(TutorialManager.chestTutorialKey));
         Assert.False(chest.popUp.activeSelf);
         Assert.True(CanvasManager.instance.loveButton.interactable);
+
+        ChestController.SetChest(0, eChestTypes.Normal, 3, System.DateTime.Now);
+        Game.Click(hunt.treasureHuntButton);
+        Assert.True(ChestController.isSlotFilled(0));
     }
 
     [Fact]
@@ -111,7 +117,7 @@ public class Tutorials
         Assert.False(upper.activeSelf || alt.axolog.activeSelf);
         for (int step = 0; step < 4; step++)
         {
-            Assert.Equal(Google2u.Game.Instance.Rows[14 + step]._EN, alt.tutorialText.text);
+            Assert.Equal(Google2u.Game.Instance.Rows[(int)Google2u.Game.rowIds.tutorial_book_1 + step]._EN, alt.tutorialText.text);
             Assert.Equal(alt.tutorialImages[step], alt.iconography.sprite);
             Game.Click(alt.bookTutorial.transform.Find("Next"));
         }

@@ -204,7 +204,6 @@ namespace Play
             });
             Btn("Next", ui.transform, ui.LoadNextHabitat);
             Btn("Previous", ui.transform, ui.PreviousHabitat);
-            foreach (var r in Engine.AllObjects().SelectMany(g => g.GetComponents<ReleaseEvent>())) r.habitat = ui;
         }
 
         static void BuildSettings(CanvasManager cm)

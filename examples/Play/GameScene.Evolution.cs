@@ -28,6 +28,7 @@ namespace Play
             evo.releaseObj = release.gameObject;
             release.expBehRef = evo;
             release.serpentPath = path;
+            release.habitat = cm.habitatUI.GetComponent<HabitatUI>();
             release.releaseNet = Obj("ReleaseNet", release.transform, false);
             release.releaseBFD = Obj("ReleaseBFD", release.transform);
             release.bfdBackground = Obj("Background", release.releaseBFD.transform).transform;
