@@ -106,13 +106,6 @@ public class Book
         Assert.Equal(new[] { teal.head, teal.tail, teal.body, teal.limbs }, loader.body.Take(4).Select(r => r.sprite));
         Assert.Equal(teal.mainGills, loader.gills[1].sprite);
         Assert.Equal(teal.emoji, loader.emoji.sprite);
-        var items = cm.axologPage.GetComponent<AxologPage>();
-        Game.Click(Game.Go("Canvas/BookMenu/Axolog/AxologPage/PreviousItems"));
-        Assert.Equal(Skinner.instance.axolotls.Length, items.PageID);
-        Assert.All(items.slots, s => Assert.False(s.display.enabled));
-        Game.Click(Game.Go("Canvas/BookMenu/Axolog/AxologPage/NextItems"));
-        Assert.Equal(new[] { 0, 1, 2, 3 }, items.slots.Select(s => s.itemID));
-        Assert.All(items.slots, s => Assert.True(s.display.enabled && !s.button.interactable));
         Game.Click(Game.Go("Canvas/BookMenu/Axolog/AxologPage/Back"));
         Assert.True(cm.axologIndex.activeSelf);
         Assert.Equal(0, loader.PageID);

@@ -95,7 +95,7 @@ public class Care
         Assert.Contains("No", Anim.Triggered);
         LoveBehaviour.instance.GiveLove();
         Assert.Equal(100, LoveBehaviour.loveValue);
-        Assert.Empty(Game.Stickers());
+        Assert.DoesNotContain(Game.Stickers(), s => s.type == eSticker.Experience);
     }
 
     [Theory]
@@ -177,16 +177,17 @@ public class Care
     }
 
     [Fact]
-    public void SleepGainsEachTickUntilWokenThenDrains()
+    public void SleepGainsEachTickWithoutDrainingUntilWokenThenDrains()
     {
-        Game.Start(beforeGame: () => AxolotlEvolution.SetAge(eAxolotlAge.BABY));
+        Game.Start(beforeGame: () => { AxolotlEvolution.SetAge(eAxolotlAge.BABY); SleepBehaviour.sleepValue = 50; });
         var sleep = SleepBehaviour.instance;
         sleep.sleepTick = 0.5f;
         Game.Click(CanvasManager.instance.sleepButton);
         Assert.True(sleep.nightLight.activeSelf);
         Assert.True(Anim.GetBool("Sleep"));
+        float asleep = SleepBehaviour.sleepValue;
         Game.Seconds(1.2f);
-        Assert.Equal(3, SleepBehaviour.sleepValue);
+        Assert.Equal(asleep + 2, SleepBehaviour.sleepValue, 3);
         Game.Seconds(1);
         Assert.Equal(0.6f, ExperienceBehaviour.experienceValue, 3);
         Game.Click(CanvasManager.instance.sleepButton);
@@ -214,6 +215,21 @@ public class Care
         Assert.Equal(1, ExperienceBehaviour.experienceValue);
         Assert.Equal(1, Inventory.GetCoinCount());
         Assert.Equal(25, TravelBehaviour.instance.value);
+    }
+
+    [Fact]
+    public void WhenPettingEndsAMapStickerWaitsForItsTapAndFillsTravelEnergy()
+    {
+        Game.Start(beforeGame: () => { AxolotlEvolution.SetAge(eAxolotlAge.BABY); PlayerPrefs.SetString(TutorialManager.axologTutorialKey, "DONE"); });
+        Game.Click(CanvasManager.instance.loveButton);
+        Game.Release(Scenes.pet);
+        Game.Seconds(7);
+        var map = Game.Stickers().First(s => s.type == eSticker.Map);
+        Game.Click(map);
+        Game.Seconds(1);
+        Assert.False(map.gameObject.activeSelf);
+        Assert.Equal(25, TravelBehaviour.instance.value);
+        Assert.Equal(0.25f, TravelBehaviour.instance.fill.fillAmount);
     }
 }
 

@@ -2,6 +2,7 @@ using System.Linq;
 using Play;
 using UnityEngine;
 using UnityEngine.EventSystems;
+using UnityEngine.SceneManagement;
 using UnityStandIn;
 using Xunit;
 
@@ -10,7 +11,8 @@ public class Minigames
     [Fact]
     public void PartyDropsStickersForSevenSecondsThenRestoresTheUi()
     {
-        Game.Start(beforeGame: Game.FullStats);
+        // After the Axolog tutorial the care activities' ends drop maps, not coins.
+        Game.Start(beforeGame: () => { Game.FullStats(); PlayerPrefs.SetString(TutorialManager.axologTutorialKey, "DONE"); });
         Inventory.AddCoins(120);
         var party = PartyEnable.instance;
         Assert.False(party.partyButton.activeSelf);
@@ -217,8 +219,23 @@ public class Snake
         Game.Start();
         Game.Click(Game.Named("SnakeBubble"));
         Engine.RunFrames(2);
-        Assert.True(Game.Named("SnakeGame").activeInHierarchy);
+        Assert.Equal("Snake", SceneManager.GetActiveScene().name);
         return Game.Find<SnakePlayer>();
+    }
+
+    [Fact]
+    public void BackLoadsTheGameSceneAgainAndTheGameGoesOn()
+    {
+        Open();
+        Game.Click(Game.Named("Back"));
+        Engine.RunFrames(2);
+        Assert.Equal("Game", SceneManager.GetActiveScene().name);
+        Game.Click(Game.Named("TravelButton"));
+        Assert.True(Engine.RunUntil(() => TravelBehaviour.instance.CarriesChest, 10));
+        Game.Click(Scenes.pet);
+        Assert.True(Engine.RunUntil(() => Game.Slot(0).state == eChestSlotState.Brewing, 3));
+        Game.Seconds(1.1f);
+        Assert.Matches(@"^(59|60)s$", Game.Slot(0).TimerLabel.text);
     }
 
     [Fact]

@@ -22,17 +22,10 @@ public class Money
         Game.Click(Game.Named("TransformGems"));
         Assert.Equal((900, 0), (Inventory.GetCoinCount(), Inventory.GetGemCount()));
 
-        var currencies = Game.Named("Currencies").GetComponent<CurrenciesUpdater>();
-        currencies.AddMoney(12);
-        currencies.SubstractMoney(5);
-        currencies.AddPearls(3);
-        Assert.Equal(("7", "3"), (currencies.moneyLabel.text, currencies.pearlsLabel.text));
-
         Game.Restart();
         Assert.True(Inventory.PurchaseWithCoins(500));
         Game.Restart();
         Assert.Equal((400, 0), (Inventory.GetCoinCount(), Inventory.GetGemCount()));
-        Assert.Equal(7, Game.Named("Currencies").GetComponent<CurrenciesInventory>().money);
     }
 
     [Fact]

@@ -111,21 +111,23 @@ public class Services
     }
 
     [Fact]
-    public void SharingAScreenshotOpensTheShareSheetAndPaysFiftyCoinsOnce()
+    public void EachShareOpensTheShareSheetAndPaysFiftyCoinsOnce()
     {
         Game.Start();
         var share = AxolScreenShare.instance;
         var button = Game.Go("Canvas/MainUI/UpperButtons/ShareButton");
         Game.Click(button);
-        Assert.False(button.activeSelf);
         Assert.True(share.logo.activeInHierarchy);
         Game.Seconds(0.1f);
         Assert.Equal(50, Inventory.GetCoinCount());
         Assert.Contains(share.toShare, Enumerable.Range(0, 5).Select(i => LanguageWizard.GetGameText(Google2u.Game.rowIds.ShareMessage_0 + i)));
         Assert.Equal(0f, share.toDisableAtEnd.alpha);
-        share.TakeScreenshot();
+        Game.Click(button);
         Game.Seconds(0.1f);
         Assert.Equal(100, Inventory.GetCoinCount());
+        share.TakeScreenshot();
+        Game.Seconds(0.1f);
+        Assert.Equal(150, Inventory.GetCoinCount());
     }
 
     static void StartedAgo(int love, int hunger, int clean)

@@ -30,6 +30,7 @@ public class ServicesInput
         Pointer(drag.gameObject, 520, ExecuteEvents.pointerUpHandler);
         Game.Seconds(0.5f);
         Assert.True(cam.position.x > dragged + 0.1f);
+        Assert.Equal(0, cam.position.y, 3);
         Pointer(drag.gameObject, 540, ExecuteEvents.pointerDownHandler);
         Pointer(drag.gameObject, 0, ExecuteEvents.dragHandler);
         Assert.Equal(drag.clampCameraPos.x, cam.position.x, 3);

@@ -124,11 +124,6 @@ namespace Play
             loader.gills = Many(2, i => Add<SpriteRenderer>("Gills" + i, page));
             loader.emoji = Add<Image>("Emoji", page);
             Btn("Back", page, cm.OpenAxolog);
-            var items = cm.axologPage.AddComponent<AxologPage>();
-            var slots = Obj("Slots", page);
-            items._slots = Many(4, i => Slot(i, slots.transform));
-            Btn("NextItems", page, items.MoveNextPage);
-            Btn("PreviousItems", page, items.MovePreviousPage);
 
             var tutorial = Add<AxologTutorial>("AxologTutorial", cm.axolog.transform);
             tutorial.popUp = Obj("PopUp", tutorial.transform, false);
@@ -307,8 +302,8 @@ namespace Play
             var area = Obj("ShotArea", frame.transform).AddComponent<RectTransform>();
             area.sizeDelta = new Vector2(1080, 1080);
             share.screeenShotArea = area;
-            var shareButton = Btn("ShareButton", cm.uppperButtons.transform, share.TakeRectScreenshot);
-            share.goToHide = new[] { shareButton.gameObject };
+            Btn("ShareButton", cm.uppperButtons.transform, share.TakeRectScreenshot);
+            share.goToHide = new GameObject[0];
             share.goToShow = new[] { frame };
             share.canvasToHide = new CanvasGroup[0];
             foreach (var g in Engine.AllObjects().ToArray())

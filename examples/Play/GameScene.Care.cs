@@ -68,7 +68,7 @@ namespace Play
             camDrag.mCamera = camera;
             camDrag.TargetFocus = pet.transform;
             camDrag.MainCanvasGroup = canvas.GetComponent<CanvasGroup>();
-            camDrag.limitMinX = -12; camDrag.limitMaxX = 12; camDrag.limitMinY = -5; camDrag.limitMaxY = 5;
+            camDrag.limitMinX = -12; camDrag.limitMaxX = 12; camDrag.limitMinY = -17; camDrag.limitMaxY = 17;
             camDrag.mCollider = camera.GetComponent<BoxCollider2D>();
         }
 
@@ -130,6 +130,7 @@ namespace Play
             sleepB.floorPos = Obj("FloorPos", world.transform).transform;
             sleepB.nightLight = Obj("NightLight", world.transform, false);
             sleepB.target = Obj("SleepTarget", world.transform).transform;
+            sleepB.onTriggerSleepEvent.AddListener(sleep.StopAllCoroutines);
 
             var cm = CanvasManager();
             cm.foodMenu = hungerB.menu;
@@ -156,6 +157,7 @@ namespace Play
             var sticker = Add<StickerParticle>("StickerParticle", world.transform, false);
             sticker.mRenderer = sticker.gameObject.AddComponent<SpriteRenderer>();
             sticker.gameObject.AddComponent<CircleCollider2D>();
+            sticker.gameObject.AddComponent<Button>().onClick.AddListener(sticker.Tap);
             sticker.tween = Tweener(sticker.gameObject);
             sticker.translationCurve = AnimationCurve.Linear(0, 0, 1, 1);
             stickers.ParticlePrefab = Engine.MakePrefab(sticker);

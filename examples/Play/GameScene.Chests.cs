@@ -165,9 +165,7 @@ namespace Play
 
             var fun = cm.funMenu.AddComponent<FunBehaviour>();
             fun.fillImage = Add<Image>("FunFill", fun.transform);
-            var snake = Obj("SnakeGame", world.transform, false);
-            BuildSnake(snake.transform);
-            Add<Button>("SnakeBubble", menu.transform).onClick.AddListener(() => snake.SetActive(true));
+            Add<Button>("SnakeBubble", menu.transform).onClick.AddListener(() => fun.StartGame("Snake"));
 
             var party = Add<PartyEnable>("PartyEnable", managers.transform);
             party.partyButton = Btn("PartyButton", mainUI.transform, party.StartParty, false).gameObject;
@@ -183,11 +181,13 @@ namespace Play
 
             // After each care activity the party and the treasure hunt check whether every stat is full.
             var hunt = managers.GetComponentInChildren<TreasureHuntBehaviour>(true);
+            var travel = managers.GetComponentInChildren<TravelBehaviour>(true);
             foreach (var e in new[] { managers.GetComponentInChildren<LoveBehaviour>(true).onFinishLoveEvent,
                 managers.GetComponentInChildren<HungerBehaviour>(true).onFinishHungerEvent, managers.GetComponentInChildren<CleanBehaviour>(true).onFinishCleanEvent })
             {
                 e.AddListener(party.EnableParty);
                 e.AddListener(hunt.EnableButton);
+                e.AddListener(travel.SpawnRandomUnlockedSticker);
             }
         }
 
@@ -217,13 +217,6 @@ namespace Play
             }
             for (int i = 0; i < 3; i++) Product(i, cm.shop.transform);
             Btn("OfferwallButton", cm.shop.transform, hyper.OnClickOfferWall);
-
-            var currencies = Obj("Currencies", cm.moneysUI.transform);
-            var updater = currencies.AddComponent<CurrenciesUpdater>();
-            updater.instance = updater;
-            updater.inventory = currencies.AddComponent<CurrenciesInventory>();
-            updater.moneyLabel = Label("Money", currencies.transform);
-            updater.pearlsLabel = Label("Pearls", currencies.transform);
 
             cm.dailyReward = Obj("DailyReward", canvas.transform, false);
             SellSlot Slot(string name, Transform parent)
@@ -276,11 +269,13 @@ namespace Play
             fly.SceneCatObject = Btn("GoldenCat", fly.transform, fly.GiveReward, false).gameObject;
         }
 
-        /// <summary>The snake minigame, in the game scene (the build has no scene of its own for it);
-        /// SnakePlayer.LoadMainScene goes back by loading the game scene again.</summary>
-        static void BuildSnake(Transform root)
+        /// <summary>The snake's scene (loaded by name): its camera and input, the player and what it
+        /// meets; SnakePlayer.LoadMainScene goes back by loading the game scene again.</summary>
+        static void BuildSnake()
         {
-            var input = managers.GetComponentInChildren<InputManager>(true);
+            MainCamera();
+            var input = Add<InputManager>("InputManager");
+            var root = Obj("SnakeGame").transform;
             var ui = Obj("SnakeUI", root);
             ui.AddComponent<Canvas>();
 

@@ -34,11 +34,7 @@ namespace Play
         static void BuildGame()
         {
             mixer = new AudioMixer();
-            camera = Add<Camera>("Main Camera");
-            camera.tag = "MainCamera";
-            camera.orthographic = true;
-            camera.orthographicSize = 16f;
-            camera.transform.position = new Vector3(0, 0, -10);
+            camera = MainCamera();
             world = Obj("World");
             managers = Obj("Managers");
             canvas = Obj("Canvas");
@@ -58,6 +54,16 @@ namespace Play
             BuildRelease();
             BuildServices();
             BuildTutorials();
+        }
+
+        static Camera MainCamera()
+        {
+            var cam = Add<Camera>("Main Camera");
+            cam.tag = "MainCamera";
+            cam.orthographic = true;
+            cam.orthographicSize = 16f;
+            cam.transform.position = new Vector3(0, 0, -10);
+            return cam;
         }
 
         static void BuildManagers()

@@ -1,9 +1,10 @@
-// The start: does the host's part of the engine. It registers the build's two scenes, loads the
+// The start: does the host's part of the engine. It registers the build's scenes, loads the
 // splash, taps it as a player would, runs the player loop until the game scene has taken over,
 // runs a few seconds more, quits and prints what happened.
 using System;
 using System.Linq;
 using UnityEngine;
+using UnityEngine.EventSystems;
 using UnityEngine.SceneManagement;
 using UnityStandIn;
 
@@ -44,11 +45,11 @@ namespace Play
             Engine.RunFrames(2);
         }
 
-        /// <summary>Taps the splash as its button does and runs the loop until the game scene is
+        /// <summary>Taps the splash's button as a player would and runs the loop until the game scene is
         /// active and the splash unloaded.</summary>
         public static bool TapSplashAndWait()
         {
-            UnityEngine.Object.FindObjectOfType<RensaVia.SplashSceneLoader>().LoadGame();
+            ExecuteEvents.Execute(UnityEngine.Object.FindObjectOfType<RensaVia.SplashSceneLoader>().gameObject, new PointerEventData(null), ExecuteEvents.pointerClickHandler);
             return Engine.RunUntil(() => SceneManager.GetActiveScene().buildIndex == (int)eSceneIndex.GAME
                 && SceneManager.sceneCount == 1, 20f);
         }

@@ -1,4 +1,4 @@
-// The build's scenes as the host registers them: code that creates each scene's objects with
+// The build's scenes (splash, game and the snake's) as the host registers them: code that creates each scene's objects with
 // blank placeholder art, wired as the scene would wire them.
 using UnityEngine;
 using UnityEngine.SceneManagement;
@@ -12,6 +12,7 @@ namespace Play
         {
             SceneManager.Register((int)eSceneIndex.SPLASH, "Splash", BuildSplash);
             SceneManager.Register((int)eSceneIndex.GAME, "Game", BuildGame);
+            SceneManager.Register(2, "Snake", BuildSnake);
         }
 
         // ---- helpers the scenes share ----

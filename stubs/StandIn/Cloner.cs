@@ -1,5 +1,5 @@
 // Part of the engine stand-in: Instantiate's copy of an object or a GameObject hierarchy, with
-// references inside the copy pointing at the copy.
+// references (and listeners) inside the copy pointing at the copy.
 using System;
 using System.Collections;
 using System.Collections.Generic;
@@ -82,6 +82,8 @@ namespace UnityStandIn
         {
             if (v == null) return null;
             if (map.TryGetValue(v, out var m)) return m;
+            // A listener on an object inside the copy (a button's persistent call) calls the copy.
+            if (v is Delegate d && d.Target != null && map.TryGetValue(d.Target, out var target)) return Delegate.CreateDelegate(d.GetType(), target, d.Method);
             if (v is UnityEngine.Object || v is Delegate || depth > 10) return v;
             if (v is Array arr)
             {

@@ -73,7 +73,7 @@ namespace UnityEngine.UI
 
     public class Button : Selectable, IPointerClickHandler
     {
-        public class ButtonClickedEvent : UnityEvent { }
+        [System.Serializable] public class ButtonClickedEvent : UnityEvent { }
         public ButtonClickedEvent onClick { get; set; } = new ButtonClickedEvent();
         public void OnPointerClick(PointerEventData eventData)
         {
