@@ -76,7 +76,6 @@ namespace UnityStandIn
             switch (c.Wait)
             {
                 case WaitForFixedUpdate _: return phase == "fixed";
-                case WaitForEndOfFrame _: return phase == "end";
                 case WaitForSeconds _: return phase == "update" && Time.time >= c.WaitUntilTime;
                 case AsyncOperation op: return phase == "update" && op.isDone;
                 case IEnumerator _:
@@ -109,7 +108,6 @@ namespace UnityEngine
         public WaitForSeconds(float seconds) { this.seconds = seconds; }
     }
     public sealed class WaitForFixedUpdate : YieldInstruction { }
-    public sealed class WaitForEndOfFrame : YieldInstruction { }
 
     public abstract class CustomYieldInstruction : IEnumerator
     {
@@ -117,24 +115,6 @@ namespace UnityEngine
         public object Current => null;
         public bool MoveNext() => keepWaiting;
         public void Reset() { }
-    }
-    public sealed class WaitForSecondsRealtime : CustomYieldInstruction
-    {
-        readonly float until;
-        public WaitForSecondsRealtime(float time) { until = Time.realtimeSinceStartup + time; }
-        public override bool keepWaiting => Time.realtimeSinceStartup < until;
-    }
-    public sealed class WaitUntil : CustomYieldInstruction
-    {
-        readonly Func<bool> predicate;
-        public WaitUntil(Func<bool> predicate) { this.predicate = predicate; }
-        public override bool keepWaiting => !predicate();
-    }
-    public sealed class WaitWhile : CustomYieldInstruction
-    {
-        readonly Func<bool> predicate;
-        public WaitWhile(Func<bool> predicate) { this.predicate = predicate; }
-        public override bool keepWaiting => predicate();
     }
 
     public class AsyncOperation : YieldInstruction
@@ -144,7 +124,6 @@ namespace UnityEngine
         public bool isDone => done;
         public float progress => progressValue;
         public bool allowSceneActivation { get; set; } = true;
-        public int priority { get; set; }
         public event Action<AsyncOperation> completed;
         internal void Complete() { progressValue = 1f; done = true; completed?.Invoke(this); }
     }

@@ -21,7 +21,6 @@ namespace UnityStandIn
             return null;
         });
 
-        public static bool Has(object target, string name) => Find(target.GetType(), name) != null;
 
         /// <summary>Calls the message if the target has it; an IEnumerator result runs as a coroutine.</summary>
         public static bool Send(object target, string name, object arg = null)

@@ -25,13 +25,6 @@ namespace UnityEngine
         public Keyframe[] keys { get => (Keyframe[])k.Clone(); set => k = value.OrderBy(x => x.time).ToArray(); }
         public int length => k.Length;
         public Keyframe this[int index] => k[index];
-        public int AddKey(float time, float value) => AddKey(new Keyframe(time, value));
-        public int AddKey(Keyframe key)
-        {
-            if (k.Any(x => x.time == key.time)) return -1;
-            keys = k.Append(key).ToArray();
-            return Array.FindIndex(k, x => x.time == key.time);
-        }
 
         public float Evaluate(float time)
         {
@@ -52,7 +45,5 @@ namespace UnityEngine
             float m = timeEnd == timeStart ? 0 : (valueEnd - valueStart) / (timeEnd - timeStart);
             return new AnimationCurve(new Keyframe(timeStart, valueStart, m, m), new Keyframe(timeEnd, valueEnd, m, m));
         }
-        public static AnimationCurve EaseInOut(float timeStart, float valueStart, float timeEnd, float valueEnd)
-            => new AnimationCurve(new Keyframe(timeStart, valueStart), new Keyframe(timeEnd, valueEnd));
     }
 }

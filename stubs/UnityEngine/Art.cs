@@ -8,15 +8,11 @@ using System.IO.Compression;
 namespace UnityEngine
 {
     public enum TextureFormat { Alpha8 = 1, RGB24 = 3, RGBA32 = 4, ARGB32 = 5 }
-    public enum FilterMode { Point, Bilinear, Trilinear }
-    public enum TextureWrapMode { Repeat, Clamp }
 
     public class Texture : Object
     {
         public virtual int width { get; set; }
         public virtual int height { get; set; }
-        public FilterMode filterMode { get; set; }
-        public TextureWrapMode wrapMode { get; set; }
     }
 
     public class Texture2D : Texture
@@ -71,8 +67,6 @@ namespace UnityEngine
         public void Apply() { }
         public void Apply(bool updateMipmaps) { }
         public void Apply(bool updateMipmaps, bool makeNoLongerReadable) { }
-        public bool Resize(int w, int h) { width = w; height = h; mips = new Color[1][]; return true; }
-        public void ReadPixels(Rect source, int destX, int destY) { }
 
         /// <summary>Takes the PNG's size from its header; the pixels stay blank.</summary>
         public bool LoadImage(byte[] data)
@@ -125,8 +119,6 @@ namespace UnityEngine
             return crc;
         }
 
-        public static Texture2D whiteTexture => new Texture2D(4, 4);
-        public static Texture2D blackTexture => new Texture2D(4, 4);
     }
 
     public class RenderTexture : Texture
@@ -135,7 +127,6 @@ namespace UnityEngine
         public RenderTexture(int width, int height, int depth) { this.width = width; this.height = height; this.depth = depth; }
         public static RenderTexture active { get; set; }
         public static RenderTexture GetTemporary(int width, int height, int depth = 0) => new RenderTexture(width, height, depth);
-        public static void ReleaseTemporary(RenderTexture temp) { }
         public bool Create() => true;
         public void Release() { }
     }
@@ -162,7 +153,6 @@ namespace UnityEngine
         {
             lock (ids) { if (!ids.TryGetValue(name, out var id)) ids[name] = id = ids.Count + 1; return id; }
         }
-        public bool isSupported => true;
     }
 
     public class Material : Object
@@ -173,19 +163,11 @@ namespace UnityEngine
         public Material(Material source) { shader = source.shader; name = source.name; foreach (var kv in source.props) props[kv.Key] = kv.Value; color = source.color; mainTexture = source.mainTexture; }
         public Color color { get; set; } = Color.white;
         public Texture mainTexture { get; set; }
-        public int renderQueue { get; set; }
         public void SetFloat(string name, float value) => props[Shader.PropertyToID(name)] = value;
         public void SetFloat(int id, float value) => props[id] = value;
         public float GetFloat(string name) => GetFloat(Shader.PropertyToID(name));
         public float GetFloat(int id) => props.TryGetValue(id, out var v) && v is float f ? f : 0f;
         public void SetInt(string name, int value) => SetFloat(name, value);
-        public void SetColor(string name, Color value) => props[Shader.PropertyToID(name)] = value;
         public Color GetColor(string name) => props.TryGetValue(Shader.PropertyToID(name), out var v) && v is Color c ? c : Color.white;
-        public void SetTexture(string name, Texture value) => props[Shader.PropertyToID(name)] = value;
-        public Texture GetTexture(string name) => props.TryGetValue(Shader.PropertyToID(name), out var v) ? v as Texture : null;
-        public void SetVector(string name, Vector4 value) => props[Shader.PropertyToID(name)] = value;
-        public bool HasProperty(string name) => props.ContainsKey(Shader.PropertyToID(name));
-        public void EnableKeyword(string keyword) { }
-        public void DisableKeyword(string keyword) { }
     }
 }

@@ -51,7 +51,6 @@ namespace UnityEngine
         public bool loop { get; set; }
         /// <summary>Plays the clip when the source becomes active (seen after the frame's Update).</summary>
         public bool playOnAwake { get; set; } = true;
-        public bool mute { get; set; }
         public Audio.AudioMixerGroup outputAudioMixerGroup { get; set; }
 
         bool playing, paused;
@@ -81,12 +80,6 @@ namespace UnityEngine
         }
         public void Stop() { playing = paused = false; oneShotUntil = 0; }
         public void Pause() { if (!isPlaying) return; paused = true; pausedAt = Time.time; }
-        public void UnPause()
-        {
-            if (!paused) return;
-            float d = Time.time - pausedAt;
-            startedAt += d; oneShotUntil += d; paused = false;
-        }
     }
 }
 
@@ -99,7 +92,6 @@ namespace UnityEngine.Audio
         /// <summary>Host: the snapshot last transitioned to and when the transition ends.</summary>
         public AudioMixerSnapshot CurrentSnapshot { get; internal set; }
         public float TransitionEnd { get; internal set; }
-        public AudioMixerSnapshot FindSnapshot(string name) => snapshots.FirstOrDefault(s => s.name == name);
     }
 
     public class AudioMixerGroup : Object

@@ -12,15 +12,12 @@ namespace UnityEngine
         public float orthographicSize { get; set; } = 5f;
         public float fieldOfView { get; set; } = 60f;
         public float nearClipPlane { get; set; } = 0.3f;
-        public float farClipPlane { get; set; } = 1000f;
-        public Color backgroundColor { get; set; } = new Color(0.19f, 0.3f, 0.47f, 0f);
         public float depth { get; set; }
         public RenderTexture targetTexture { get; set; }
         public Rect rect { get; set; } = new Rect(0, 0, 1, 1);
         public int pixelWidth => targetTexture != null ? targetTexture.width : (int)(Screen.width * rect.width);
         public int pixelHeight => targetTexture != null ? targetTexture.height : (int)(Screen.height * rect.height);
         public float aspect => pixelWidth / (float)pixelHeight;
-        public void Render() { }
 
         // Half the view's height at distance z from the camera.
         float HalfHeight(float z) => orthographic ? orthographicSize : z * Mathf.Tan(fieldOfView * 0.5f * Mathf.Deg2Rad);

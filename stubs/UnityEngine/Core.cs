@@ -11,28 +11,23 @@ namespace UnityEngine
     public static class Time
     {
         public static float time { get; private set; }
-        public static float unscaledTime { get; private set; }
-        public static float realtimeSinceStartup => unscaledTime;
         public static float deltaTime => inFixed ? fixedDeltaTime : scaledDelta;
-        public static float unscaledDeltaTime { get; private set; }
         public static float fixedDeltaTime { get; set; } = 0.02f;
         public static float fixedTime { get; private set; }
         public static float timeScale { get; set; } = 1f;
         public static float timeSinceLevelLoad => time - levelLoadTime;
         public static int frameCount { get; private set; }
-        public static float smoothDeltaTime => deltaTime;
         static float scaledDelta, levelLoadTime;
         internal static bool inFixed;
 
         internal static void Advance(float dt)
         {
             frameCount++;
-            unscaledDeltaTime = dt; unscaledTime += dt;
             scaledDelta = dt * timeScale; time += scaledDelta;
         }
         internal static void FixedStep() { inFixed = true; fixedTime += fixedDeltaTime; }
         internal static void LevelLoaded() => levelLoadTime = time;
-        internal static void Reset() { time = unscaledTime = fixedTime = scaledDelta = levelLoadTime = 0; frameCount = 0; timeScale = 1; fixedDeltaTime = 0.02f; inFixed = false; }
+        internal static void Reset() { time = fixedTime = scaledDelta = levelLoadTime = 0; frameCount = 0; timeScale = 1; fixedDeltaTime = 0.02f; inFixed = false; }
     }
 
     public enum KeyCode
@@ -46,11 +41,8 @@ namespace UnityEngine
     public enum TouchPhase { Began, Moved, Stationary, Ended, Canceled }
     public struct Touch
     {
-        public int fingerId { get; set; }
         public Vector2 position { get; set; }
-        public Vector2 deltaPosition { get; set; }
         public TouchPhase phase { get; set; }
-        public int tapCount { get; set; }
     }
 
     public static class Input
@@ -60,8 +52,6 @@ namespace UnityEngine
         static readonly bool[] mouseDownQueued = new bool[3], mouseUpQueued = new bool[3];
         static readonly List<Touch> touchList = new List<Touch>();
         public static Vector3 mousePosition { get; set; }
-        public static bool multiTouchEnabled { get; set; } = true;
-        public static bool touchSupported => true;
         public static Vector3 acceleration { get; set; }
 
         /// <summary>Host: holds or releases a mouse button from the next frame on.</summary>
@@ -73,8 +63,6 @@ namespace UnityEngine
         }
         /// <summary>Host: holds or releases a key from the next frame on.</summary>
         public static void SetKey(KeyCode key, bool down) { if (down) held.Add(key); else held.Remove(key); }
-        /// <summary>Host: the touches of the next frame.</summary>
-        public static void SetTouches(params Touch[] touches) { touchList.Clear(); touchList.AddRange(touches); }
 
         internal static void BeginFrame() { }
         internal static void EndFrame()
@@ -90,16 +78,11 @@ namespace UnityEngine
 
         public static bool GetKey(KeyCode key) => held.Contains(key);
         public static bool GetKeyDown(KeyCode key) => held.Contains(key) && !was.Contains(key);
-        public static bool GetKeyUp(KeyCode key) => !held.Contains(key) && was.Contains(key);
         public static bool GetMouseButton(int button) => mouse[button] || mouseDownQueued[button];
         public static bool GetMouseButtonDown(int button) => mouseDownQueued[button] || mouse[button] && !mouseWas[button];
         public static bool GetMouseButtonUp(int button) => mouseUpQueued[button] || !mouse[button] && mouseWas[button];
-        public static bool anyKey => held.Count > 0 || mouse.Any(m => m);
-        public static bool anyKeyDown => held.Except(was).Any() || mouseDownQueued.Any(m => m);
         public static int touchCount => touchList.Count;
-        public static Touch[] touches => touchList.ToArray();
         public static Touch GetTouch(int index) => touchList[index];
-        public static float GetAxis(string axisName) => 0f;
     }
 
     public enum ScreenOrientation { Unknown, Portrait, PortraitUpsideDown, LandscapeLeft, LandscapeRight, AutoRotation, Landscape = LandscapeLeft }
@@ -107,13 +90,8 @@ namespace UnityEngine
     {
         public static int width { get; set; } = 1080;
         public static int height { get; set; } = 1920;
-        public static float dpi { get; set; } = 420;
         public static ScreenOrientation orientation { get; set; } = ScreenOrientation.Portrait;
-        public static Rect safeArea => new Rect(0, 0, width, height);
-        public static int sleepTimeout { get; set; }
-        public static bool fullScreen { get; set; } = true;
     }
-    public static class SleepTimeout { public const int NeverSleep = -1; public const int SystemSetting = -2; }
 
     public enum RuntimePlatform { OSXEditor = 0, OSXPlayer = 1, WindowsPlayer = 2, WindowsEditor = 7, IPhonePlayer = 8, Android = 11, LinuxPlayer = 13, LinuxEditor = 16 }
     public enum SystemLanguage
@@ -130,7 +108,6 @@ namespace UnityEngine
         public static RuntimePlatform platform { get; set; } = RuntimePlatform.LinuxPlayer;
         public static bool isEditor => false;
         public static bool isPlaying => true;
-        public static bool isMobilePlatform => platform == RuntimePlatform.Android || platform == RuntimePlatform.IPhonePlayer;
         public static SystemLanguage systemLanguage { get; set; } = SystemLanguage.English;
         static string dataPath;
         /// <summary>From the setting UNITY_PERSISTENT_DATA_PATH, else a folder under the temp folder.</summary>
@@ -140,24 +117,16 @@ namespace UnityEngine
                 ?? Path.Combine(Path.GetTempPath(), "axolotl-player");
             set => dataPath = value;
         }
-        public static string version => "1.0";
         public static string identifier => "com.example.axolotl";
-        public static string productName => "Axolotl";
-        public static int targetFrameRate { get; set; } = 60;
-        public static bool runInBackground { get; set; }
-        public static NetworkReachability internetReachability { get; set; } = NetworkReachability.ReachableViaLocalAreaNetwork;
         /// <summary>Every URL the game opened, in order.</summary>
         public static readonly List<string> OpenedUrls = new List<string>();
         public static void OpenURL(string url) { OpenedUrls.Add(url); Debug.Log("OpenURL " + url); }
         public static void Quit() => UnityStandIn.Engine.Quit();
     }
-    public enum NetworkReachability { NotReachable, ReachableViaCarrierDataNetwork, ReachableViaLocalAreaNetwork }
 
     public static class SystemInfo
     {
         public static string deviceUniqueIdentifier { get; set; } = "standin-device-0001";
-        public static string deviceModel => "StandIn";
-        public static string operatingSystem => "Linux";
     }
 
     public static class PlayerPrefs
@@ -183,7 +152,6 @@ namespace UnityEngine
 
         public static bool HasKey(string key) => Values.ContainsKey(key);
         public static void DeleteKey(string key) => Values.Remove(key);
-        public static void DeleteAll() => Values.Clear();
         public static void SetInt(string key, int value) => Values[key] = "i" + value.ToString(inv);
         public static void SetFloat(string key, float value) => Values[key] = "f" + value.ToString("R", inv);
         public static void SetString(string key, string value) => Values[key] = "s" + value;
@@ -218,16 +186,13 @@ namespace UnityEngine
         }
         public static void Log(object message) => Write("", message);
         public static void Log(object message, Object context) => Write("", message);
-        public static void LogFormat(string format, params object[] args) => Write("", string.Format(format, args));
         public static void LogWarning(object message) => Write("Warning: ", message);
         public static void LogWarning(object message, Object context) => Write("Warning: ", message);
         public static void LogError(object message) => Write("Error: ", message);
         public static void LogError(object message, Object context) => Write("Error: ", message);
-        public static void LogErrorFormat(string format, params object[] args) => Write("Error: ", string.Format(format, args));
         public static void LogException(Exception exception) => Write("Exception: ", exception);
         public static void DrawLine(Vector3 start, Vector3 end, Color color = default, float duration = 0f) { }
         public static void DrawRay(Vector3 start, Vector3 dir, Color color = default, float duration = 0f) { }
         public static void Assert(bool condition) { if (!condition) LogError("Assertion failed"); }
-        public static bool isDebugBuild => true;
     }
 }

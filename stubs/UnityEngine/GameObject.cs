@@ -30,7 +30,6 @@ namespace UnityEngine
         public Scene Scene => scene;
         public bool activeSelf => active;
         public bool activeInHierarchy => !destroyed && active && (transform.parent == null || transform.parent.gameObject.activeInHierarchy);
-        public bool isStatic { get; set; }
 
         public void SetActive(bool value)
         {
@@ -74,7 +73,6 @@ namespace UnityEngine
         public Component GetComponent(Type type) => components.FirstOrDefault(c => Match(c, type));
         public Component GetComponent(string type) => components.FirstOrDefault(c => c.GetType().Name == type);
         public T[] GetComponents<T>() => components.Where(c => Match(c, typeof(T))).Cast<T>().ToArray();
-        public bool TryGetComponent<T>(out T component) { component = GetComponent<T>(); return component != null; }
 
         internal IEnumerable<GameObject> Hierarchy(bool includeInactive)
         {
@@ -127,9 +125,6 @@ namespace UnityEngine
             }
             return Engine.AllObjects().FirstOrDefault(g => g.name == name && g.activeInHierarchy);
         }
-        public static GameObject FindWithTag(string tag) => FindGameObjectWithTag(tag);
-        public static GameObject FindGameObjectWithTag(string tag) => Engine.AllObjects().FirstOrDefault(g => g.tag == tag && g.activeInHierarchy);
-        public static GameObject[] FindGameObjectsWithTag(string tag) => Engine.AllObjects().Where(g => g.tag == tag && g.activeInHierarchy).ToArray();
     }
 
     [AttributeUsage(AttributeTargets.Class, AllowMultiple = true)]

@@ -1,4 +1,4 @@
-// Stand-in for the Unity engine's JsonUtility: reads and writes an object's public and
+// Stand-in for the Unity engine's JsonUtility: reads an object's public and
 // [SerializeField] fields (numbers, bools, strings, enums as numbers, arrays, List<T> and nested
 // [Serializable] classes and structs); properties, statics and [NonSerialized] fields are left out.
 using System;
@@ -59,38 +59,6 @@ namespace UnityEngine
                 foreach (var f in Fields(t))
                     if (e.TryGetProperty(f.Name, out var v)) f.SetValue(obj, Read(v, f.FieldType));
             return obj;
-        }
-
-        public static string ToJson(object obj) => ToJson(obj, false);
-        public static string ToJson(object obj, bool prettyPrint)
-        {
-            if (obj == null) return "";
-            var ms = new MemoryStream();
-            using (var w = new Utf8JsonWriter(ms, new JsonWriterOptions { Indented = prettyPrint, Encoder = System.Text.Encodings.Web.JavaScriptEncoder.UnsafeRelaxedJsonEscaping }))
-                Write(w, obj, obj.GetType());
-            return Encoding.UTF8.GetString(ms.ToArray());
-        }
-
-        static void Write(Utf8JsonWriter w, object v, Type t)
-        {
-            if (t == typeof(string)) w.WriteStringValue((string)v ?? "");
-            else if (t == typeof(bool)) w.WriteBooleanValue((bool)v);
-            else if (t == typeof(float)) w.WriteNumberValue((float)v);
-            else if (t == typeof(double)) w.WriteNumberValue((double)v);
-            else if (t.IsEnum || t.IsPrimitive) w.WriteNumberValue(Convert.ToInt64(v));
-            else if (t.IsArray || IsList(t))
-            {
-                w.WriteStartArray();
-                if (v != null) foreach (var i in (IEnumerable)v) Write(w, i, ItemType(t));
-                w.WriteEndArray();
-            }
-            else
-            {
-                v ??= Activator.CreateInstance(t, true);
-                w.WriteStartObject();
-                foreach (var f in Fields(t)) { w.WritePropertyName(f.Name); Write(w, f.GetValue(v), f.FieldType); }
-                w.WriteEndObject();
-            }
         }
     }
 }

@@ -21,7 +21,6 @@ namespace UnityEngine
         public virtual string name { get => _name; set => _name = value ?? ""; }
         public HideFlags hideFlags { get; set; }
 
-        public int GetInstanceID() => id;
         public override int GetHashCode() => id;
         public override bool Equals(object other) => other is Object o ? this == o : other == null && destroyed;
         public override string ToString() => name + " (" + GetType().Name + ")";
@@ -41,8 +40,6 @@ namespace UnityEngine
             if (IsNull(obj)) return;
             Engine.ScheduleDestroy(obj, t);
         }
-        public static void DestroyImmediate(Object obj) => Engine.DestroyNow(obj);
-        public static void DestroyImmediate(Object obj, bool allowDestroyingAssets) => Engine.DestroyNow(obj);
         public static void DontDestroyOnLoad(Object target)
         {
             var go = target as GameObject ?? (target as Component)?.gameObject;
@@ -119,7 +116,6 @@ namespace UnityEngine
     {
         internal bool awoken, onEnabled, started;
         internal readonly List<Coroutine> coroutines = new List<Coroutine>();
-        public bool useGUILayout { get; set; } = true;
 
         public Coroutine StartCoroutine(IEnumerator routine) => Coroutines.Start(this, routine, null);
         public Coroutine StartCoroutine(string methodName) => StartCoroutine(methodName, null);
@@ -135,12 +131,10 @@ namespace UnityEngine
         public void StopAllCoroutines() => Coroutines.Stop(this, c => true);
 
         public void Invoke(string methodName, float time) => Engine.AddInvoke(this, methodName, time, -1);
-        public void InvokeRepeating(string methodName, float time, float repeatRate) => Engine.AddInvoke(this, methodName, time, repeatRate);
         public void CancelInvoke() => Engine.CancelInvoke(this, null);
         public void CancelInvoke(string methodName) => Engine.CancelInvoke(this, methodName);
         public bool IsInvoking(string methodName) => Engine.IsInvoking(this, methodName);
 
-        public static void print(object message) => Debug.Log(message);
     }
 
     public class ScriptableObject : Object

@@ -50,19 +50,16 @@ namespace UnityEngine
             readonly ParticleSystem ps;
             internal EmissionModule(ParticleSystem ps) { this.ps = ps; }
             public bool enabled { get => ps.emissionEnabled; set => ps.emissionEnabled = value; }
-            public float rateOverTime { get => ps.rate; set => ps.rate = value; }
         }
         public struct TriggerModule
         {
             readonly ParticleSystem ps;
             internal TriggerModule(ParticleSystem ps) { this.ps = ps; }
-            public int maxColliderCount => ps.triggerColliders.Count;
             public void SetCollider(int index, Component collider)
             {
                 while (ps.triggerColliders.Count <= index) ps.triggerColliders.Add(null);
                 ps.triggerColliders[index] = collider;
             }
-            public Component GetCollider(int index) => index < ps.triggerColliders.Count ? ps.triggerColliders[index] : null;
         }
 
         float duration = 5f, startLifetime = 5f, startSpeed = 5f, gravityModifier, rate = 10f, playTime, toEmit;
@@ -73,11 +70,9 @@ namespace UnityEngine
         readonly List<int> entered = new List<int>();
 
         public MainModule main => new MainModule(this);
-        public EmissionModule emission => new EmissionModule(this);
         public TriggerModule trigger => new TriggerModule(this);
         public bool isPlaying => playing && !paused;
         public bool isPaused => paused;
-        public int particleCount => particles.Count;
 
         IEnumerable<ParticleSystem> Family(bool withChildren) => withChildren ? GetComponentsInChildren<ParticleSystem>(true) : new[] { this };
         public void Play(bool withChildren = true)
@@ -100,8 +95,6 @@ namespace UnityEngine
                 particles.Add(new Particle { position = transform.position, velocity = transform.forward * startSpeed, remainingLifetime = startLifetime, startLifetime = startLifetime });
         }
 
-        public int GetParticles(Particle[] into) { int n = Math.Min(into.Length, particles.Count); particles.CopyTo(0, into, 0, n); return n; }
-        public void SetParticles(Particle[] from, int size) { particles.Clear(); particles.AddRange(from.Take(size)); }
         public int GetTriggerParticles(ParticleSystemTriggerEventType type, List<Particle> into)
         {
             into.Clear();

@@ -73,7 +73,6 @@ namespace UnityEngine
     public static class Physics2D
     {
         public const int DefaultRaycastLayers = ~(1 << 2);
-        public const int AllLayers = ~0;
         internal static IEnumerable<Collider2D> Colliders() => Engine.AllObjects().Where(g => g.activeInHierarchy)
             .SelectMany(g => g.GetComponents<Collider2D>()).Where(c => c.enabled);
         /// <summary>The first active collider on a layer of the mask whose shape holds the point.</summary>

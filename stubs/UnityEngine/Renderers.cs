@@ -7,9 +7,6 @@ namespace UnityEngine
         Material shared;
         int instanceFor;
         public bool enabled { get; set; } = true;
-        public int sortingOrder { get; set; }
-        public string sortingLayerName { get; set; } = "Default";
-        public Material sharedMaterial { get => shared; set { shared = value; instanceFor = 0; } }
         /// <summary>This renderer's own copy of the shared material, made on first use.</summary>
         public Material material
         {
@@ -30,8 +27,6 @@ namespace UnityEngine
     {
         public Sprite sprite { get; set; }
         public Color color { get; set; } = Color.white;
-        public bool flipX { get; set; }
-        public bool flipY { get; set; }
         Vector2? sizeSet;
         public Vector2 size { get => sizeSet ?? (sprite != null ? (Vector2)sprite.bounds.size : Vector2.zero); set => sizeSet = value; }
         public override Bounds bounds => new Bounds(transform.position, Vector3.Scale(size, transform.lossyScale));
@@ -40,7 +35,6 @@ namespace UnityEngine
     public class TrailRenderer : Renderer
     {
         public float time { get; set; } = 5f;
-        public bool emitting { get; set; } = true;
         public void Clear() { }
     }
 }

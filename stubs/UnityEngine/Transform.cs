@@ -27,7 +27,6 @@ namespace UnityEngine
         public Vector3 localPosition { get => localPos; set => localPos = value; }
         public Quaternion localRotation { get => localRot; set => localRot = value; }
         public Vector3 localScale { get => localScl; set => localScl = value; }
-        public Vector3 localEulerAngles { get => localRot.eulerAngles; set => localRot = Quaternion.Euler(value); }
 
         public Vector3 position
         {
@@ -54,7 +53,6 @@ namespace UnityEngine
             return new Vector3(s.x == 0 ? 0 : local.x / s.x, s.y == 0 ? 0 : local.y / s.y, s.z == 0 ? 0 : local.z / s.z);
         }
         public Vector3 TransformDirection(Vector3 d) => rotation * d;
-        public Vector3 InverseTransformDirection(Vector3 d) => Quaternion.Inverse(rotation) * d;
 
         public Transform parent { get => parentT; set => SetParent(value, true); }
         public void SetParent(Transform p) => SetParent(p, true);
@@ -75,22 +73,15 @@ namespace UnityEngine
             if (wasActive != gameObject.activeInHierarchy && !Engine.Building(gameObject))
                 Engine.HierarchyActiveChanged(gameObject, !wasActive);
         }
-        public void SetPositionAndRotation(Vector3 p, Quaternion r) { position = p; rotation = r; }
 
         public Transform root => parentT == null ? this : parentT.root;
-        public int childCount => children.Count;
-        public Transform GetChild(int index) => children[index];
-        public int GetSiblingIndex() => parentT == null ? 0 : parentT.children.IndexOf(this);
         public void SetSiblingIndex(int index)
         {
             if (parentT == null) return;
             parentT.children.Remove(this);
             parentT.children.Insert(Mathf.Clamp(index, 0, parentT.children.Count), this);
         }
-        public void SetAsFirstSibling() => SetSiblingIndex(0);
-        public void SetAsLastSibling() => SetSiblingIndex(int.MaxValue);
         public bool IsChildOf(Transform p) { for (var t = this; t != null; t = t.parentT) if (t == p) return true; return false; }
-        public void DetachChildren() { foreach (var c in children.ToArray()) c.SetParent(null); }
 
         public Transform Find(string n)
         {
@@ -104,7 +95,6 @@ namespace UnityEngine
                 }
             return null;
         }
-        public Transform FindChild(string n) => Find(n);
 
         public void Translate(Vector3 t) => Translate(t, Space.Self);
         public void Translate(float x, float y, float z) => Translate(new Vector3(x, y, z), Space.Self);
@@ -123,18 +113,6 @@ namespace UnityEngine
             var q = Quaternion.AngleAxis(angle, axis);
             if (relativeTo == Space.Self) localRot = localRot * q; else rotation = q * rotation;
         }
-        public void RotateAround(Vector3 point, Vector3 axis, float angle)
-        {
-            var q = Quaternion.AngleAxis(angle, axis);
-            position = point + q * (position - point);
-            rotation = q * rotation;
-        }
-        public void LookAt(Transform target) => LookAt(target.position);
-        public void LookAt(Vector3 worldPosition)
-        {
-            var d = worldPosition - position;
-            if (d != Vector3.zero) rotation = Quaternion.LookRotation(d);
-        }
 
         public IEnumerator GetEnumerator() => children.ToArray().GetEnumerator();
     }
@@ -142,24 +120,7 @@ namespace UnityEngine
     public class RectTransform : Transform
     {
         public Vector2 sizeDelta { get; set; } = new Vector2(100, 100);
-        public Vector2 anchoredPosition { get => localPosition; set => localPosition = new Vector3(value.x, value.y, localPosition.z); }
-        public Vector3 anchoredPosition3D { get => localPosition; set => localPosition = value; }
-        public Vector2 anchorMin { get; set; } = new Vector2(0.5f, 0.5f);
-        public Vector2 anchorMax { get; set; } = new Vector2(0.5f, 0.5f);
         public Vector2 pivot { get; set; } = new Vector2(0.5f, 0.5f);
-        public Vector2 offsetMin { get; set; }
-        public Vector2 offsetMax { get; set; }
         public Rect rect => new Rect(-pivot.x * sizeDelta.x, -pivot.y * sizeDelta.y, sizeDelta.x, sizeDelta.y);
-        public void SetSizeWithCurrentAnchors(Axis axis, float size)
-            => sizeDelta = axis == Axis.Horizontal ? new Vector2(size, sizeDelta.y) : new Vector2(sizeDelta.x, size);
-        public void GetWorldCorners(Vector3[] corners)
-        {
-            var r = rect;
-            corners[0] = TransformPoint(new Vector3(r.xMin, r.yMin));
-            corners[1] = TransformPoint(new Vector3(r.xMin, r.yMax));
-            corners[2] = TransformPoint(new Vector3(r.xMax, r.yMax));
-            corners[3] = TransformPoint(new Vector3(r.xMax, r.yMin));
-        }
-        public enum Axis { Horizontal, Vertical }
     }
 }

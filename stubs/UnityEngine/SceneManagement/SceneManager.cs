@@ -17,8 +17,6 @@ namespace UnityEngine.SceneManagement
         public string name => Data?.Name;
         public int buildIndex => Data?.Index ?? -1;
         public bool isLoaded => Data != null && Data.IsLoaded;
-        public bool IsValid() => Data != null;
-        public int rootCount => GetRootGameObjects().Length;
         public GameObject[] GetRootGameObjects()
         {
             var h = handle;
@@ -60,7 +58,6 @@ namespace UnityEngine.SceneManagement
         internal static Loaded Find(int handle) => handle == -1 ? dontDestroy : loaded.FirstOrDefault(l => l.Handle == handle);
 
         public static int sceneCount => loaded.Count;
-        public static int sceneCountInBuildSettings => builds.Count;
         public static Scene GetActiveScene() => active;
         public static bool SetActiveScene(Scene scene)
         {
@@ -71,7 +68,6 @@ namespace UnityEngine.SceneManagement
         }
         public static Scene GetSceneAt(int index) => index >= 0 && index < loaded.Count ? new Scene(loaded[index].Handle) : default;
         public static Scene GetSceneByName(string name) => new Scene(loaded.FirstOrDefault(l => l.Name == name)?.Handle ?? 0);
-        public static Scene GetSceneByBuildIndex(int index) => new Scene(loaded.FirstOrDefault(l => l.Index == index)?.Handle ?? 0);
 
         static Build BuildOf(int index) => builds.FirstOrDefault(b => b.Index == index);
         static Build BuildOf(string name) => builds.FirstOrDefault(b => b.Name == name || b.Name.EndsWith("/" + name));
