@@ -171,6 +171,7 @@ namespace Play
                 var swap = hab.BGParent.gameObject.AddComponent<HabitatSpriteSwap>();
                 swap.render = hab.BGParent.gameObject.AddComponent<SpriteRenderer>();
                 swap.a = Art("HabitatBG" + h + "a"); swap.b = Art("HabitatBG" + h + "b");
+                swap.gameObject.AddComponent<Animator>().OnEnter(0, "SwapA", 2).OnEnter(1, "SwapB", 2);
                 var levels = Many(n + 1, i => Obj("Level" + i, hab.BGParent, false));
                 hab.LevelPairs = Many(n + 1, l => new HabitatLevelList { pairs = Many(n + 1, i => new HabitatLevelPairs { LevelObjects = new[] { levels[i] } }) });
                 hab.axolots = Many(n, i =>

@@ -142,7 +142,7 @@ namespace Play
             {
                 var b = Add<Bubble>(i < 5 ? "Bubble" + i : "Bomb", pop.transform);
                 b.gameObject.AddComponent<SpriteRenderer>();
-                b.gameObject.AddComponent<Animator>();
+                b.gameObject.AddComponent<Animator>().OnTrigger("Pop", 0, "ChangePopSprite").OnTrigger("Pop", 0.5f, "ResetPositionAndColor");
                 b.gameObject.AddComponent<CircleCollider2D>().isTrigger = true;
                 b.isBomb = i == 5;
                 b.bubbles = Many(3, j => Art("Bubble" + j));

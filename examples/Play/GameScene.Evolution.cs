@@ -14,10 +14,11 @@ namespace Play
             var evo = pet.GetComponent<ExperienceBehaviour>();
             var path = cm.snakePath;
 
-            // The BFD screen: an animation event fades the main UI (Hid), a tap closes it.
+            // The BFD screen: its intro's event fades the main UI (Hid) once the new age shows; a tap
+            // plays its exit, whose event brings the UI back and closes the screen (Show).
             var hid = evo.BFD.AddComponent<HidCanvas>();
             hid.canvas = canvas.GetComponent<CanvasGroup>();
-            evo.BFD.AddComponent<Animator>();
+            evo.BFD.AddComponent<Animator>().OnEnter(2.5f, "Hid").OnTrigger("Exit", 0.5f, "Show");
             evo.BFD.AddComponent<Image>();
             evo.BFD.AddComponent<Button>().onClick.AddListener(hid.FinishBFD);
             evo.axolotlPrefabs[0].transform.parent.gameObject.AddComponent<ActivateEvolutionAnimation>();
@@ -60,8 +61,10 @@ namespace Play
 
             var gacha = Add<GashaponManager>("EggGacha", canvas.transform, false);
             release.eggGacha = gacha.gameObject;
-            gacha.gashaAnim = gacha.gameObject.AddComponent<Animator>();
             gacha.retryTimes = 3;
+            // The retry clip counts each egg it shuffles (AddToCount); Keep's exit clip ends by closing.
+            gacha.gashaAnim = gacha.gameObject.AddComponent<Animator>().OnTrigger("Exit", 0.5f, "DeactivateGasha");
+            for (int i = 1; i <= gacha.retryTimes; i++) gacha.gashaAnim.OnTrigger("Retry", 0.5f * i, "AddToCount");
             gacha.retryCost = 50;
             gacha.egg = Add<Image>("Egg", gacha.transform);
             gacha.eggsShuffling = Many(9, i => Add<Image>("ShuffledEgg" + i, gacha.transform));
