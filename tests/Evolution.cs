@@ -27,15 +27,13 @@ public class Evolution
         Assert.True(Evo.axolotlPrefabs[1].activeSelf);
         Assert.True(CanvasManager.instance.loveButton.interactable);
 
-        // The BFD screen's animation fades the UI out; a tap then closes it.
+        // The BFD screen's intro fades the UI out; a tap then plays its exit, which brings the UI
+        // back and closes the screen.
         var hid = Evo.BFD.GetComponent<HidCanvas>();
-        hid.Hid();
-        Game.Seconds(3.2f);
+        Game.Seconds(3.5f);
         Assert.Equal(0, hid.canvas.alpha, 3);
         Game.Click(Evo.BFD);
-        Assert.Contains("Exit", Evo.BFD.GetComponent<Animator>().Triggered);
-        hid.Show();
-        Game.Seconds(1.5f);
+        Game.Seconds(2);
         Assert.Equal(1, hid.canvas.alpha, 3);
         Assert.False(Evo.BFD.activeSelf);
     }
@@ -74,7 +72,8 @@ public class Evolution
         Assert.True(Evo.releaseObj.activeSelf);
         Game.Click(GameObject.Find("ReleaseButton"));
         Game.Seconds(3.5f);
-        var path = CanvasManager.instance.snakePath;
+        var cm = CanvasManager.instance;
+        var path = cm.snakePath;
         Assert.Equal(1, SerpentPath.GetTotalPath());
         Assert.Equal((int)eAxolType.Pink, PlayerPrefs.GetInt("SERPENTPATH_COLORA_0"));
         Assert.Equal(100, Inventory.GetCoinCount());
@@ -86,7 +85,13 @@ public class Evolution
 
         Game.Click(path.exitButton);
         Assert.False(Evo.releaseObj.activeSelf);
-        Assert.True(Game.Find<GashaponManager>().gameObject.activeInHierarchy);
+        var gacha = Game.Find<GashaponManager>();
+        Assert.False(cm.mainUI.activeSelf || cm.LowerButtons.activeSelf);
+        Game.Click(gacha.button);
+        Game.Click(gacha.transform.Find("Keep"));
+        Game.Seconds(0.6f);
+        Assert.False(gacha.gameObject.activeSelf);
+        Assert.True(cm.LowerButtons.activeSelf && cm.bookButton.activeSelf && cm.mainUI.activeSelf);
     }
 
     [Theory]
@@ -125,8 +130,9 @@ public class Evolution
         Game.Click(retry);
         Assert.Equal(10, Inventory.GetCoinCount());
         Assert.Equal(0, ExperienceBehaviour.experienceValue);
-        Assert.Contains("Retry", gacha.gashaAnim.Triggered);
-        for (int i = 0; i < 3; i++) Messages.Send(gacha, "AddToCount");
+        Game.Seconds(1.4f);
+        Assert.Single(gacha.gashaAnim.Triggered, "Shuffle");
+        Game.Seconds(0.2f);
         Assert.Equal(2, gacha.gashaAnim.Triggered.Count(t => t == "Shuffle"));
         Assert.Equal(Skinner.instance.GetCurrentAxolotl().egg, gacha.egg.sprite);
 
@@ -135,12 +141,6 @@ public class Evolution
         Assert.Equal(10, Inventory.GetCoinCount());
         Assert.Equal(3, ExperienceBehaviour.experienceValue);
         Assert.Single(gacha.gashaAnim.Triggered, "Retry");
-
-        Game.Click(gacha.transform.Find("Keep"));
-        Assert.Contains("Exit", gacha.gashaAnim.Triggered);
-        gacha.DeactivateGasha();
-        Assert.False(gacha.gameObject.activeSelf);
-        Assert.True(cm.LowerButtons.activeSelf && cm.bookButton.activeSelf && cm.mainUI.activeSelf);
     }
 
     [Fact]

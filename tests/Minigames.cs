@@ -144,6 +144,15 @@ public class BubblePop
         Assert.Equal(new[] { 0.16f, 0.368f, 0.577f, 0.784f, 0f }, bubbles.Select(Pop).ToArray());
         Assert.Equal(bubbles[4].transform.position.x, PetBehaviour.instance.transform.position.x, 3);
         Assert.Equal(coins + 1, Game.CoinStickers());
+
+        // The pop's clip shows the popped sprite, then sends the bubble down to rise again.
+        var popped = bubbles[4];
+        Assert.Equal(popped.popSprite, popped.GetComponent<SpriteRenderer>().sprite);
+        Game.Seconds(0.6f);
+        var y = popped.transform.position.y;
+        Game.Frame();
+        Assert.True(popped.transform.position.y > y);
+        Assert.Contains(popped.GetComponent<SpriteRenderer>().sprite, popped.bubbles);
     }
 
     [Fact]

@@ -142,12 +142,10 @@ public class ServicesInput
         Game.Click(Game.Go("Canvas/BookMenu/UpperBookUI/HabitatBookmark"));
         var habitat = Game.Find<HabitatObject>();
         var swap = habitat.GetComponentInChildren<HabitatSpriteSwap>();
-        Messages.Send(swap, "SwapB");
-        Assert.Equal(swap.b, swap.render.sprite);
         var face = habitat.axolots[0].face;
         var faces = new HashSet<string>();
-        for (int i = 0; i < 3; i++) { Game.Seconds(0.75f); faces.Add(face.sprite.name); }
-        Assert.Equal(new[] { "Face0", "Face1" }, faces.OrderBy(n => n));
+        for (int i = 0; i < 3; i++) { Game.Seconds(0.75f); faces.Add(face.sprite.name); faces.Add(swap.render.sprite.name); }
+        Assert.Equal(new[] { "Face0", "Face1", "HabitatBG0a", "HabitatBG0b" }, faces.OrderBy(n => n));
     }
 
     [Fact]
