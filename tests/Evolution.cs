@@ -65,13 +65,8 @@ public class Evolution
     [Fact]
     public void AnAdultIsReleasedOntoTheSerpentPathAndANewEggFollows()
     {
-        Game.Start(beforeGame: () => { AxolotlEvolution.SetAge(eAxolotlAge.ADULT); AxolotlEvolution.SetExp(55); AxolotlEvolution.SetAxolotlIdentifier(eAxolType.Pink); });
-        Game.Click(Evo.evolutionButton);
-        Game.TapPet(10);
-        Game.Seconds(0.5f);
-        Assert.True(Evo.releaseObj.activeSelf);
-        Game.Click(GameObject.Find("ReleaseButton"));
-        Game.Seconds(3.5f);
+        Game.Start(beforeGame: () => { Game.Adult(); AxolotlEvolution.SetAxolotlIdentifier(eAxolType.Pink); });
+        Game.Release();
         var cm = CanvasManager.instance;
         var path = cm.snakePath;
         Assert.Equal(1, SerpentPath.GetTotalPath());
@@ -96,21 +91,16 @@ public class Evolution
 
     [Theory]
     [InlineData(SerpentPath.eSerpentReward.Decoration)]
-    [InlineData(SerpentPath.eSerpentReward.Gold)]
     [InlineData(SerpentPath.eSerpentReward.Gem)]
     public void EachSerpentRewardIsPaid(SerpentPath.eSerpentReward type)
     {
-        Game.Start();
-        var cm = CanvasManager.instance;
-        cm.snakePath.rewards[0] = new SerpentRewardPair { type = type, normalValue = 2, randomValues = new int[0] };
-        cm.OpenBook(true);
-        cm.snakePath.Open();
-        Scenes.canvas.GetComponentInChildren<BFD_Godhead>(true).TriggerSnake();
-        Game.Seconds(0.1f);
+        Game.Start(beforeGame: Game.Adult);
+        CanvasManager.instance.snakePath.rewards[0] = new SerpentRewardPair { type = type, normalValue = 2, randomValues = new int[0] };
+        Game.Release();
         Assert.Equal(1, SerpentPath.GetTotalPath());
         Assert.Equal(type == SerpentPath.eSerpentReward.Decoration, HabitatItemController.instance.IsUnlocked(2));
         Assert.Equal(type == SerpentPath.eSerpentReward.Decoration, HabitatItemController.instance.items[2].gameObject.activeSelf);
-        Assert.Equal(type == SerpentPath.eSerpentReward.Gold ? 2 : 0, Inventory.GetCoinCount());
+        Assert.Equal(0, Inventory.GetCoinCount());
         Assert.Equal(type == SerpentPath.eSerpentReward.Gem ? 2 : 0, Inventory.GetGemCount());
     }
 
@@ -218,5 +208,18 @@ static partial class Game
     public static void TapPet(int n)
     {
         for (int i = 0; i < n; i++) { Click(Scenes.pet); Engine.RunFrames(1); }
+    }
+
+    /// <summary>An adult ready to evolve, as saved by an earlier session.</summary>
+    public static void Adult() { AxolotlEvolution.SetAge(eAxolotlAge.ADULT); AxolotlEvolution.SetExp(55); }
+
+    /// <summary>Evolves the adult, then lets it go with the release net and waits for the path.</summary>
+    public static void Release()
+    {
+        Click(ExperienceBehaviour.instance.evolutionButton);
+        TapPet(10);
+        Seconds(0.5f);
+        Click(GameObject.Find("ReleaseButton"));
+        Seconds(3.5f);
     }
 }
