@@ -1,8 +1,8 @@
 // Stand-in for the Unity engine's Animator, without states' motion: its parameters are kept (a
-// trigger stays set until ResetTrigger) and, for the host, the triggers set in order and the state
-// last played. The host gives it the events its clips hold; a trigger starts its clip's events and
-// enabling the animator those of the clip it enters with, and each frame after Update an enabled
-// animator sends those whose time has come to its object, as animation events.
+// trigger stays set) and, for the host, the triggers set in order. The host gives it the events
+// its clips hold; a trigger starts its clip's events and enabling the animator those of the clip
+// it enters with, and each frame after Update an enabled animator sends those whose time has come
+// to its object, as animation events.
 using System.Collections.Generic;
 using System.Linq;
 using UnityStandIn;
@@ -51,9 +51,6 @@ namespace UnityEngine
         public IReadOnlyDictionary<string, object> Parameters => Values;
         /// <summary>Host: the names of the triggers set, in order.</summary>
         public IReadOnlyList<string> Triggered { get { _ = Values; return triggered; } }
-        /// <summary>Host: the state last passed to Play.</summary>
-        public string CurrentState { get; private set; }
-        public float speed { get; set; } = 1f;
 
         /// <summary>Host: an event of the clip that the trigger starts: time seconds of game time
         /// after the trigger is set, the message goes to the animator's object (any access).</summary>
@@ -78,13 +75,11 @@ namespace UnityEngine
 
         T Get<T>(string name) => Values.TryGetValue(name, out var v) && v is T t ? t : default;
         public void SetTrigger(string name) { Values[name] = true; triggered.Add(name); Enter(name); }
-        public void ResetTrigger(string name) => Values[name] = false;
         public void SetBool(string name, bool value) => Values[name] = value;
         public bool GetBool(string name) => Get<bool>(name);
         public void SetInteger(string name, int value) => Values[name] = value;
-        public int GetInteger(string name) => Get<int>(name);
         public void SetFloat(string name, float value) => Values[name] = value;
         public float GetFloat(string name) => Get<float>(name);
-        public void Play(string stateName, int layer = -1, float normalizedTime = 0f) => CurrentState = stateName;
+        public void Play(string stateName, int layer = -1, float normalizedTime = 0f) { }
     }
 }

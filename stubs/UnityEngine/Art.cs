@@ -126,7 +126,6 @@ namespace UnityEngine
         public int depth { get; }
         public RenderTexture(int width, int height, int depth) { this.width = width; this.height = height; this.depth = depth; }
         public static RenderTexture active { get; set; }
-        public static RenderTexture GetTemporary(int width, int height, int depth = 0) => new RenderTexture(width, height, depth);
         public bool Create() => true;
         public void Release() { }
     }

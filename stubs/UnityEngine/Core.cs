@@ -191,8 +191,6 @@ namespace UnityEngine
         public static void LogError(object message) => Write("Error: ", message);
         public static void LogError(object message, Object context) => Write("Error: ", message);
         public static void LogException(Exception exception) => Write("Exception: ", exception);
-        public static void DrawLine(Vector3 start, Vector3 end, Color color = default, float duration = 0f) { }
-        public static void DrawRay(Vector3 start, Vector3 dir, Color color = default, float duration = 0f) { }
         public static void Assert(bool condition) { if (!condition) LogError("Assertion failed"); }
     }
 }

@@ -105,10 +105,6 @@ namespace UnityEngine
                 Debug.LogError("SendMessage " + methodName + " has no receiver!");
         }
         public void SendMessage(string methodName, SendMessageOptions options) => SendMessage(methodName, null, options);
-        public void BroadcastMessage(string methodName, object value = null, SendMessageOptions options = SendMessageOptions.RequireReceiver)
-        {
-            foreach (var g in Hierarchy(false).ToArray()) g.SendMessage(methodName, value, SendMessageOptions.DontRequireReceiver);
-        }
 
         public static GameObject Find(string name)
         {

@@ -34,23 +34,6 @@ namespace UnityEngine
             internal bool inside;
         }
 
-        public struct MainModule
-        {
-            readonly ParticleSystem ps;
-            internal MainModule(ParticleSystem ps) { this.ps = ps; }
-            public float duration { get => ps.duration; set => ps.duration = value; }
-            public bool loop { get => ps.loop; set => ps.loop = value; }
-            public float startLifetime { get => ps.startLifetime; set => ps.startLifetime = value; }
-            public float startSpeed { get => ps.startSpeed; set => ps.startSpeed = value; }
-            public float gravityModifier { get => ps.gravityModifier; set => ps.gravityModifier = value; }
-            public int maxParticles { get => ps.maxParticles; set => ps.maxParticles = value; }
-        }
-        public struct EmissionModule
-        {
-            readonly ParticleSystem ps;
-            internal EmissionModule(ParticleSystem ps) { this.ps = ps; }
-            public bool enabled { get => ps.emissionEnabled; set => ps.emissionEnabled = value; }
-        }
         public struct TriggerModule
         {
             readonly ParticleSystem ps;
@@ -69,7 +52,6 @@ namespace UnityEngine
         List<Component> triggerColliders = new List<Component>();
         readonly List<int> entered = new List<int>();
 
-        public MainModule main => new MainModule(this);
         public TriggerModule trigger => new TriggerModule(this);
         public bool isPlaying => playing && !paused;
         public bool isPaused => paused;

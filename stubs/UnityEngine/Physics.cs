@@ -78,8 +78,6 @@ namespace UnityEngine
         /// <summary>The first active collider on a layer of the mask whose shape holds the point.</summary>
         public static Collider2D OverlapPoint(Vector2 point, int layerMask = DefaultRaycastLayers)
             => Colliders().FirstOrDefault(c => (layerMask & 1 << c.gameObject.layer) != 0 && c.OverlapPoint(point));
-        public static Collider2D[] OverlapPointAll(Vector2 point, int layerMask = DefaultRaycastLayers)
-            => Colliders().Where(c => (layerMask & 1 << c.gameObject.layer) != 0 && c.OverlapPoint(point)).ToArray();
     }
 
     public enum ForceMode { Force = 0, Acceleration = 5, Impulse = 1, VelocityChange = 2 }

@@ -74,11 +74,6 @@ namespace UnityEngine
         public static float Distance(Vector3 a, Vector3 b) => (a - b).magnitude;
         public static float Dot(Vector3 a, Vector3 b) => a.x * b.x + a.y * b.y + a.z * b.z;
         public static Vector3 Cross(Vector3 a, Vector3 b) => new Vector3(a.y * b.z - a.z * b.y, a.z * b.x - a.x * b.z, a.x * b.y - a.y * b.x);
-        public static float Angle(Vector3 from, Vector3 to)
-        {
-            float d = (float)Math.Sqrt(from.sqrMagnitude * to.sqrMagnitude);
-            return d < 1e-15f ? 0 : (float)Math.Acos(Mathf.Clamp(Dot(from, to) / d, -1, 1)) * Mathf.Rad2Deg;
-        }
         public static Vector3 Lerp(Vector3 a, Vector3 b, float t) { t = Mathf.Clamp01(t); return a + (b - a) * t; }
         public static Vector3 MoveTowards(Vector3 current, Vector3 target, float maxDelta)
         {
@@ -170,15 +165,6 @@ namespace UnityEngine
             var m = (float)Math.Sqrt(Dot(r, r));
             return new Quaternion(r.x / m, r.y / m, r.z / m, r.w / m);
         }
-        public static Quaternion FromToRotation(Vector3 from, Vector3 to)
-        {
-            var axis = Vector3.Cross(from, to);
-            var angle = Vector3.Angle(from, to);
-            if (axis.sqrMagnitude < 1e-10f) axis = Math.Abs(from.x) < 0.9f ? Vector3.Cross(from, Vector3.right) : Vector3.Cross(from, Vector3.up);
-            return angle == 0 ? identity : AngleAxis(angle, axis);
-        }
-        public static Quaternion LookRotation(Vector3 forward) => FromToRotation(Vector3.forward, forward);
-        public static Quaternion LookRotation(Vector3 forward, Vector3 up) => LookRotation(forward);
         public static bool operator ==(Quaternion a, Quaternion b) => Dot(a, b) > 0.999999f;
         public static bool operator !=(Quaternion a, Quaternion b) => !(a == b);
         public override bool Equals(object o) => o is Quaternion q && this == q;

@@ -43,8 +43,6 @@ namespace UnityEngine.SceneManagement
         static Scene active, buildingScene;
 
         public static event Action<Scene, LoadSceneMode> sceneLoaded;
-        public static event Action<Scene> sceneUnloaded;
-        public static event Action<Scene, Scene> activeSceneChanged;
 
         /// <summary>Host: adds a scene to the build.</summary>
         public static void Register(int buildIndex, string name, Action builder)
@@ -62,8 +60,7 @@ namespace UnityEngine.SceneManagement
         public static bool SetActiveScene(Scene scene)
         {
             if (!scene.isLoaded) return false;
-            var old = active; active = scene;
-            activeSceneChanged?.Invoke(old, scene);
+            active = scene;
             return true;
         }
         public static Scene GetSceneAt(int index) => index >= 0 && index < loaded.Count ? new Scene(loaded[index].Handle) : default;
@@ -132,7 +129,6 @@ namespace UnityEngine.SceneManagement
             l.IsLoaded = false;
             loaded.Remove(l);
             if (active.handle == l.Handle) active = loaded.Count > 0 ? new Scene(loaded[0].Handle) : default;
-            sceneUnloaded?.Invoke(new Scene(l.Handle));
         }
 
         public static AsyncOperation UnloadSceneAsync(int index) => UnloadAsync(loaded.FirstOrDefault(l => l.Index == index));
@@ -156,7 +152,7 @@ namespace UnityEngine.SceneManagement
         internal static void Reset()
         {
             loaded.Clear(); pending.Clear(); active = default;
-            sceneLoaded = null; sceneUnloaded = null; activeSceneChanged = null;
+            sceneLoaded = null;
         }
     }
 }
