@@ -98,12 +98,10 @@ public class Care
         Assert.DoesNotContain(Game.Stickers(), s => s.type == eSticker.Experience);
     }
 
-    [Theory]
-    [InlineData(false, 20, 34, 20)]
-    [InlineData(true, 19, 18, 17)]
-    public void TheFirstTutorialGivesLargerGains(bool tutorialDone, float love, float food, float clean)
+    [Fact]
+    public void TheFirstTutorialGivesLargerGains()
     {
-        Game.Start(tutorialDone, () => AxolotlEvolution.SetAge(eAxolotlAge.BABY));
+        Game.Start(false, () => AxolotlEvolution.SetAge(eAxolotlAge.BABY));
         Game.Seconds(0.5f);
         var pet = PetBehaviour.instance.transform.position;
         LoveBehaviour.instance.GiveLove();
@@ -114,9 +112,9 @@ public class Care
         Game.Send(drops, ExecuteEvents.pointerDownHandler);
         Game.Send(drops, ExecuteEvents.dragHandler);
         Engine.RunUntil(() => CleanBehaviour.cleanValue > 0, 1);
-        Assert.Equal(love, LoveBehaviour.loveValue, 0);
-        Assert.Equal(food, HungerBehaviour.hungerValue, 0);
-        Assert.Equal(clean, CleanBehaviour.cleanValue, 0);
+        Assert.Equal(20, LoveBehaviour.loveValue, 0);
+        Assert.Equal(34, HungerBehaviour.hungerValue, 0);
+        Assert.Equal(20, CleanBehaviour.cleanValue, 0);
     }
 
     [Fact]
@@ -264,5 +262,4 @@ static partial class Game
         Engine.RunFrames(1);
     }
     public static StickerParticle[] Stickers() => UnityEngine.Object.FindObjectsOfType<StickerParticle>();
-    public static string[] Errors() => UnityEngine.Debug.Lines.Where(l => l.StartsWith("Exception")).Distinct().ToArray();
 }

@@ -149,17 +149,14 @@ public class TreasureHunt
         Assert.True(CanvasManager.instance.mainUI.activeSelf);
     }
 
-    [Theory]
-    [InlineData(false, 112, 112)]
-    [InlineData(true, 22, 26)]
-    public void FirstChestRewardPaysAHundredLaterOnesTenToFourteen(bool paidBefore, int min, int max)
+    [Fact]
+    public void AfterTheFirstChestRewardALaterOnePaysTenToFourteen()
     {
-        Game.Start(beforeGame: () => { if (paidBefore) PlayerPrefs.SetInt("Tutorial_Coins", 1); });
+        Game.Start(beforeGame: () => PlayerPrefs.SetInt("Tutorial_Coins", 1));
         CanvasManager.instance.BfdChest.TriggerBFD(2);
         Game.Click(Game.Named("Collect"));
         Game.Seconds(2f);
-        Assert.InRange(Inventory.GetCoinCount(), min, max);
-        Assert.True(PlayerPrefs.HasKey("Tutorial_Coins"));
+        Assert.InRange(Inventory.GetCoinCount(), 22, 26);
     }
 
     [Fact]

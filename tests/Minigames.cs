@@ -73,15 +73,6 @@ public class BallCatch
         return dx < -0.01f ? 0 : dx > 0.01f ? 2 : 1;
     }
 
-    static void TapScreen(float x)
-    {
-        Input.mousePosition = new Vector3(x, 900);
-        Input.SetMouseButton(0, true);
-        Engine.Frame();
-        Input.SetMouseButton(0, false);
-        Engine.Frame();
-    }
-
     [Fact]
     public void TapsMoveTheCatcherAndFiveCatchesFillTheBarThenPayACoin()
     {
@@ -96,7 +87,7 @@ public class BallCatch
         {
             var next = game.items.Where(b => b.gameObject.activeSelf && b.transform.position.y > -5 && b.transform.position.y < game.shootingPivot.position.y - 0.5f)
                 .OrderBy(b => b.transform.position.y).FirstOrDefault();
-            if (next != null && Lane(game, next) != BallMinigame.lineID) TapScreen(Lane(game, next) < BallMinigame.lineID ? 100 : 1000);
+            if (next != null && Lane(game, next) != BallMinigame.lineID) Game.Tap(Lane(game, next) < BallMinigame.lineID ? 100 : 1000);
             if (fill.fillAmount != last) fills.Add(last = fill.fillAmount);
             return Game.CoinStickers() > coins;
         }, 15));
@@ -111,7 +102,7 @@ public class BallCatch
         var game = Game.Find<BallMinigame>();
         game.minItemTime = game.maxItemTime = 0.55f; // a ball every few frames
         Game.Seconds(1.05f);
-        TapScreen(100);
+        Game.Tap(100);
         Assert.Equal(0, BallMinigame.lineID);
         Engine.RunFrames(15);
         var lanes = new System.Collections.Generic.HashSet<int>();
@@ -283,9 +274,10 @@ public class Snake
 
         var coin = Game.Find<Coin>();
         Assert.True(Engine.RunUntil(() => coin.transform.position.x > -20, 5.1f));
+        int coins = Inventory.GetCoinCount(); // the coin may have met the player by chance before
         coin.transform.position = p.position;
         Engine.RunFrames(2);
-        Assert.Equal(5, Inventory.GetCoinCount());
+        Assert.Equal(coins + 5, Inventory.GetCoinCount());
         Assert.True(coin.transform.position.x < -100);
 
         Assert.True(Engine.RunUntil(() => spawner.hazardsOn.Count > 0, 5.1f));

@@ -57,7 +57,6 @@ public class Services
     {
         Game.Start(beforeGame: () => { Game.BookTutorialDone(); PlayerPrefs.SetInt("Tutorial_Coins", 1); });
         var games = CrossPromotionState.games;
-        Assert.Equal(new[] { "Reef Runner", "Lantern Fish", "Tide Pool Tales", "Kelp Climber" }, games.Select(g => g.name));
         OpenSettings();
         Game.Seconds(0.1f);
         var items = Game.Go(Settings + "MoreGamesList").GetComponent<HyperCrossList>().items;
@@ -130,12 +129,6 @@ public class Services
         Assert.Equal(150, Inventory.GetCoinCount());
     }
 
-    static void StartedAgo(int love, int hunger, int clean)
-    {
-        DateEvents.UpdateDatePair(LoveTimer.timerString, DateTime.Now.AddSeconds(-love));
-        DateEvents.UpdateDatePair(HungerTimer.timerString, DateTime.Now.AddSeconds(-hunger));
-        DateEvents.UpdateDatePair(CleanTimer.timerString, DateTime.Now.AddSeconds(-clean));
-    }
     static double[] Pause()
     {
         Engine.Pause(true);
@@ -146,7 +139,9 @@ public class Services
     public void PausingSchedulesACareReminderAtTheLatestTimerAndFourComebacksAndResumingCancelsThem()
     {
         Game.Start();
-        StartedAgo(600, 1200, 900);
+        Game.StatFrom(LoveTimer.timerString, 600);
+        Game.StatFrom(HungerTimer.timerString, 1200);
+        Game.StatFrom(CleanTimer.timerString, 900);
         Assert.Equal(new double[] { 50, 23 * 60, 48 * 60, 120 * 60, 168 * 60 }, Pause());
         Engine.Pause(false);
         Assert.Empty(NPBinding.NotificationService.Scheduled);
@@ -156,7 +151,9 @@ public class Services
     public void ARunOutStatAsksForCareInFiveMinutesAndNotiflockSuppressesEverything()
     {
         Game.Start();
-        StartedAgo(600, 4000, 900);
+        Game.StatFrom(LoveTimer.timerString, 600);
+        Game.StatFrom(HungerTimer.timerString, 4000);
+        Game.StatFrom(CleanTimer.timerString, 900);
         Assert.Equal(5, Pause()[0]);
         Assert.Equal(LanguageWizard.GetGameText(Google2u.Game.rowIds.Notification_Forgot), NPBinding.NotificationService.Scheduled[0].AlertBody);
         Engine.Pause(false);

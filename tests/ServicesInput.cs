@@ -9,12 +9,6 @@ using Xunit;
 
 public class ServicesInput
 {
-    static void Pointer<T>(GameObject go, float x, ExecuteEvents.EventFunction<T> f) where T : IEventSystemHandler
-    {
-        Input.mousePosition = new Vector3(x, 960);
-        ExecuteEvents.Execute(go, new PointerEventData(null), f);
-    }
-
     [Fact]
     public void TheCameraDragsFlingsAndFollowsWithinItsLimitsAndInputRaisesEventsByScreenHalf()
     {
@@ -23,19 +17,19 @@ public class ServicesInput
         var cam = drag.mCamera.transform;
         Assert.InRange(Game.Go("World/ScreenshotCamera").transform.position.x, -1f, 1f);
         PetBehaviour.instance.StopMoving();
-        Pointer(drag.gameObject, 540, ExecuteEvents.pointerDownHandler);
-        Pointer(drag.gameObject, 520, ExecuteEvents.dragHandler);
+        Input.mousePosition = new Vector3(540, 960); Game.Send(drag, ExecuteEvents.pointerDownHandler);
+        Input.mousePosition = new Vector3(520, 960); Game.Send(drag, ExecuteEvents.dragHandler);
         float dragged = cam.position.x;
         Assert.Equal(20 * 2 * 16 / 1920f, dragged, 3);
-        Pointer(drag.gameObject, 520, ExecuteEvents.pointerUpHandler);
+        Input.mousePosition = new Vector3(520, 960); Game.Send(drag, ExecuteEvents.pointerUpHandler);
         Game.Seconds(0.5f);
         Assert.True(cam.position.x > dragged + 0.1f);
         Assert.Equal(0, cam.position.y, 3);
-        Pointer(drag.gameObject, 540, ExecuteEvents.pointerDownHandler);
-        Pointer(drag.gameObject, 0, ExecuteEvents.dragHandler);
+        Input.mousePosition = new Vector3(540, 960); Game.Send(drag, ExecuteEvents.pointerDownHandler);
+        Input.mousePosition = new Vector3(0, 960); Game.Send(drag, ExecuteEvents.dragHandler);
         Assert.Equal(drag.clampCameraPos.x, cam.position.x, 3);
         CameraDrag.Locked = true;
-        Pointer(drag.gameObject, 1000, ExecuteEvents.dragHandler);
+        Input.mousePosition = new Vector3(1000, 960); Game.Send(drag, ExecuteEvents.dragHandler);
         Assert.Equal(drag.clampCameraPos.x, cam.position.x, 3);
         CameraDrag.Locked = false;
         PetBehaviour.instance.transform.position = new Vector3(-8, 0, 0);

@@ -8,15 +8,6 @@ using Xunit;
 public class Tutorials
 {
     static bool Played(string step) => Analytics.Events.Any(e => e.Key == step);
-    static Vector3 OnScreen(Vector3 world) { var v = Camera.main.WorldToViewportPoint(world); return new Vector3(v.x * Screen.width, v.y * Screen.height); }
-    static void Drag(GameObject go, Vector3 to)
-    {
-        ExecuteEvents.Execute(go, new PointerEventData(null), ExecuteEvents.beginDragHandler);
-        Input.mousePosition = OnScreen(to);
-        ExecuteEvents.Execute(go, new PointerEventData(null), ExecuteEvents.dragHandler);
-        ExecuteEvents.Execute(go, new PointerEventData(null), ExecuteEvents.endDragHandler);
-        Game.Frame();
-    }
 
     [Fact]
     public void TheFirstTutorialLeadsThroughPettingFeedingCleaningAndHatchingToItsEnd()
@@ -31,8 +22,7 @@ public class Tutorials
 
         var pet = PetBehaviour.instance.transform;
         Game.Click(cm.loveButton);
-        Input.mousePosition = OnScreen(pet.position);
-        Input.SetMouseButton(0, true);
+        Game.Point(pet.position, true);
         Assert.True(Engine.RunUntil(() => Played("FEED_TUTORIAL"), 8));
         Input.SetMouseButton(0, false);
         Assert.Equal(100f, LoveBehaviour.loveValue);
@@ -41,7 +31,7 @@ public class Tutorials
         Game.Click(cm.foodButton);
         Assert.True(first.foodHand.activeInHierarchy);
         Assert.False(HungerBehaviour.instance.foods[0].activeSelf);
-        for (int i = 0; i < 3; i++) Drag(first.foodHand, pet.position);
+        for (int i = 0; i < 3; i++) Game.Drag(first.foodHand, pet.position);
         Assert.True(Played("FEED_WAIT_FILL") && Played("BAR_TUTORIAL") && first.signalArrow.activeSelf);
         Assert.False(cm.foodMenu.activeSelf || first.foodHand.activeSelf);
         Game.Continue(); Game.Continue();

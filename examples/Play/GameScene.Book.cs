@@ -44,8 +44,6 @@ namespace Play
             var book = cm.bookMenu.transform;
             cm.habitatUI = Obj("HabitatUI", book, false);
             cm.hats = Obj("Hats", book, false);
-            cm.shop ??= Obj("Shop", book, false);
-            cm.Shop = cm.shop;
             cm.axolog = Obj("Axolog", book, false);
             cm.axologIndex = Obj("AxologIndex", cm.axolog.transform);
             cm.axologPage = Obj("AxologPage", cm.axolog.transform, false);
@@ -307,9 +305,9 @@ namespace Play
             share.goToHide = new GameObject[0];
             share.goToShow = new[] { frame };
             share.canvasToHide = new CanvasGroup[0];
-            foreach (var g in Engine.AllObjects().ToArray())
-                foreach (var bfd in g.GetComponents<MonoBehaviour>().Where(c => c is BFD_Chest || c is BFDNewSticker || c is HidCanvas))
-                    Btn("Share", bfd.transform, () => Messages.Send(bfd, "ShareScreen"));
+            foreach (var bfd in canvas.GetComponentsInChildren<BFD_Chest>(true)) Btn("Share", bfd.transform, bfd.ShareScreen);
+            foreach (var bfd in canvas.GetComponentsInChildren<BFDNewSticker>(true)) Btn("Share", bfd.transform, bfd.ShareScreen);
+            foreach (var bfd in canvas.GetComponentsInChildren<HidCanvas>(true)) Btn("Share", bfd.transform, bfd.ShareScreen);
 
             var stats = managers.transform.Find("Stats");
             var debug = Add<RestartTimers>("RestartTimers", managers.transform);

@@ -50,14 +50,14 @@ namespace Play
                 type.mainColor = (eColor)i;
                 type.colorMaterial = new Material((Shader)null);
                 foreach (var part in new[] { "egg", "emoji", "emojiBack", "head", "body", "limbs", "tail", "mainGills" })
-                    typeof(AxolotlType).GetField(part).SetValue(type, Art(type.name + "_" + part));
+                    Set(type, part, Art(type.name + "_" + part));
                 return type;
             });
             skinner.eggs = Many(colours, i => Art("Egg" + i));
             skinner.eggEmoji = Many(colours, i => Art("EggEmoji" + i));
             AxolMaterialPair Pair() => new AxolMaterialPair { main = new Material((Shader)null), gillId = new[] { 0 }, patternId = new[] { 0 } };
-            typeof(Skinner).GetField("babyPairs", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance).SetValue(skinner, Many(colours, i => Pair()));
-            typeof(Skinner).GetField("childPairs", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance).SetValue(skinner, Many(colours, i => Pair()));
+            Set(skinner, "babyPairs", Many(colours, i => Pair()));
+            Set(skinner, "childPairs", Many(colours, i => Pair()));
             skinner.adultPairs = Many(colours, i => new AxolAdultType { materials = new[] { Pair() } });
             skinner.adultPattern = Many(2, i => new AxolPattern { bodyParts = Many(3, j => Art("Pattern" + i + "_" + j)) });
             skinner.adultGills = Many(2, i => new AxolGills { gillID = i, gillsSprites = Art("Gills" + i), gillsMaterials = new Material((Shader)null) });
@@ -171,9 +171,7 @@ namespace Play
         static ScaleTweener Tweener(GameObject go)
         {
             var tween = go.AddComponent<ScaleTweener>();
-            var flags = System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance;
-            typeof(CurveTweener).GetField("mCurve", flags).SetValue(typeof(ScaleTweener).GetField("tweener", flags).GetValue(tween),
-                new AnimationCurve(new Keyframe { time = 0 }, new Keyframe { time = 0.1f, value = 0.2f }, new Keyframe { time = 0.2f }));
+            Set(Get<CurveTweener>(tween, "tweener"), "mCurve", new AnimationCurve(new Keyframe { time = 0 }, new Keyframe { time = 0.1f, value = 0.2f }, new Keyframe { time = 0.2f }));
             tween.OriginalScale = Vector3.one;
             return tween;
         }

@@ -80,8 +80,8 @@ namespace Play
             items.toHide = new[] { hunt.treasureCove };
 
             var bfd = Add<BFD_Chest>("BfdChest", canvas.transform, false);
-            typeof(BFD_Chest).GetField("itemImage", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance).SetValue(bfd, Add<Image>("Item", bfd.transform));
-            typeof(BFD_Chest).GetField("itemDescription", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance).SetValue(bfd, Label("Description", bfd.transform));
+            Set(bfd, "itemImage", Add<Image>("Item", bfd.transform));
+            Set(bfd, "itemDescription", Label("Description", bfd.transform));
             bfd.itemsWorldManagerRef = items;
             Btn("Collect", bfd.transform, bfd.GiveReward);
             Btn("Exit", bfd.transform, bfd.ExitBFD);
