@@ -64,6 +64,12 @@ public class ChestSlot: MonoBehaviour {
 		DrawChest ();
 	}
 
+	private void OnDestroy() {
+		ChestController.OnSlotEmptied -= ChestController_OnSlotEmptied;
+		ChestController.OnSlotFilled -= ChestController_OnSlotFilled;
+		ChestController.OnSlotUnlocked -= ChestController_OnSlotEmptied;
+	}
+
 	private void ChestController_OnSlotEmptied (int incID) {
 		if ( id == incID ) {
 			DrawChest ();

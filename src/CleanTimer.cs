@@ -39,6 +39,11 @@ public class CleanTimer : MonoBehaviour {
 		SubstractCleanOnReturn(DateTime.Now);
 		CheckStatus();
     }
+
+    void OnDestroy()
+    {
+        SongOfTime.OnResume -= SubstractCleanOnReturn;
+    }
         
     void CheckStatus()
     {

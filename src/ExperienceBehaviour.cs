@@ -94,6 +94,11 @@ public class ExperienceBehaviour : MonoBehaviour
         UpdateCurrentSticker();
         UpdateEvoColor(StickerController.instance.GetStickerByColor(AxolotlID));
 	}
+    void OnDestroy()
+    {
+        AxolotlEvolution.ExpChange -= CheckEvolution;
+        PetInput.TapInput -= TapEvolveBaby;
+    }
     public void CheckAxolotlExperience()
     {
         CheckEvolution(0);

@@ -43,6 +43,11 @@ public class HungerTimer : MonoBehaviour {
         CheckStatus();
     }
 
+    void OnDestroy()
+    {
+        SongOfTime.OnResume -= SubstractHungerOnReturn;
+    }
+
     void CheckStatus()
     {
         StartHungerLoop();

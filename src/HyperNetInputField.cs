@@ -31,6 +31,12 @@ public class HyperNetInputField : MonoBehaviour
         NetState.FailedPromoEvent += OnRewardFailed;
     }
 
+    void OnDestroy()
+    {
+        NetState.SuccesfullPromoEvent -= OnRewardSuccess;
+        NetState.FailedPromoEvent -= OnRewardFailed;
+    }
+
     void OnEnable()
     {
         // Clears the previous reply each time the field is shown.

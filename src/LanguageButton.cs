@@ -21,9 +21,12 @@ public class LanguageButton : MonoBehaviour
 
         button.onClick.AddListener(OnTap);
 
-        // Subscribed in Start and never removed, so it stays on the static event after this object
-        // is destroyed.
         LanguageWizard.LanguageChanged += DrawLanguage;
+    }
+
+    void OnDestroy()
+    {
+        LanguageWizard.LanguageChanged -= DrawLanguage;
     }
 
     void OnEnable()

@@ -36,6 +36,11 @@ public class LoveTimer : MonoBehaviour
 		SubstractLoveOnReturn(UnbiasedTime.Instance.Now());
 		CheckStatus();
     }
+
+    void OnDestroy()
+    {
+        SongOfTime.OnResume -= SubstractLoveOnReturn;
+    }
         
     void CheckStatus()
     {

@@ -17,6 +17,11 @@ public class SleepTimer : MonoBehaviour {
         CheckStatus();
     }
 
+    void OnDestroy()
+    {
+        SongOfTime.OnResume -= SubstractOnReturn;
+    }
+
     void CheckStatus()
     {
         StartSleepLoop();

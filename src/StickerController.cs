@@ -51,6 +51,12 @@ public class StickerController : MonoBehaviour
 		StickerParticle.OnTap += OnParticleTapped;
 	}
 
+	private void OnDestroy()
+	{
+		StickerParticle.OnStepFinished -= OnParticleFinished;
+		StickerParticle.OnTap -= OnParticleTapped;
+	}
+
 	//RETRIEVES THE STICKER SPRITE
 	public Sprite GetSprite(eSticker StickerType)
 	{

@@ -42,6 +42,11 @@ public class StickerParticle : MonoBehaviour
 		ExperienceBehaviour.OnAvatarMode += OnAxolotlEvolution;
 	}
 
+	private void OnDestroy()
+	{
+		ExperienceBehaviour.OnAvatarMode -= OnAxolotlEvolution;
+	}
+
 	/// <summary>
 	/// On evolution an active sticker returns itself to the pool and hides.
 	/// </summary>

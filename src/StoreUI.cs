@@ -11,6 +11,11 @@ public class StoreUI : MonoBehaviour
         ZenmeNoManager.successCall += PurchaseCompleted;
     }
 
+    private void OnDestroy()
+    {
+        ZenmeNoManager.successCall -= PurchaseCompleted;
+    }
+
     public void TransformGemsToCoins(Transform caller)
     {
         if (Inventory.PurchaseWithGems(1))
