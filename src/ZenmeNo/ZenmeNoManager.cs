@@ -300,8 +300,8 @@ namespace ZenmeNo
                 successCall(args.purchasedProduct);
             }
 
-            if (IAPLoading != null)
-                IAPLoading.SetActive(false);
+            if (instance.IAPLoading != null)
+                instance.IAPLoading.SetActive(false);
 
             return PurchaseProcessingResult.Complete;
         }
@@ -330,8 +330,8 @@ namespace ZenmeNo
             }
 
             Debug.Log(string.Format("ZenmeNo OnPurchaseFailed: FAIL. Product: '{0}', PurchaseFailureReason: {1}", product.definition.storeSpecificId, failureReason));
-            if (IAPLoading != null)
-                IAPLoading.SetActive(false);
+            if (instance.IAPLoading != null)
+                instance.IAPLoading.SetActive(false);
         }
     }
 
