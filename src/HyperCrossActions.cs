@@ -16,12 +16,9 @@ public class HyperCrossActions : MonoBehaviour
 
     void Awake()
     {
-        // The first instance becomes the static one; later copies are still kept alive and may
-        // also start a download.
-        if (instance == null)
-        {
-            instance = this;
-        }
+        // The newest instance becomes the static one, so its banners are the loaded scene's; older
+        // copies are still kept alive, and each copy may also start a download.
+        instance = this;
         // games is null when there is no list yet or it is over a day old, so downloading runs at
         // most about once a day.
         if (CrossPromotionState.games == null && downloadOnEnable)
