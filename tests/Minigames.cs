@@ -239,6 +239,50 @@ public class Snake
     }
 
     [Fact]
+    public void AfterBackTheNewSceneAloneAnswersEggTapsStickersTheStorePromoCodesLanguagesBannersAndResume()
+    {
+        Game.Start(beforeGame: () => { Game.BookTutorialDone(); SleepBehaviour.sleepValue = 50; });
+        Services.OpenSettings();
+        Game.Click(Game.Go(Services.Settings + "MoreGames"));
+        CanvasManager.instance.CloseBook(false);
+        RensaVia.CrossPromotion.CrossPromotionState.lastUpdated = System.DateTime.Now.AddDays(-2); // the games list is downloaded again
+        Debug.Lines.Clear();
+        Game.Click(Game.Named("SnakeBubble"));
+        Engine.RunFrames(2);
+        Game.Click(Game.Named("Back"));
+        Engine.RunFrames(2);
+
+        Game.TapPet(1);
+        Assert.Equal(0.5f, ExperienceBehaviour.experienceValue);
+        Inventory.SpawnCoinSticker();
+        Game.Seconds(8);
+        Assert.Equal(1, Inventory.GetCoinCount());
+
+        CanvasManager.instance.OpenShop();
+        Game.Click(Game.Named("Pearltle"));
+        Engine.RunFrames(2);
+        Game.Click(Game.Named("Product1"));
+        Engine.RunFrames(2);
+        Assert.False(Game.Named("IAPLoading").activeSelf);
+
+        Services.OpenSettings();
+        Assert.Equal("Party pack: 1000 coins and 10 pearls!", Services.Redeem(" Pond Party").text);
+        Game.Click(Game.Go(Services.Settings + "Languages/Russian"));
+        Assert.Equal(Color.white, Game.Go(Services.Settings + "Languages/Russian").GetComponent<UnityEngine.UI.Image>().color);
+        Game.Click(Game.Go(Services.Settings + "MoreGames"));
+        Game.Seconds(0.1f);
+        var banners = Game.Go(Services.Settings + "CrossPromoBanners").GetComponent<HyperCrossPromo>().banners;
+        Assert.Equal(RensaVia.CrossPromotion.CrossPromotionState.games[0].iOSLink, banners[0].GetComponent<GoToWeb>().webpage);
+
+        float sleep = SleepBehaviour.sleepValue;
+        Engine.Pause(true);
+        Game.Seconds(1);
+        Engine.Pause(false);
+        Assert.Equal(sleep - 0.1f, SleepBehaviour.sleepValue, 3);
+        Assert.DoesNotContain(Debug.Lines, l => l.StartsWith("Error") || l.StartsWith("Exception"));
+    }
+
+    [Fact]
     public void SnakeSteersCollectsIsHurtByHazardsAndCoinsPay()
     {
         var player = Open();

@@ -11,15 +11,15 @@ using Xunit;
 
 public class Services
 {
-    const string Settings = "Canvas/BookMenu/Settings/";
-    static void OpenSettings()
+    internal const string Settings = "Canvas/BookMenu/Settings/";
+    internal static void OpenSettings()
     {
         Game.Click(Game.Go("Canvas/MainUI/LowerButtons/BookButton/RealBookButton"));
         Game.Click(Game.Go("Canvas/BookMenu/UpperBookUI/SettingsBookmark"));
         Game.Frame();
     }
 
-    static TMPro.TMP_InputField Redeem(string code)
+    internal static TMPro.TMP_InputField Redeem(string code)
     {
         var field = Game.Go(Settings + "PromoCode").GetComponent<TMPro.TMP_InputField>();
         field.text = code;
