@@ -1,8 +1,10 @@
 using System.Linq;
 using Play;
+using RensaVia.CrossPromotion;
 using UnityEngine;
 using UnityEngine.EventSystems;
 using UnityEngine.SceneManagement;
+using UnityEngine.UI;
 using UnityStandIn;
 using Xunit;
 
@@ -245,7 +247,7 @@ public class Snake
         Services.OpenSettings();
         Game.Click(Game.Go(Services.Settings + "MoreGames"));
         CanvasManager.instance.CloseBook(false);
-        RensaVia.CrossPromotion.CrossPromotionState.lastUpdated = System.DateTime.Now.AddDays(-2); // the games list is downloaded again
+        CrossPromotionState.lastUpdated = System.DateTime.Now.AddDays(-2); // the games list is downloaded again
         Debug.Lines.Clear();
         Game.Click(Game.Named("SnakeBubble"));
         Engine.RunFrames(2);
@@ -268,11 +270,11 @@ public class Snake
         Services.OpenSettings();
         Assert.Equal("Party pack: 1000 coins and 10 pearls!", Services.Redeem(" Pond Party").text);
         Game.Click(Game.Go(Services.Settings + "Languages/Russian"));
-        Assert.Equal(Color.white, Game.Go(Services.Settings + "Languages/Russian").GetComponent<UnityEngine.UI.Image>().color);
+        Assert.Equal(Color.white, Game.Go(Services.Settings + "Languages/Russian").GetComponent<Image>().color);
         Game.Click(Game.Go(Services.Settings + "MoreGames"));
         Game.Seconds(0.1f);
         var banners = Game.Go(Services.Settings + "CrossPromoBanners").GetComponent<HyperCrossPromo>().banners;
-        Assert.Equal(RensaVia.CrossPromotion.CrossPromotionState.games[0].iOSLink, banners[0].GetComponent<GoToWeb>().webpage);
+        Assert.Equal(CrossPromotionState.games[0].iOSLink, banners[0].GetComponent<GoToWeb>().webpage);
 
         float sleep = SleepBehaviour.sleepValue;
         Engine.Pause(true);
