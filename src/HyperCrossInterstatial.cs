@@ -115,6 +115,8 @@ public class HyperCrossInterstatial : MonoBehaviour
                         g = games[0];
                         while (g == games[0])
                         {
+                            // random between the other games that can be shown
+                            g = gamesNotCross[Random.Range(0, gamesNotCross.Count)];
                             ittCount++;
                             if (ittCount > 10)
                             {

@@ -96,6 +96,20 @@ public class Services
     }
 
     [Fact]
+    public void AnInterstitialWhoseOnlyPriorityGameIsThisGameShowsAnotherOne()
+    {
+        const string json = "{\"games\":[{\"cross_promotion\":2,\"name\":\"Axolotl\"},{\"cross_promotion\":1,\"name\":\"Tide Pool Tales\"}]}";
+        Game.Start(beforeGame: () =>
+        {
+            PlayerPrefs.SetString(CrossPromotionState.LAST_UPDATED_KEY, DateTime.Now.ToString(CrossPromotionState.DATE_FORMAT, CultureInfo.InvariantCulture));
+            PlayerPrefs.SetString(CrossPromotionState.JSON_STRING_KEY, json);
+            UnityEngine.Random.InitState(1);
+        });
+        Game.Seconds(1.1f);
+        Assert.Equal("Tide Pool Tales", Game.Find<HyperCrossInterstatial>().game.name);
+    }
+
+    [Fact]
     public void AListOverADayOldIsDownloadedAgainAndAFailedDownloadKeepsNothingNew()
     {
         var stale = DateTime.Now.AddDays(-2).ToString(CrossPromotionState.DATE_FORMAT, CultureInfo.InvariantCulture);
