@@ -61,7 +61,15 @@ public class HyperAds : MonoBehaviour
 
     public void ButtonReward(int argument)
     {
-        ShowRewardedVideo((e_TypeOfReward)argument);
+        ShowRewardedVideo((e_TypeOfReward)argument, GiveReward);
+    }
+
+    void GiveReward()
+    {
+        if (reward == e_TypeOfReward.give50Coins)
+        {
+            Inventory.AddCoins(50);
+        }
     }
 
     public void ShowRewardedVideo(e_TypeOfReward rwrd = e_TypeOfReward.none, System.Action VideoEndCallback = null)

@@ -133,6 +133,9 @@ public class Money
         Assert.Equal(100, Inventory.GetCoinCount());
         Assert.False(adButton.activeSelf);
         Assert.InRange((DateEvents.GetDate("NEXTREWARDEDAD") - DateTime.Now).TotalMinutes, 59, 60);
+        HyperAds.instance.ButtonReward((int)e_TypeOfReward.give50Coins);
+        Game.Seconds(1.5f);
+        Assert.Equal(150, Inventory.GetCoinCount());
 
         ChestController.SetChest(0, eChestTypes.Normal, 7, DateTime.Now.AddMinutes(3));
         Game.Slot(0).AdGroup.SetActive(true);
