@@ -35,10 +35,10 @@ public class GemDogManager : MonoBehaviour
     {
         get
         {
-            // Only Hours and Minutes are shown, so a gap of a day or more drops the days part, and
-            // a past trigger gives negative numbers.
+            // Whole hours (days counted in) and minutes are shown; a past trigger gives negative
+            // numbers.
             TimeSpan remaining = TriggerTime - UnbiasedTime.Instance.Now();
-            return remaining.Hours + "h " + remaining.Minutes + "m";
+            return (int)remaining.TotalHours + "h " + remaining.Minutes + "m";
         }
     }
 
