@@ -16,8 +16,12 @@ public class HyperCrossActions : MonoBehaviour
 
     void Awake()
     {
-        // The newest instance becomes the static one, so its banners are the loaded scene's; older
-        // copies are still kept alive, and each copy may also start a download.
+        // The newest instance becomes the static one, so its banners are the loaded scene's; an
+        // older copy is destroyed, so one persists.
+        if (instance != null)
+        {
+            Destroy(instance.gameObject);
+        }
         instance = this;
         // games is null when there is no list yet or it is over a day old, so downloading runs at
         // most about once a day.

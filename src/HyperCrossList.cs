@@ -14,6 +14,11 @@ public class HyperCrossList : MonoBehaviour
         CrossPromotionState.SuccessGamesEvent += HandleGames;
     }
 
+    void OnDestroy()
+    {
+        CrossPromotionState.SuccessGamesEvent -= HandleGames;
+    }
+
     void OnEnable()
     {
         HandleGames(CrossPromotionState.games);
