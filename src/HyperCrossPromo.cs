@@ -113,6 +113,11 @@ public class HyperCrossPromo : MonoBehaviour
         Texture2D texture = new Texture2D(1, 1);
         WWW www = new WWW(url);
         yield return www;
+        // A failed download leaves the image hidden.
+        if (!string.IsNullOrEmpty(www.error))
+        {
+            yield break;
+        }
         www.LoadImageIntoTexture(texture);
         Sprite sprite = Sprite.Create(texture, new Rect(0, 0, texture.width, texture.height), new Vector2(0.5f, 0.5f));
         image.sprite = sprite;
