@@ -36,8 +36,10 @@ public class GemDogSpecialDeals : MonoBehaviour
 
     public void TryPurchaseDeal(StoreProduct IapButton)
     {
-        // Handlers are added per purchase and both are removed on success or failure, so repeated
-        // taps without a result stack duplicate handlers.
+        // Handlers are added per purchase, once however often it is tapped, and both are removed on
+        // success or failure.
+        ZenmeNoManager.successCall -= SpecialDealSuccess;
+        ZenmeNoManager.failCall -= SpecialDealFailed;
         ZenmeNoManager.successCall += SpecialDealSuccess;
         ZenmeNoManager.failCall += SpecialDealFailed;
 
