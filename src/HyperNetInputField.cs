@@ -58,7 +58,7 @@ public class HyperNetInputField : MonoBehaviour
         {
             // The server type is upper-cased before comparing, so "coins" matches, and any other
             // value, such as "gems" or an unknown string, is added as gems.
-            if (reward.bundles[i].reward_type.ToUpper() == eRewardType.COINS.ToString())
+            if (reward.bundles[i].reward_type.ToUpperInvariant() == eRewardType.COINS.ToString())
             {
                 Inventory.AddCoins(reward.bundles[i].quantity);
             }
