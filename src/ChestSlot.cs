@@ -123,11 +123,13 @@ public class ChestSlot: MonoBehaviour {
         ChestRenderer.sprite = ChestSprite;
 
         PopUp.SetActive ( true );
-        // Roughly half the time the pop-up groups are left as they already are.
+        // Roughly half the time the pop-up offers an ad, else the coins.
         int rand = UnityEngine.Random.Range(0, 100);
         if (rand < 50)
         {
-            
+            AdGroup.SetActive(true);
+            GoldGroup.SetActive(false);
+            ReadyGroup.SetActive(false);
         }
         else
         {

@@ -35,6 +35,15 @@ public class Chests
         Assert.True(CanvasManager.instance.BfdChest.gameObject.activeSelf);
         Assert.True(ItemController.isItemUnlocked(item, 0));
         Assert.Equal(eChestSlotState.Empty, slot.state);
+
+        // A chest that turns ready while shown, opened, then the next one brews with the ad offered.
+        ChestController.SetChest(0, eChestTypes.Normal, item, DateTime.Now.AddSeconds(0.2));
+        Assert.True(Engine.RunUntil(() => slot.ReadyGroup.activeSelf, 60));
+        Game.Click(slot);
+        UnityEngine.Random.InitState(1);
+        ChestController.SetChest(0, eChestTypes.Normal, item, DateTime.Now.AddMinutes(1));
+        Assert.True(slot.AdGroup.activeSelf);
+        Assert.False(slot.ReadyGroup.activeSelf);
     }
 
     [Fact]
