@@ -244,6 +244,7 @@ public class MemoryDanceGame : MonoBehaviour
 
     private void OnDisable()
     {
+        inpManagerRef.fourDirections -= CheckInputDirection;
         EndGame();
     }
 }

@@ -196,7 +196,7 @@ public class MemoryDance
     }
 
     [Fact]
-    public void SwipesDuringPlaybackDoNotCountAndAWrongSwipeFillsNothing()
+    public void SwipesDuringPlaybackOrAfterExitDoNotCountAndAWrongSwipeFillsNothing()
     {
         Game.Start();
         Game.Click(Game.Named("DanceBubble"));
@@ -211,6 +211,14 @@ public class MemoryDance
         Assert.Equal(0.16f, dance.fill.fillAmount);
         Swipe(dance.currentRound[2]);
         Assert.Equal(0.368f, dance.fill.fillAmount);
+
+        Game.Click(dance.transform.Find("Exit"));
+        Swipe(dance.currentRound[3]);
+        Assert.Equal(0.368f, dance.fill.fillAmount);
+        Game.Click(Game.Named("DanceBubble"));
+        Game.Seconds(10f);
+        Swipe(dance.currentRound[0]);
+        Assert.Equal(0.577f, dance.fill.fillAmount);
     }
 }
 
