@@ -14,7 +14,7 @@ public class AxolotlSkinPrefs
     private static string currentGillDataName = "GILL_CURRENT";
     public static string unlockedGillDataName = "GILL_UNLOCKED_";
 
-    public static List<int> patternId;
+    public static List<int> patternId = new List<int>();
 
     public static void SetRandomPatternID()
     {
