@@ -108,8 +108,9 @@ public class SerpentPath : MonoBehaviour
             bfdTitle.text = "NEW DECORATION!";
             background.sprite = backgroundSrpites[0];
             backRawImage.texture = backTextures[0];
-            NewItemScreen.Trigger(0, 0, HabitatItemController.instance.GetSprite(GetPathReward(lastPath).value, 0));
-            HabitatItemController.instance.Unlock(GetPathReward(lastPath).value, 0);
+            int decoration = GetPathReward(lastPath).value;
+            NewItemScreen.Trigger(0, 0, HabitatItemController.instance.GetSprite(decoration, 0));
+            HabitatItemController.instance.Unlock(decoration, 0);
         }
         else if (GetPathReward(lastPath).type == eSerpentReward.Gold)
         {

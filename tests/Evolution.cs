@@ -106,6 +106,18 @@ public class Evolution
     }
 
     [Fact]
+    public void ADecorationDrawnAtRandomIsTheOneShownAndUnlocked()
+    {
+        Game.Start(beforeGame: () => Game.Adult(eAxolType.Blue));
+        var path = CanvasManager.instance.snakePath;
+        path.rewards[0] = new SerpentRewardPair { type = SerpentPath.eSerpentReward.Decoration, randomValues = new[] { 0, 1, 2, 3 } };
+        Random.InitState(1);
+        Game.ReleaseAdult();
+        var items = HabitatItemController.instance.items;
+        Assert.Equal(items.Where(i => i.mRenderer.sprite == path.NewItemScreen.itemDisplay.sprite), items.Where(i => i.gameObject.activeSelf));
+    }
+
+    [Fact]
     public void TheEggGachaShufflesShowsTheEggAndRetriesOnlyForCoins()
     {
         Game.Start(beforeGame: () => { PlayerPrefs.SetInt("goodtears", 60); AxolotlEvolution.SetExp(3); });
