@@ -14,8 +14,7 @@ public static class LanguageWizard
     public static event LanguageEvent LanguageChanged;
 
     /// <summary>
-    /// The pack and font caches load once and are not reset in SetLanguage, so they keep the first
-    /// language's assets.
+    /// The pack and font caches load once per language; SetLanguage resets them.
     /// </summary>
     public static FontMaterialPack _MaterialPack;
     public static FontMaterialPack MaterialPack
@@ -184,6 +183,8 @@ public static class LanguageWizard
     public static void SetLanguage(SystemLanguage LanguageID)
     {
         currentLanguage = LanguageID;
+        _MaterialPack = null;
+        _CurrentFont = null;
 
         Debug.LogWarning("REMEMBER TO ADD FONTS FOR OTHER LANGUAGES!!!");
 

@@ -175,7 +175,8 @@ public class Services
         Assert.Equal(Color.gray, Game.Go(Settings + "Languages/English").GetComponent<Image>().color);
         Assert.Equal(1, redraws);
         Assert.Equal(LanguageWizard.GetGameText(Google2u.Game.rowIds.Settings_0), title.label.text);
-        Assert.Equal("FontMaterial1", title.label.fontSharedMaterial.name);
+        Assert.Equal("Bitter-Bold SDF", title.label.font.name);
+        Assert.Equal("TmProFonts/Russian/FontMaterial1", title.label.fontSharedMaterial.name);
 
         Game.Restart();
         Assert.Equal(SystemLanguage.Russian, LanguageWizard.currentLanguage);
