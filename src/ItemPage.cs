@@ -6,10 +6,10 @@ public class ItemPage : MonoBehaviour
 {
     public int PageID;
     /// <summary>
-    /// Floor of item count over slot count, used as the last valid page index; with 10 items and 4
-    /// slots it is 2, giving pages 0, 1 and 2.
+    /// Ceiling of item count over slot count, less one, used as the last valid page index; with 10
+    /// items and 4 slots it is 2, giving pages 0, 1 and 2, and with 8 items it is 1.
     /// </summary>
-    public int PageLimit { get { return Mathf.FloorToInt((float)ItemController.ItemLimits[DisplayRoom] / (float)slots.Length); } }
+    public int PageLimit { get { return Mathf.CeilToInt((float)ItemController.ItemLimits[DisplayRoom] / (float)slots.Length) - 1; } }
     private int DisplayRoom;
     public ItemSlot[] _slots;
     public ItemSlot[] slots
