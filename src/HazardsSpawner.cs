@@ -54,7 +54,8 @@ public class HazardsSpawner : MonoBehaviour {
             {
                 Hazard tmpHazard = hazardsOff.Dequeue();
                 tmpHazard.transform.position = new Vector3(hazardPosX, hazardPosY, 0f);
-                StartCoroutine(tmpHazard.AliveTimer());
+                tmpHazard.StopAllCoroutines();
+                tmpHazard.StartCoroutine(tmpHazard.AliveTimer());
                 hazardsOn.Add(tmpHazard);
             }
         }
