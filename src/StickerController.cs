@@ -170,9 +170,11 @@ public class StickerController : MonoBehaviour
 		}
 		else
 		{
-			// The sticker type is read when the effect lands; by then the pooled sticker may have
+			// Type and action are read now: by the time the effect lands the pooled sticker may have
 			// been respawned as another type.
-			ParticleManager.instance.SpawnParticle(sticker.transform.position, sticker.mRenderer.sprite, stickerTarget, () => { StickerTaped(sticker.type); if (sticker.ActionTapped != null) sticker.ActionTapped(); });
+			eSticker type = sticker.type;
+			System.Action tapped = sticker.ActionTapped;
+			ParticleManager.instance.SpawnParticle(sticker.transform.position, sticker.mRenderer.sprite, stickerTarget, () => { StickerTaped(type); if (tapped != null) tapped(); });
 		}
 
 		sticker.Disable();
