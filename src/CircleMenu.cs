@@ -140,6 +140,11 @@ public class CircleMenu : MonoBehaviour, IPointerClickHandler
         circles[index].transform.localScale = new Vector3(scale, scale, scale);
     }
 
+    void OnDestroy()
+    {
+        lastUsed.Remove(this);
+    }
+
     public void OnPointerClick(PointerEventData eventData)
     {
         OpenCircles();
