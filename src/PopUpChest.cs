@@ -22,10 +22,9 @@ public class PopUpChest : MonoBehaviour
 				OpenButton.gameObject.SetActive(true);
 			}
 		}
-		// When nothing is ready and nothing brews, Trigger keeps whatever visibility it had
-		// before.
 		if (!OpenButton.gameObject.activeInHierarchy)
 		{
+			TriggerButton.gameObject.SetActive(false);
 			for (int i = 0; i < slots.Length; i++)
 			{
 				if (slots[i].state == eChestSlotState.Brewing)
