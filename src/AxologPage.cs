@@ -10,13 +10,14 @@ public class AxologPage : MonoBehaviour
     public int PageID = 0;
     int DisplayRoom = 0;
     /// <summary>
-    /// One page per axolotl skin; the length is already an int, so the floor changes nothing.
+    /// The last page index, one page per axolotl skin; the length is already an int, so the floor
+    /// changes nothing.
     /// </summary>
     public int PageLimit
     {
         get
         {
-            return Mathf.FloorToInt(Skinner.instance.axolotls.Length);
+            return Mathf.FloorToInt(Skinner.instance.axolotls.Length) - 1;
         }
     }
 
@@ -43,9 +44,7 @@ public class AxologPage : MonoBehaviour
         {
             if (StartPosition + i < ItemController.ItemLimits[DisplayRoom])
             {
-                // The limit check uses the room passed in, but the sprite comes from
-                // ItemController.CurrentRoom.
-                slots[i].DrawItem(StartPosition + i, RoomID, ItemController.GetSprite(StartPosition + i, ItemController.CurrentRoom));                
+                slots[i].DrawItem(StartPosition + i, RoomID, ItemController.GetSprite(StartPosition + i, RoomID));                
             }
             else
             {

@@ -35,7 +35,7 @@ public class ItemPage : MonoBehaviour
             // Slots past the room's item count are hidden rather than drawn.
             if ((FirstItemID + i) < ItemController.ItemLimits[DisplayRoom])
             {
-                slots[i].DrawItem((FirstItemID + i), RoomID, ItemController.GetSprite((FirstItemID + i), ItemController.CurrentRoom));
+                slots[i].DrawItem((FirstItemID + i), RoomID, ItemController.GetSprite((FirstItemID + i), RoomID));
             }
             else
             {
