@@ -13,13 +13,15 @@ public static class DateEvents {
 
 	public static string DateToString(DateTime iDate)
 	{
-		// Written with the current culture, so StringToDate must parse with the same culture to
-		// read it back.
-		return iDate.ToString();
+		// Written in the round-trip form, so a later change of the device's culture reads it the same.
+		return iDate.ToString("o", CultureInfo.InvariantCulture);
 	}
 
 	public static DateTime StringToDate(string iDate)
 	{
+		DateTime date;
+		// Dates saved before in the current culture's form are still read with that culture.
+		if (DateTime.TryParseExact(iDate, "o", CultureInfo.InvariantCulture, DateTimeStyles.RoundtripKind, out date)) return date;
 		return DateTime.Parse(iDate, CultureInfo.CurrentCulture, DateTimeStyles.AssumeLocal);
 	}
 

@@ -1,4 +1,5 @@
 using System;
+using System.Globalization;
 using System.Linq;
 using Play;
 using UnityEngine;
@@ -13,6 +14,8 @@ public class Care
     [Fact]
     public void StatsFollowTheirStartDatesAndSurviveARestart()
     {
+        var culture = CultureInfo.CurrentCulture;
+        CultureInfo.CurrentCulture = new CultureInfo("th-TH");
         Game.Start(beforeGame: () =>
         {
             AxolotlEvolution.SetAge(eAxolotlAge.BABY);
@@ -39,12 +42,13 @@ public class Care
         CleanTimer.instance.AddValue(17);
         Assert.Equal(17, CleanBehaviour.cleanValue, 0);
 
-        Game.Restart();
+        Game.Restart(() => CultureInfo.CurrentCulture = new CultureInfo("en-GB")); // the device's region changed while away
         Game.Seconds(0.1f);
         Assert.Equal(50, LoveBehaviour.loveValue, 0);
         Assert.Equal(0, HungerBehaviour.hungerValue);
         Assert.Equal(17, CleanBehaviour.cleanValue, 0);
         Assert.InRange(SleepBehaviour.sleepValue, 47f, 49.2f);
+        CultureInfo.CurrentCulture = culture;
     }
 
     [Fact]

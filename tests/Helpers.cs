@@ -19,11 +19,12 @@ static partial class Game
         Engine.RunFrames(3);
     }
 
-    /// <summary>Quits (prefs saved to disk) and starts again from the splash.</summary>
-    public static void Restart()
+    /// <summary>Quits (prefs saved to disk) and starts again from the splash; beforeGame runs
+    /// before the game scene loads.</summary>
+    public static void Restart(Action beforeGame = null)
     {
         Engine.Quit();
-        Host.StartGame(false);
+        Host.StartGame(false, beforeGame);
         Engine.RunFrames(3);
     }
 
