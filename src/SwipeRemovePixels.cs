@@ -8,6 +8,7 @@ public class SwipeRemovePixels : MonoBehaviour {
     public Color eraseColor;
 
     Color[] colors = new Color[3];
+    Texture2D texture;
     public Transform pointer;
     public float offset;
 
@@ -20,7 +21,8 @@ public class SwipeRemovePixels : MonoBehaviour {
     // Update is called once per frame
     void Update()
     {
-        Texture2D texture = new Texture2D(128, 128);
+        Destroy(texture);
+        texture = new Texture2D(128, 128);
         this.GetComponent<SpriteRenderer>().material.mainTexture = texture;
 
         Vector3 mouseInWorld = new Vector3(Input.mousePosition.x, Input.mousePosition.y, this.transform.position.z);

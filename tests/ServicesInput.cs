@@ -164,6 +164,9 @@ public class ServicesInput
 
         var world = Camera.main.ScreenToWorldPoint(new Vector3(10, 20, 0));
         Assert.Equal(world.x * 10, tools.transform.Find("Pointer").position.x, 3);
+        var swiped = tools.transform.Find("SwipeRemovePixels").GetComponent<SpriteRenderer>().material.mainTexture;
+        Game.Frame();
+        Assert.True(swiped == null);
         var mover = tools.transform.Find("MovePointer").GetComponent<MovePointer>();
         Assert.Equal(Camera.main.ScreenToWorldPoint(new Vector3(10, mover.transform.position.y, mover.transform.position.z)).x, mover.pointer.position.x, 3);
 
