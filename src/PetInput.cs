@@ -5,7 +5,7 @@ using UnityEngine.EventSystems;
 /// Forwards pointer and drag events on this object to static events, so listeners need no reference
 /// to the object.
 /// </summary>
-public class PetInput : MonoBehaviour, IPointerClickHandler, IDragHandler, IPointerUpHandler, IPointerEnterHandler, IBeginDragHandler {
+public class PetInput : MonoBehaviour, IPointerClickHandler, IDragHandler, IPointerUpHandler, IPointerEnterHandler, IPointerExitHandler, IBeginDragHandler {
 	public delegate void AxolotlInputEvent(PointerEventData data);
 
 	/// <summary>

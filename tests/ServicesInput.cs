@@ -52,6 +52,9 @@ public class ServicesInput
         Input.mousePosition = new Vector3(700, 700); Game.Frame();
         Input.SetMouseButton(0, false); Game.Frame();
         Assert.Equal(new[] { "holdRight", "holdRight", "swipeDown" }, seen);
+        PetInput.PointerExitInput += d => seen.Add("petExit");
+        Game.Send(PetBehaviour.instance, ExecuteEvents.pointerExitHandler);
+        Assert.Contains("petExit", seen);
 
         var care = Game.Go("World/CareCircle").GetComponent<CircleMenu>();
         var play = Game.Go("World/PlayCircle").GetComponent<CircleMenu>();
