@@ -307,7 +307,7 @@ public class FirstTutorial : MonoBehaviour
     private void EndTutorial()
     {
         CameraDrag.instance.enabled = true;
-        PetBehaviour.instance.enabled = false;
+        PetBehaviour.instance.enabled = true;
         // The 100-coin reward sits next to the completion key, so it is paid once per completed
         // run.
         Inventory.AddCoins(100);

@@ -54,7 +54,7 @@ public class Tutorials
         Assert.Equal("DONE", PlayerPrefs.GetString(TutorialManager.firstTutorialKey));
         Assert.Equal(100, Inventory.GetCoinCount());
         Assert.False(TutorialManager.OnMainTutorial);
-        Assert.True(cm.mainUI.activeSelf && cm.moneysUI.activeSelf && first.activities.activeSelf && CameraDrag.instance.enabled);
+        Assert.True(cm.mainUI.activeSelf && cm.moneysUI.activeSelf && first.activities.activeSelf && CameraDrag.instance.enabled && PetBehaviour.instance.enabled);
     }
 
     [Fact]
