@@ -35,9 +35,11 @@ public class DirtyTank: MonoBehaviour {
     // Update is called once per frame
     void Update () {
 
-        // The mouse position is in screen pixels and is used directly as texture coordinates.
-        Color col = mold.GetPixel((int)Input.mousePosition.x, (int)Input.mousePosition.y);
-        mold.SetPixel((int)Input.mousePosition.x, (int)Input.mousePosition.y, new Color(col.r, col.g, col.b, 0f));
+        // The mouse's world point in the object's space, from -0.5 to 0.5 over the sprite, gives the pixel under it.
+        Vector3 local = this.transform.InverseTransformPoint(Camera.main.ScreenToWorldPoint(Input.mousePosition));
+        int x = Mathf.FloorToInt((local.x + 0.5f) * mold.width), y = Mathf.FloorToInt((local.y + 0.5f) * mold.height);
+        Color col = mold.GetPixel(x, y);
+        mold.SetPixel(x, y, new Color(col.r, col.g, col.b, 0f));
         mold.Apply();
 
     }

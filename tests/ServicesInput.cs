@@ -159,13 +159,14 @@ public class ServicesInput
         Assert.Equal("gills", changer.Find("Head/Gills L/Gill").GetComponent<SpriteRenderer>().sprite.name);
         Assert.Equal("Gills", changer.Find("Head/PatternHead").GetComponent<SpriteRenderer>().material.name);
 
+        var world = Camera.main.ScreenToWorldPoint(new Vector3(10, 20, 0));
         var tank = (Texture2D)tools.transform.Find("DirtyTank").GetComponent<SpriteRenderer>().material.mainTexture;
-        Assert.Equal(new Color(0, 1, 0, 0), tank.GetPixel(10, 20));
-        Assert.Equal(new Color(0, 1, 0, 1), tank.GetPixel(11, 20));
+        int x = Mathf.FloorToInt(world.x + 32), y = Mathf.FloorToInt(world.y + 32); // its 64 pixels span 64 units about the origin
+        Assert.Equal(new Color(0, 1, 0, 0), tank.GetPixel(x, y));
+        Assert.Equal(new Color(0, 1, 0, 1), tank.GetPixel(x + 1, y));
         var red = (Texture2D)tools.transform.Find("SetPixelTest").GetComponent<SpriteRenderer>().material.mainTexture;
         Assert.Equal(Color.red, red.GetPixel(2047, 5));
 
-        var world = Camera.main.ScreenToWorldPoint(new Vector3(10, 20, 0));
         Assert.Equal(world.x * 10, tools.transform.Find("Pointer").position.x, 3);
         var swiped = tools.transform.Find("SwipeRemovePixels").GetComponent<SpriteRenderer>().material.mainTexture;
         Game.Frame();
