@@ -27,6 +27,8 @@ public class SwipeTrail : MonoBehaviour {
             }
             texture.SetPixels(pix, i);
         }
+        // Uploads the blended levels as they are, without rebuilding the mips from level 0.
+        texture.Apply(false);
 
 
     }
