@@ -105,9 +105,8 @@ public class CleanTimer : MonoBehaviour {
 		int Clamp = Mathf.Clamp(currentSeconds - cooldownseconds, 0, totalTimeWithoutCoolDown);
 		// Percent is turned into drain seconds at 33 seconds per percent.
 		value *= totalTimeWithoutCoolDown / 100;
-		// If the remaining drain is within the grace period, the start is reset to now and the
-		// stat is full.
-		if (Clamp - value <= cooldownseconds)
+		// If no drain remains, the start is reset to now and the stat is full.
+		if (Clamp - value <= 0)
 		{
 			DateEvents.UpdateDatePair("CleanTimerStart", UnbiasedTime.Instance.Now());
 		}

@@ -141,8 +141,8 @@ public class HungerTimer : MonoBehaviour {
 		// Integer division: 3300 / 100 is 33 seconds per percent, so 18 percent gives 594 seconds.
 		value *= totalTimeWithoutCoolDown / 100;
         // Moves the start time back so the elapsed drain drops by the amount added; a result
-        // within the grace period counts as full.
-        if (Clamp - value <= cooldownseconds)
+        // of no drain left counts as full.
+        if (Clamp - value <= 0)
         {
 			DateEvents.UpdateDatePair("HungerTimeStart", UnbiasedTime.Instance.Now());
 		}

@@ -113,7 +113,7 @@ public class LoveTimer : MonoBehaviour
 		int Clamp = Mathf.Clamp(currentSeconds - cooldownseconds, 0, totalTimeWithoutCoolDown);
 		// 5 percent becomes 5 * 33 = 165 seconds removed from the drain.
 		value *= totalTimeWithoutCoolDown / 100;
-		if (Clamp - value <= cooldownseconds)
+		if (Clamp - value <= 0)
 		{
 			DateEvents.UpdateDatePair("LoveTimerStart", UnbiasedTime.Instance.Now());
 		}
