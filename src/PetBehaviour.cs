@@ -132,8 +132,7 @@ public class PetBehaviour : MonoBehaviour
     }
 
     public void CorrectPositionVertical() {
-        // Quaternion.z is not an angle in degrees, so this eases toward upright only roughly.
-        transform.rotation = Quaternion.Euler(0f, 0f, Mathf.Lerp(transform.rotation.z, 0f, Time.deltaTime));
+        transform.rotation = Quaternion.Lerp(transform.rotation, Quaternion.identity, Time.deltaTime);
     }
 
     public void StopMoving() {
