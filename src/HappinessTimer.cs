@@ -17,6 +17,11 @@ public class HappinessTimer : MonoBehaviour {
         SubstractHappyOnReturn(DateTime.Now);
         CheckStatus();
     }
+
+    void OnDestroy()
+    {
+        SongOfTime.OnResume -= SubstractHappyOnReturn;
+    }
         
     void CheckStatus()
     {
