@@ -13,7 +13,8 @@ public static class DateEvents {
 
 	public static string DateToString(DateTime iDate)
 	{
-		// Written in the round-trip form, so a later change of the device's culture reads it the same.
+		// Written in the round-trip form, so a later change of the device's culture reads it the
+		// same.
 		return iDate.ToString("o", CultureInfo.InvariantCulture);
 	}
 

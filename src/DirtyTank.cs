@@ -35,7 +35,8 @@ public class DirtyTank: MonoBehaviour {
     // Update is called once per frame
     void Update () {
 
-        // The mouse's world point in the object's space, from -0.5 to 0.5 over the sprite, gives the pixel under it.
+        // The mouse's world point in the object's space, from -0.5 to 0.5 over the sprite, gives the
+        // pixel under it.
         Vector3 local = this.transform.InverseTransformPoint(Camera.main.ScreenToWorldPoint(Input.mousePosition));
         int x = Mathf.FloorToInt((local.x + 0.5f) * mold.width), y = Mathf.FloorToInt((local.y + 0.5f) * mold.height);
         Color col = mold.GetPixel(x, y);
