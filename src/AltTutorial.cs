@@ -74,27 +74,27 @@ public class AltTutorial : MonoBehaviour
     {
         // The row index is 20 plus the step: step 0 reads row 20 (tutorial_book_1) and sprite 0,
         // and step 3 reads row 23 and sprite 3, so tutorialImages needs at least four entries.
-        tutorialText.text = Google2u.Game.Instance.Rows[20 + currentStep]._EN;
+        tutorialText.text = Google2u.Game.Instance.Rows[(int)Google2u.Game.rowIds.tutorial_book_1 + currentStep]._EN;
         iconography.sprite = tutorialImages[currentStep];
 
     }
 
     void SecondStep()
     {
-        tutorialText.text = Google2u.Game.Instance.Rows[20 + currentStep]._EN;
+        tutorialText.text = Google2u.Game.Instance.Rows[(int)Google2u.Game.rowIds.tutorial_book_1 + currentStep]._EN;
         iconography.sprite = tutorialImages[currentStep];
 
     }
 
     void ThirdStep()
     {
-        tutorialText.text = Google2u.Game.Instance.Rows[20 + currentStep]._EN;
+        tutorialText.text = Google2u.Game.Instance.Rows[(int)Google2u.Game.rowIds.tutorial_book_1 + currentStep]._EN;
         iconography.sprite = tutorialImages[currentStep];
     }
 
     void FourthStep()
     {
-        tutorialText.text = Google2u.Game.Instance.Rows[20 + currentStep]._EN;
+        tutorialText.text = Google2u.Game.Instance.Rows[(int)Google2u.Game.rowIds.tutorial_book_1 + currentStep]._EN;
         iconography.sprite = tutorialImages[currentStep];
     }
 
