@@ -16,7 +16,7 @@ public class AnimatedGameText : MonoBehaviour
 
     public TMPro.TextMeshProUGUI label;
 
-    IEnumerator AnimationNum;
+    IEnumerator revealRoutine;
     
     public bool TriggerOnEnable;
 
@@ -69,9 +69,9 @@ public class AnimatedGameText : MonoBehaviour
         label.UpdateText(TextToDraw);
       
         // Stops any running reveal so that two coroutines do not both drive maxVisibleCharacters.
-        if (AnimationNum != null)
+        if (revealRoutine != null)
         {
-            StopCoroutine(AnimationNum);
+            StopCoroutine(revealRoutine);
         }
 
         if(UserContinueCall == null)
@@ -82,20 +82,20 @@ public class AnimatedGameText : MonoBehaviour
         {
             Arrow.SetActive(true);
         }
-        AnimationNum = TextAnimation();
+        revealRoutine = TextAnimation();
 
-        StartCoroutine(AnimationNum);
+        StartCoroutine(revealRoutine);
     }
     void Update()
     {
         
         // A click during the reveal only completes the text; continuing needs another click at
         // least 0.5 s after the text finished.
-        if (Input.GetMouseButtonDown(0) && AnimationNum != null)
+        if (Input.GetMouseButtonDown(0) && revealRoutine != null)
         {
             label.UpdateText(TextToDraw);
 
-            StopCoroutine(AnimationNum);
+            StopCoroutine(revealRoutine);
             TextFinished();
         }else if (Input.GetMouseButtonDown(0) && Time.time > TextFinishedDelay && UserContinueCallBack != null)
         {
@@ -109,7 +109,7 @@ public class AnimatedGameText : MonoBehaviour
         // Sets the earliest time at which Update may call the continue callback.
         TextFinishedDelay = Time.time + 0.5f;
         label.maxVisibleCharacters = TextToDraw.Length;
-        AnimationNum = null;
+        revealRoutine = null;
         if (TextFinishedCallBack != null)
         {
             TextFinishedCallBack();
