@@ -126,17 +126,13 @@ public class AudioManager : MonoBehaviour
 
     private AudioSource GetSource()
     {
-        AudioSource TargetSource = null;
-
         // The pool grows whenever all sources are busy and is never trimmed.
         if (Sources.Count <= 0)
         {
             CreateSource();
         }
 
-        TargetSource = Sources.Pop();
-
-        return TargetSource;
+        return Sources.Pop();
     }
 
     public void MuteSound()
@@ -161,9 +157,7 @@ public class AudioManager : MonoBehaviour
 
       
 
-        var SourceToUse = GetSource();
-
-        StartCoroutine(PlayClipOnSource(SourceToUse, ClipsPairs[clip]));
+        StartCoroutine(PlayClipOnSource(GetSource(), ClipsPairs[clip]));
     }
 
     IEnumerator PlayClipOnSource(AudioSource iSource, AudioClip clip)
