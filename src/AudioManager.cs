@@ -160,16 +160,16 @@ public class AudioManager : MonoBehaviour
         StartCoroutine(PlayClipOnSource(GetSource(), ClipsPairs[clip]));
     }
 
-    IEnumerator PlayClipOnSource(AudioSource iSource, AudioClip clip)
+    IEnumerator PlayClipOnSource(AudioSource source, AudioClip clip)
     {
         float clipLength = clip.length;
 
-        iSource.PlayOneShot(clip);
+        source.PlayOneShot(clip);
         // WaitForSeconds uses scaled time, so the source returns to the pool after the clip's
         // length at the current time scale.
         yield return new WaitForSeconds(clipLength);
-        iSource.Stop();
+        source.Stop();
 
-        Sources.Push(iSource);
+        Sources.Push(source);
     }
 }
