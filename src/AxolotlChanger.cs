@@ -48,13 +48,13 @@ public class AxolotlChanger : MonoBehaviour {
             graph.GetComponent<SpriteRenderer>().material = mbody;
         }
 
-        SpriteRenderer r0 = (gameObject.transform.Find("Head")).GetComponent<SpriteRenderer>();
-        SpriteRenderer r2 = (gameObject.transform.Find("Body")).GetComponent<SpriteRenderer>();
-        SpriteRenderer r3 = (gameObject.transform.Find("Body")).transform.Find("Tail").GetComponent<SpriteRenderer>();
+        SpriteRenderer headRenderer = (gameObject.transform.Find("Head")).GetComponent<SpriteRenderer>();
+        SpriteRenderer bodyRenderer = (gameObject.transform.Find("Body")).GetComponent<SpriteRenderer>();
+        SpriteRenderer tailRenderer = (gameObject.transform.Find("Body")).transform.Find("Tail").GetComponent<SpriteRenderer>();
 
-        r0.material = mbody;
-        r2.material = mbody;
-        r3.material = mbody;
+        headRenderer.material = mbody;
+        bodyRenderer.material = mbody;
+        tailRenderer.material = mbody;
        
         //------------------PATTERNS------------------------------
         patternHead.sprite = patHead;
