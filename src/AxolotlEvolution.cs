@@ -9,7 +9,7 @@ using UnityEngine;
 /// </summary>
 public static class AxolotlEvolution {
 
-    private static string dataName = "AXOLOTLAGE_";
+    private static string ageDataName = "AXOLOTLAGE_";
     private static string expDataName = "EXPERIENCE_";
     private static string skinDataName = "CURRENT_FIRST_SKIN_";
     private static string previousSkinDataName = "CURRENT_SECOND_SKIN_";
@@ -21,14 +21,14 @@ public static class AxolotlEvolution {
     public static event ExperienceEvent ExpChange;
 
     public static int GetAge() {
-        if(!PlayerPrefs.HasKey(dataName)) {
-            PlayerPrefs.SetInt(dataName,0);
+        if(!PlayerPrefs.HasKey(ageDataName)) {
+            PlayerPrefs.SetInt(ageDataName,0);
         }
-        return PlayerPrefs.GetInt(dataName);
+        return PlayerPrefs.GetInt(ageDataName);
     }
 
     public static void SetAge(eAxolotlAge stat) {
-        PlayerPrefs.SetInt(dataName, (int)stat);
+        PlayerPrefs.SetInt(ageDataName, (int)stat);
     }
 
     public static float GetExp() {
