@@ -27,8 +27,8 @@ public static class AxolotlEvolution {
         return PlayerPrefs.GetInt(ageDataName);
     }
 
-    public static void SetAge(eAxolotlAge stat) {
-        PlayerPrefs.SetInt(ageDataName, (int)stat);
+    public static void SetAge(eAxolotlAge age) {
+        PlayerPrefs.SetInt(ageDataName, (int)age);
     }
 
     public static float GetExp() {
