@@ -93,14 +93,14 @@ public class AxologLoader : MonoBehaviour
         }
     }
     /// <summary>
-    /// value is the button index within the current page, and the page offset is added to it.
+    /// buttonIndex is the index within the current page, and the page offset is added to it.
     /// </summary>
-    public void LoadAxolotlBody(int value)
+    public void LoadAxolotlBody(int buttonIndex)
     {
         int pageIndex = PageID * colorButtons.Length;
         for(int i = 0; i < unlockedAxos.Count; i++)
         {
-            if (i == value)
+            if (i == buttonIndex)
             {
                 // The skin is looked up by the iD stored on the asset, not by its position in
                 // unlockedAxos.
