@@ -13,7 +13,7 @@ public class BallMinigame_CatchItem : MonoBehaviour
     /// <summary>
     /// Static catch count shared by all balls, so progress carries over between balls and sessions.
     /// </summary>
-    static int itt = 0;
+    static int catchCount = 0;
     Vector3 difference;
     int lineID;
     public Image fill;
@@ -60,21 +60,21 @@ public class BallMinigame_CatchItem : MonoBehaviour
     {
         SpriteController.instance.ChangeAnimationTo("Bubble Pop");
         // The fifth catch pays a coin and resets; the four before fill the bar.
-        if (itt >= 4)
+        if (catchCount >= 4)
         {
-            itt = 0;
+            catchCount = 0;
             fill.fillAmount = 0f;
             Inventory.SpawnCoinSticker();
         }
         else
         {
-            UpdateBar(itt);
-            itt++;
+            UpdateBar(catchCount);
+            catchCount++;
         }
         // Shows one basket ball per stored catch.
         for (int i = 0; i < basketBalls.Length; ++i)
         {
-            basketBalls[i].SetActive(itt > i);
+            basketBalls[i].SetActive(catchCount > i);
         }
     }
 
