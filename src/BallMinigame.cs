@@ -62,7 +62,7 @@ public class BallMinigame : MonoBehaviour
             }
             // Item objects are reused round-robin, so too few of them cuts short balls still
             // flying.
-            items[lastItem % items.Length].Clean(shootingPivot.position, finalPositions[randomLane].position, randomLane);
+            items[lastItem % items.Length].Launch(shootingPivot.position, finalPositions[randomLane].position, randomLane);
             lastItem++;
             // The gap is a random time between min and max minus 0.5 s; it must stay positive.
             yield return new WaitForSeconds(Random.Range(minItemTime, maxItemTime) - 0.5f);

@@ -19,7 +19,7 @@ public class BallMinigame_CatchItem : MonoBehaviour
     public Image fill;
     public GameObject[] basketBalls;
 
-    public void Clean(Vector3 positionStart, Vector3 positionEnd, int lineItem = 0)
+    public void Launch(Vector3 positionStart, Vector3 positionEnd, int lane = 0)
     {
         transform.position = positionStart;
         gameObject.SetActive(true);
@@ -28,7 +28,7 @@ public class BallMinigame_CatchItem : MonoBehaviour
         endPos = positionEnd;
         difference = positionEnd - positionStart;
         startTime = Time.time;
-        lineID = lineItem;
+        lineID = lane;
     }
 
     void Update()
