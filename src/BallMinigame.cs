@@ -112,15 +112,15 @@ public class BallMinigame : MonoBehaviour
         }
     }
 
-    void Move(int value)
+    void Move(int direction)
     {
         // Hard-coded for three lanes, 0 to 2; the clamp also guards other counts.
-        if ((lineID == 2 && value > 0) || (lineID == 0 && value < 0))
+        if ((lineID == 2 && direction > 0) || (lineID == 0 && direction < 0))
         {
             return;
         }
 
-        lineID += value;
+        lineID += direction;
         lineID = Mathf.Clamp(lineID, 0, finalPositions.Length - 1);
 
         if (MoveTo != null) StopCoroutine(MoveTo);
