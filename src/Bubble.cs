@@ -15,7 +15,7 @@ public class Bubble : MonoBehaviour, IPointerDownHandler
     /// <summary>
     /// Static counter shared by all bubbles.
     /// </summary>
-    static int itt = 0;
+    static int popCount = 0;
     public float minSpeed = 0.1f, maxSpeed = 0.3f, minDelay = 1, maxDelay = 9;
     /// <summary>
     /// Static list that is never cleared, so it builds up across scene loads.
@@ -69,24 +69,24 @@ public class Bubble : MonoBehaviour, IPointerDownHandler
             SpriteController.instance.ChangeAnimationTo("Bubble Pop");
             // Four pops fill the bar, the fifth pays a coin and empties it; a bomb resets progress
             // to zero.
-            if (itt >= 4)
+            if (popCount >= 4)
             {
-                itt = 0;
+                popCount = 0;
                 fill.fillAmount = 0f;
                 Inventory.SpawnCoinSticker();
                 UpdateBar(5);
             }
             else
             {
-                UpdateBar(itt);
-                itt++;
+                UpdateBar(popCount);
+                popCount++;
             }
         }
         else
         {
             SpriteController.instance.ChangeAnimationTo("Shock");
-            itt = 0;
-            fill.fillAmount = itt;
+            popCount = 0;
+            fill.fillAmount = popCount;
         }
     }
 
