@@ -57,8 +57,7 @@ public class Bubble : MonoBehaviour, IPointerDownHandler
         // Scoring runs only after the pet reaches the bubble.
         PetBehaviour.instance.CallTargetMovement(positionToGo, 0.03f,TappingBubbles);
         // Plays a pop from clips 18 to 23, since the upper bound is exclusive.
-        int sound = Random.Range(18, 24);
-        AudioManager.instance.PlaySound((eSoundClips)sound);
+        AudioManager.instance.PlaySound((eSoundClips)Random.Range(18, 24));
     }
 
     void TappingBubbles()
