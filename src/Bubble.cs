@@ -121,10 +121,10 @@ public class Bubble : MonoBehaviour, IPointerDownHandler
     void ResetPositionAndColor()
     {
         canMove = true;
-        var sprite = Random.Range(0, bubbles.Length);
+        var spriteIndex = Random.Range(0, bubbles.Length);
         if (!isBomb)
         {
-            GetComponent<SpriteRenderer>().sprite = bubbles[sprite];
+            GetComponent<SpriteRenderer>().sprite = bubbles[spriteIndex];
         }
         else
         {
