@@ -84,12 +84,12 @@ public class CameraDrag : MonoBehaviour, IPointerDownHandler, IPointerUpHandler,
 
             // Follow speed grows from 0 to 1 unit per frame as the distance to the pet goes from
             // 2.9 to 4.1; at 2.9 or less it does not move.
-            float vv = Mathf.InverseLerp(0.3f, 0.6f, Mathf.InverseLerp(MinLimit, 5f, dist));
+            float followStep = Mathf.InverseLerp(0.3f, 0.6f, Mathf.InverseLerp(MinLimit, 5f, dist));
             if (mCamera.transform.position.x > ExperienceBehaviour.instance.transform.position.x)
             {
-                vv *= -1f;
+                followStep *= -1f;
             }
-            mCamera.transform.position = new Vector3(mCamera.transform.position.x + vv, mCamera.transform.position.y, mCamera.transform.position.z);
+            mCamera.transform.position = new Vector3(mCamera.transform.position.x + followStep, mCamera.transform.position.y, mCamera.transform.position.z);
         }
     }
 
