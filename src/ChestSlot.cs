@@ -70,14 +70,14 @@ public class ChestSlot: MonoBehaviour {
 		ChestController.OnSlotUnlocked -= ChestController_OnSlotEmptied;
 	}
 
-	private void ChestController_OnSlotEmptied (int incID) {
-		if ( id == incID ) {
+	private void ChestController_OnSlotEmptied (int slotID) {
+		if ( id == slotID ) {
 			DrawChest ();
 		}
 	}
 
-	private void ChestController_OnSlotFilled (int incID) {
-		if ( id == incID ) {
+	private void ChestController_OnSlotFilled (int slotID) {
+		if ( id == slotID ) {
 			DrawChest ();
 		}
 	}
