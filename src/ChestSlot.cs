@@ -124,8 +124,7 @@ public class ChestSlot: MonoBehaviour {
 
         PopUp.SetActive ( true );
         // Roughly half the time the pop-up offers an ad, else the coins.
-        int rand = UnityEngine.Random.Range(0, 100);
-        if (rand < 50)
+        if (UnityEngine.Random.Range(0, 100) < 50)
         {
             AdGroup.SetActive(true);
             GoldGroup.SetActive(false);
