@@ -13,7 +13,7 @@ public class CleanTimer : MonoBehaviour {
 
 	public static string timerString = "CleanTimerStart";
 
-	private IEnumerator cleanNum;
+	private IEnumerator cleanRoutine;
 
 	private DateTime startCooldown;
 	private DateTime endCooldown;
@@ -52,10 +52,10 @@ public class CleanTimer : MonoBehaviour {
 
     public void StartCleanLoop()
     {
-        if (cleanNum != null)
-            StopCoroutine(cleanNum);
-        cleanNum = SetCleanTimer();
-        StartCoroutine(cleanNum);
+        if (cleanRoutine != null)
+            StopCoroutine(cleanRoutine);
+        cleanRoutine = SetCleanTimer();
+        StartCoroutine(cleanRoutine);
     }
 
 	private IEnumerator SetCleanTimer()
