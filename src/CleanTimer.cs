@@ -126,7 +126,7 @@ public class CleanTimer : MonoBehaviour {
 		}
 		else
 		{
-			DateEvents.UpdateDatePair("CleanTimerStart", UnbiasedTime.Instance.Now().AddSeconds(-(((((float)totalTimeWithoutCoolDown / 100f) * (float)(100 - value)) + cooldownseconds))));
+			DateEvents.UpdateDatePair("CleanTimerStart", UnbiasedTime.Instance.Now().AddSeconds(-((((totalTimeWithoutCoolDown / 100f) * (100 - value)) + cooldownseconds))));
 		}
 		StartCleanLoop();
     }
