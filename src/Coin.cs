@@ -20,10 +20,10 @@ public class Coin : MonoBehaviour {
     }
     IEnumerator MoveToRandomPosition()
     {
-        float playerPosX = Random.Range(InputManager.topLeftCorner.x + padding, InputManager.botRightCorner.x - padding);
-        float playerPosY = Random.Range(InputManager.topLeftCorner.y - padding , InputManager.botRightCorner.y + padding);
+        float posX = Random.Range(InputManager.topLeftCorner.x + padding, InputManager.botRightCorner.x - padding);
+        float posY = Random.Range(InputManager.topLeftCorner.y - padding , InputManager.botRightCorner.y + padding);
 
-        transform.position = new Vector3(playerPosX, playerPosY, 0f);
+        transform.position = new Vector3(posX, posY, 0f);
         isHidden = false;
         yield return new WaitForSeconds(timeShown);
 

@@ -16,10 +16,10 @@ public class Collectible : MonoBehaviour {
 	
     public void MoveToRandomPosition()
     {
-        float playerPosX = Random.Range(InputManager.topLeftCorner.x + padding, InputManager.botRightCorner.x - padding);
-        float playerPosY = Random.Range(InputManager.topLeftCorner.y - padding, InputManager.botRightCorner.y + padding);
+        float posX = Random.Range(InputManager.topLeftCorner.x + padding, InputManager.botRightCorner.x - padding);
+        float posY = Random.Range(InputManager.topLeftCorner.y - padding, InputManager.botRightCorner.y + padding);
 
-        transform.position = new Vector3(playerPosX, playerPosY, 0f);
+        transform.position = new Vector3(posX, posY, 0f);
 
         // This also runs for the first placement at Start.
         FunBehaviour.funValue += 3;
