@@ -123,7 +123,7 @@ public static class ColorDataController
         return FinalIDs;
     }
 
-    public static Sprite GetSprite(eAxolType StickerType)
+    public static Sprite GetSprite(eAxolType color)
     {
         if(sprites == null)
         {
@@ -132,12 +132,12 @@ public static class ColorDataController
 
         // Loads each sprite once on first request and reuses it. A missing resource stays null and
         // is tried again next call.
-        if (sprites[(int)StickerType] == null)
+        if (sprites[(int)color] == null)
         {
-            sprites[(int)StickerType] = Resources.Load<Sprite>("Emojis/Sprites/Emoji_" + StickerType.ToString());
+            sprites[(int)color] = Resources.Load<Sprite>("Emojis/Sprites/Emoji_" + color.ToString());
         }
 
-        return sprites[(int)StickerType];
+        return sprites[(int)color];
     }
     
     public static Sprite GetEggSprite(eAxolType color)
