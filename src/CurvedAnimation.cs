@@ -25,7 +25,7 @@ public class CurvedAnimation : MonoBehaviour {
     public event CurrencyDelegate AnimationEnd;
     public event CurrencyDelegate AnimationReset;
 
-    private IEnumerator AnimatedNum;
+    private IEnumerator flightRoutine;
 
     public System.Action endCall;
     public float speed = 0.06f;
@@ -38,15 +38,15 @@ public class CurvedAnimation : MonoBehaviour {
     /// Restarts cleanly: any running flight stops before the new one begins.
     /// </summary>
     public void Play(Vector3 StartPosition, Vector3 TargetPosition, Sprite iSprite, Color color) {
-		if ( AnimatedNum != null ) {
-			StopCoroutine ( AnimatedNum );
+		if ( flightRoutine != null ) {
+			StopCoroutine ( flightRoutine );
 		}
 
         mRenderer.color = color;		
 
-		AnimatedNum = AnimationRoutine(StartPosition, TargetPosition);
+		flightRoutine = AnimationRoutine(StartPosition, TargetPosition);
         gameObject.SetActive ( true );
-        StartCoroutine(AnimatedNum);
+        StartCoroutine(flightRoutine);
     }
 
     public void Interrupt () {
@@ -103,6 +103,6 @@ public class CurvedAnimation : MonoBehaviour {
             AnimationReset(this);
         }
 
-        AnimatedNum = null;
+        flightRoutine = null;
 	}
 }
