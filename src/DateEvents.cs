@@ -26,7 +26,7 @@ public static class DateEvents {
 		return DateTime.Parse(iDate, CultureInfo.CurrentCulture, DateTimeStyles.AssumeLocal);
 	}
 
-	public static void UpdateDatePair(string Key, DateTime dateString)
+	public static void UpdateDatePair(string Key, DateTime date)
 	{
 		// Loads from PlayerPrefs first so a save never overwrites entries it has not read yet.
 		if (dates == null)
@@ -36,11 +36,11 @@ public static class DateEvents {
 
 		if(!dates.ContainsKey(Key))
 		{
-			dates.Add(Key, dateString);
+			dates.Add(Key, date);
 		}
 		else
 		{
-			dates[Key] = dateString;
+			dates[Key] = date;
 		}
 
 		// Every update rewrites the whole index.
