@@ -1,5 +1,5 @@
 /*
- * Shows the name saved under petNameWaitTimeKey, or "Axolotito" if none was saved; EditText
+ * Shows the name saved under petNameKey, or "Axolotito" if none was saved; EditText
  * unlocks the field, and the text is stored only when StopEditText locks it again.
  */
 using UnityEngine;
@@ -8,12 +8,12 @@ using UnityEngine.UI;
 public class EditInputField : MonoBehaviour {
 
     public InputField petName;
-    const string petNameWaitTimeKey = "PET_NAME_";
+    const string petNameKey = "PET_NAME_";
 
     void Start()
     {
-        if (PlayerPrefs.HasKey(petNameWaitTimeKey))
-            petName.text = PlayerPrefs.GetString(petNameWaitTimeKey);
+        if (PlayerPrefs.HasKey(petNameKey))
+            petName.text = PlayerPrefs.GetString(petNameKey);
         else
             petName.text = "Axolotito";
     }
@@ -25,7 +25,7 @@ public class EditInputField : MonoBehaviour {
 
     public void StopEditText()
     {
-        PlayerPrefs.SetString(petNameWaitTimeKey, petName.text);
+        PlayerPrefs.SetString(petNameKey, petName.text);
         petName.readOnly = true;
     }
 }
