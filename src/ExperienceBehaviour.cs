@@ -390,8 +390,8 @@ public class ExperienceBehaviour : MonoBehaviour
             evolutionButton.interactable = false;
             evolutionButtonParticles.SetActive(false);
             evolveArrow.SetActive(false);
-            Vector3 vectore = Camera.main.ScreenToWorldPoint(new Vector3(Input.mousePosition.x, Input.mousePosition.y, Camera.main.nearClipPlane + 5));
-            ParticleEmitterController.instance.EmmitAtPosition(ParticleEmitterController.eParticleType.EggTap, vectore, 1, true);
+            Vector3 particlePos = Camera.main.ScreenToWorldPoint(new Vector3(Input.mousePosition.x, Input.mousePosition.y, Camera.main.nearClipPlane + 5));
+            ParticleEmitterController.instance.EmmitAtPosition(ParticleEmitterController.eParticleType.EggTap, particlePos, 1, true);
             SpriteController.instance.ChangeAnimationTo("Egg Tap");
             AxolotlEvolution.AddExp(.5f);
 
