@@ -127,7 +127,7 @@ public class ExperienceBehaviour : MonoBehaviour
             }
             // The egg (age 0) is skipped here because it evolves by tapping in TapEvolveBaby
             // rather than through the button.
-            if ((int)currentAge != 0 && experienceValue >= experienceNedded[(int)currentAge])
+            if (currentAge != eAxolotlAge.EGG && experienceValue >= experienceNedded[(int)currentAge])
             {
                 evolutionButton.interactable = true;
                 evolutionButtonParticles.SetActive(true);
@@ -247,7 +247,7 @@ public class ExperienceBehaviour : MonoBehaviour
         evoBarSlider.value = 0;
         float currentExp;
         float expNeeded;
-        if ((int)currentAge == 0)
+        if (currentAge == eAxolotlAge.EGG)
         {
             // Multiplying by 100 here and dividing by 100 below cancel out, leaving the ratio from
             // 0 to 1.
@@ -356,7 +356,7 @@ public class ExperienceBehaviour : MonoBehaviour
         axolotlPrefabs[(int)currAge].transform.SetSiblingIndex(0);
         axolotlPrefabs[(int)currAge].transform.parent.gameObject.SetActive(true);
         axolotlPrefabs[(int)currAge].SetActive(true);
-        if ((int)currAge == 0)
+        if (currAge == eAxolotlAge.EGG)
         {
             Debug.Log(Skinner.instance.GetCurrentAxolotl());
             EggRenderer.sprite = Skinner.instance.GetCurrentAxolotl().egg;
