@@ -482,7 +482,7 @@ public class ExperienceBehaviour : MonoBehaviour
             CameraDrag.Locked = true;
 
             // Reaching adult from child unlocks this identity's adult color.
-            if ((int)currentAge == (int)eAxolotlAge.CHILD)
+            if (currentAge == eAxolotlAge.CHILD)
                 ColorDataController.UnlockAdultColor(AxolotlEvolution.GetAxolotlIdentifier());
             BFD.SetActive(true);
             bfdBackground.position = new Vector3(PetBehaviour.instance.gameObject.transform.position.x, bfdBackground.position.y, bfdBackground.position.z);
