@@ -118,13 +118,13 @@ public class GemDogManager : MonoBehaviour
     {
         // The next trigger is 10:00 on the day after now, e.g. now 23:30 on the 4th gives 10:00 on
         // the 5th.
-        System.DateTime now = UnbiasedTime.Instance.Now().AddDays(1);
+        System.DateTime tomorrow = UnbiasedTime.Instance.Now().AddDays(1);
         // Raising the flag here lights the badge on the next FixedUpdate until GemDogUI clears it
         // on open.
         PlayerPrefs.SetInt(countKey, PlayerPrefs.GetInt(countKey) + 1);
         PlayerPrefs.SetInt(notifiedKey, 1);
 
-        TriggerTime = new DateTime(now.Year, now.Month, now.Day, 10, 0, 0);
+        TriggerTime = new DateTime(tomorrow.Year, tomorrow.Month, tomorrow.Day, 10, 0, 0);
     }
 
     void FixedUpdate()
