@@ -105,8 +105,8 @@ public class GemDogUI : MonoBehaviour
     {
         // Puts the last-sale date about a year ahead at 10:00, e.g. a sale on the 4th gives 10:00
         // on the 4th of next year.
-        System.DateTime now = UnbiasedTime.Instance.Now().AddDays(365);
-        DateEvents.UpdateDatePair(lastSaleKey, new System.DateTime(now.Year, now.Month, now.Day, 10, 0, 0));
+        System.DateTime yearAhead = UnbiasedTime.Instance.Now().AddDays(365);
+        DateEvents.UpdateDatePair(lastSaleKey, new System.DateTime(yearAhead.Year, yearAhead.Month, yearAhead.Day, 10, 0, 0));
 
         TriggerGemDogStamp(slot);
 
