@@ -11,7 +11,7 @@ public class CurveTweener {
     [SerializeField]
     private AnimationCurve mCurve;
 
-    public delegate void TweenEvent(float newVector);
+    public delegate void TweenEvent(float newValue);
     public event TweenEvent UpdateVector;
 
     private IEnumerator tweenAnimation;
