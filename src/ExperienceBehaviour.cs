@@ -127,7 +127,7 @@ public class ExperienceBehaviour : MonoBehaviour
             }
             // The egg (age 0) is skipped here because it evolves by tapping in TapEvolveBaby
             // rather than through the button.
-            if ((int)currentAge != 0 && experienceValue >= experienceNedded[(int)currentAge])
+            if (currentAge != eAxolotlAge.EGG && experienceValue >= experienceNedded[(int)currentAge])
             {
                 evolutionButton.interactable = true;
                 evolutionButtonParticles.SetActive(true);
@@ -247,7 +247,7 @@ public class ExperienceBehaviour : MonoBehaviour
         evoBarSlider.value = 0;
         float currentExp;
         float expNeeded;
-        if ((int)currentAge == 0)
+        if (currentAge == eAxolotlAge.EGG)
         {
             // Multiplying by 100 here and dividing by 100 below cancel out, leaving the ratio from
             // 0 to 1.
@@ -356,7 +356,7 @@ public class ExperienceBehaviour : MonoBehaviour
         axolotlPrefabs[(int)currAge].transform.SetSiblingIndex(0);
         axolotlPrefabs[(int)currAge].transform.parent.gameObject.SetActive(true);
         axolotlPrefabs[(int)currAge].SetActive(true);
-        if ((int)currAge == 0)
+        if (currAge == eAxolotlAge.EGG)
         {
             Debug.Log(Skinner.instance.GetCurrentAxolotl());
             EggRenderer.sprite = Skinner.instance.GetCurrentAxolotl().egg;
@@ -390,8 +390,8 @@ public class ExperienceBehaviour : MonoBehaviour
             evolutionButton.interactable = false;
             evolutionButtonParticles.SetActive(false);
             evolveArrow.SetActive(false);
-            Vector3 vectore = Camera.main.ScreenToWorldPoint(new Vector3(Input.mousePosition.x, Input.mousePosition.y, Camera.main.nearClipPlane + 5));
-            ParticleEmitterController.instance.EmmitAtPosition(ParticleEmitterController.eParticleType.EggTap, vectore, 1, true);
+            Vector3 particlePos = Camera.main.ScreenToWorldPoint(new Vector3(Input.mousePosition.x, Input.mousePosition.y, Camera.main.nearClipPlane + 5));
+            ParticleEmitterController.instance.EmmitAtPosition(ParticleEmitterController.eParticleType.EggTap, particlePos, 1, true);
             SpriteController.instance.ChangeAnimationTo("Egg Tap");
             AxolotlEvolution.AddExp(.5f);
 
@@ -482,7 +482,7 @@ public class ExperienceBehaviour : MonoBehaviour
             CameraDrag.Locked = true;
 
             // Reaching adult from child unlocks this identity's adult color.
-            if ((int)currentAge == (int)eAxolotlAge.CHILD)
+            if (currentAge == eAxolotlAge.CHILD)
                 ColorDataController.UnlockAdultColor(AxolotlEvolution.GetAxolotlIdentifier());
             BFD.SetActive(true);
             bfdBackground.position = new Vector3(PetBehaviour.instance.gameObject.transform.position.x, bfdBackground.position.y, bfdBackground.position.z);
