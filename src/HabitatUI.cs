@@ -160,21 +160,21 @@ public class HabitatUI : MonoBehaviour
     public void TrySetReleasedAxolotl(int BranchType, int SubType)
     {
         // If every slot is full, nothing is recorded and no effect plays.
-        int cache = HabitatController.GetAvaiableHabitat();
+        int HabitatID = HabitatController.GetAvaiableHabitat();
 
-        if (cache >= 0)
+        if (HabitatID >= 0)
         {
             // A habitat returned by GetAvaiableHabitat always has a free slot, so Slot is never -1
             // here.
-            int Slot = HabitatController.GetAvaiableSlot(cache);
+            int Slot = HabitatController.GetAvaiableSlot(HabitatID);
             
-            LastHabitatReleased = cache;
+            LastHabitatReleased = HabitatID;
             LastSlotID = Slot;
 
-            HabitatController.SetHabitatSlotBranch(cache, Slot, BranchType);
-            HabitatController.SetHabitatSlotSubType(cache, Slot, SubType);
+            HabitatController.SetHabitatSlotBranch(HabitatID, Slot, BranchType);
+            HabitatController.SetHabitatSlotSubType(HabitatID, Slot, SubType);
 
-            Debug.Log("Axolotl: " + BranchType + "," + SubType + " is now set on habitat: " + cache + " at slot: " + Slot);
+            Debug.Log("Axolotl: " + BranchType + "," + SubType + " is now set on habitat: " + HabitatID + " at slot: " + Slot);
         }
         else
         {
