@@ -99,7 +99,7 @@ public class HyperCrossGameBanner : MonoBehaviour
             yield break;
         }
         www.LoadImageIntoTexture(texture);
-        Sprite sprite = Sprite.Create(texture, new Rect(0, 0, texture.width, texture.height), new Vector2(0.5f, 0.5f)); ;
+        Sprite sprite = Sprite.Create(texture, new Rect(0, 0, texture.width, texture.height), new Vector2(0.5f, 0.5f));
         image.sprite = sprite;
     }
 }

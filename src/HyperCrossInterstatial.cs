@@ -252,7 +252,7 @@ public class HyperCrossInterstatial : MonoBehaviour
             if (PlayerPrefs.HasKey("ImgIntersitial"))
             {
                 texture.LoadImage(System.Convert.FromBase64String(PlayerPrefs.GetString("ImgIntersitial")));
-                Sprite sprite = Sprite.Create(texture, new Rect(0, 0, texture.width, texture.height), new Vector2(0.5f, 0.5f)); ;
+                Sprite sprite = Sprite.Create(texture, new Rect(0, 0, texture.width, texture.height), new Vector2(0.5f, 0.5f));
                 image.sprite = sprite;
                 usingMemory = true;
                 hasBeenLoaded = true;
