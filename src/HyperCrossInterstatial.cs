@@ -277,14 +277,12 @@ public class HyperCrossInterstatial : MonoBehaviour
 
     public static void ShowCrossPromo(string gameName)
     {
-        string ev = "Cross Promo Show";
-        Analytics.CustomEvent(ev,
+        Analytics.CustomEvent("Cross Promo Show",
             new System.Collections.Generic.Dictionary<string, object> { { "Game Name", gameName } });
     }
     public static void ClickCrossPromo(string gameName)
     {
-        string ev = "Cross Promo Click";
-        Analytics.CustomEvent(ev,
+        Analytics.CustomEvent("Cross Promo Click",
             new System.Collections.Generic.Dictionary<string, object> { { "Game Name", gameName } });
     }
 }

@@ -126,8 +126,7 @@ public class HyperCrossPromo : MonoBehaviour
 
     public void ClickBannerPromo(int value)
     {
-        string ev = "Banner Promo Click";
-        Analytics.CustomEvent(ev,
+        Analytics.CustomEvent("Banner Promo Click",
             new System.Collections.Generic.Dictionary<string, object> { { "Game Name", gameNames[value] } });
     }
 }
