@@ -252,7 +252,7 @@ public class HyperCrossInterstatial : MonoBehaviour
             if (PlayerPrefs.HasKey("ImgIntersitial"))
             {
                 texture.LoadImage(System.Convert.FromBase64String(PlayerPrefs.GetString("ImgIntersitial")));
-                Sprite sprite = Sprite.Create(texture, new Rect(0, 0, texture.width, texture.height), new Vector2(0.5f, 0.5f)); ;
+                Sprite sprite = Sprite.Create(texture, new Rect(0, 0, texture.width, texture.height), new Vector2(0.5f, 0.5f));
                 image.sprite = sprite;
                 usingMemory = true;
                 hasBeenLoaded = true;
@@ -277,14 +277,12 @@ public class HyperCrossInterstatial : MonoBehaviour
 
     public static void ShowCrossPromo(string gameName)
     {
-        string ev = "Cross Promo Show";
-        Analytics.CustomEvent(ev,
+        Analytics.CustomEvent("Cross Promo Show",
             new System.Collections.Generic.Dictionary<string, object> { { "Game Name", gameName } });
     }
     public static void ClickCrossPromo(string gameName)
     {
-        string ev = "Cross Promo Click";
-        Analytics.CustomEvent(ev,
+        Analytics.CustomEvent("Cross Promo Click",
             new System.Collections.Generic.Dictionary<string, object> { { "Game Name", gameName } });
     }
 }
