@@ -180,9 +180,9 @@ public static class LanguageWizard
     /// <summary>
     /// The new language is stored before the event fires, so handlers read the new value.
     /// </summary>
-    public static void SetLanguage(SystemLanguage LanguageID)
+    public static void SetLanguage(SystemLanguage language)
     {
-        currentLanguage = LanguageID;
+        currentLanguage = language;
         _MaterialPack = null;
         _CurrentFont = null;
 
