@@ -14,7 +14,7 @@ public class LoveBehaviour : MonoBehaviour {
 
     public static LoveBehaviour instance;
     float lastParticleTriggered;
-    float lastLoveTriggeredTime;
+    float nextExpSpawnTime;
     public static float loveValue {
         get { return AxolotlStats.GetStat(eAxolotlStat.LOVE); }
         set { AxolotlStats.SetStat(eAxolotlStat.LOVE, value); }
@@ -31,7 +31,7 @@ public class LoveBehaviour : MonoBehaviour {
     bool endedTutorialLove;
     public PointerEventData data;
     bool tutorialStepDone;
-    private float timerFloat;
+    private float nextHitCheckTime;
     private float delay = 1f;
     public LayerMask mascara;
     bool isGivingLove;
@@ -137,15 +137,15 @@ public class LoveBehaviour : MonoBehaviour {
                 pettingHand.transform.position = Camera.main.ScreenToWorldPoint(new Vector3(Input.mousePosition.x, Input.mousePosition.y, 4));
             }
 
-            // timerFloat moves forward even on a miss, so hits are tested no more than once per
-            // delay (1 s).
-            if (Time.time > timerFloat && Input.GetMouseButton(0)) {
+            // nextHitCheckTime moves forward even on a miss, so hits are tested no more than once
+            // per delay (1 s).
+            if (Time.time > nextHitCheckTime && Input.GetMouseButton(0)) {
                 // Only colliders on the mascara layers count as the pet.
                 Collider2D col = Physics2D.OverlapPoint(pettingHand.transform.position, mascara);
                 if (col != null) {
                     GiveLove();
                 }
-                timerFloat = Time.time + delay;
+                nextHitCheckTime = Time.time + delay;
             }
         }
     }
@@ -169,8 +169,8 @@ public class LoveBehaviour : MonoBehaviour {
 
             SpriteController.instance.ChangeAnimationTo("Sad", false);
 
-            if (lastLoveTriggeredTime < Time.time) {
-                lastLoveTriggeredTime = Time.time + 1f;
+            if (nextExpSpawnTime < Time.time) {
+                nextExpSpawnTime = Time.time + 1f;
                 if (!PlayerPrefs.HasKey(TutorialManager.firstTutorialKey)) {
                     expQuantity = 1f;
                     ParticleManager.instance.SpawnExperience(expQuantity);
