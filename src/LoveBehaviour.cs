@@ -141,8 +141,7 @@ public class LoveBehaviour : MonoBehaviour {
             // per delay (1 s).
             if (Time.time > nextHitCheckTime && Input.GetMouseButton(0)) {
                 // Only colliders on the mascara layers count as the pet.
-                Collider2D col = Physics2D.OverlapPoint(pettingHand.transform.position, mascara);
-                if (col != null) {
+                if (Physics2D.OverlapPoint(pettingHand.transform.position, mascara) != null) {
                     GiveLove();
                 }
                 nextHitCheckTime = Time.time + delay;
