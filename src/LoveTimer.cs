@@ -76,9 +76,9 @@ public class LoveTimer : MonoBehaviour
 			}
 			else
 			{
-				float Clamp = Mathf.Clamp(totalSeconds - cooldownseconds, 0, totalTimeWithoutCoolDown);
+				float drainedSeconds = Mathf.Clamp(totalSeconds - cooldownseconds, 0, totalTimeWithoutCoolDown);
 				// Drain is linear: 3300 seconds past the grace period gives 0 love.
-				LoveBehaviour.loveValue = 100f - (Clamp / totalTimeWithoutCoolDown) * 100f;
+				LoveBehaviour.loveValue = 100f - (drainedSeconds / totalTimeWithoutCoolDown) * 100f;
 			}
 			yield return new WaitForSeconds(2);
 		}
@@ -110,10 +110,10 @@ public class LoveTimer : MonoBehaviour
     {
 		int currentSeconds = (int)(UnbiasedTime.Instance.Now() - DateEvents.GetDate("LoveTimerStart")).TotalSeconds;
 
-		int Clamp = Mathf.Clamp(currentSeconds - cooldownseconds, 0, totalTimeWithoutCoolDown);
+		int drainedSeconds = Mathf.Clamp(currentSeconds - cooldownseconds, 0, totalTimeWithoutCoolDown);
 		// 5 percent becomes 5 * 33 = 165 seconds removed from the drain.
 		value *= totalTimeWithoutCoolDown / 100;
-		if (Clamp - value <= 0)
+		if (drainedSeconds - value <= 0)
 		{
 			DateEvents.UpdateDatePair("LoveTimerStart", UnbiasedTime.Instance.Now());
 		}
@@ -121,7 +121,7 @@ public class LoveTimer : MonoBehaviour
 		{
 			// The start time is set to now minus the remaining drain plus the 300-second grace
 			// period.
-			DateEvents.UpdateDatePair("LoveTimerStart", UnbiasedTime.Instance.Now().AddSeconds(-((Clamp - value) + cooldownseconds)));
+			DateEvents.UpdateDatePair("LoveTimerStart", UnbiasedTime.Instance.Now().AddSeconds(-((drainedSeconds - value) + cooldownseconds)));
 		}
 		StartLoveLoop();
     }
