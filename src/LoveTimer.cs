@@ -136,7 +136,7 @@ public class LoveTimer : MonoBehaviour
 		{
 			// Seconds for a given percent are drain seconds times (100 - value) / 100, plus the
 			// grace period.
-			DateEvents.UpdateDatePair("LoveTimerStart", UnbiasedTime.Instance.Now().AddSeconds(-(((((float)totalTimeWithoutCoolDown / 100f) * (float)(100 - value)) + cooldownseconds))));
+			DateEvents.UpdateDatePair("LoveTimerStart", UnbiasedTime.Instance.Now().AddSeconds(-((((totalTimeWithoutCoolDown / 100f) * (100 - value)) + cooldownseconds))));
 		}
 		StartLoveLoop();
     }
