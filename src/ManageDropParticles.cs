@@ -10,7 +10,7 @@ public class ManageDropParticles : MonoBehaviour, IPointerDownHandler, IPointerU
     public ParticleSystem ps;
     public float offset;
     bool canParticle;
-    float LastStickerTrigger;
+    float nextParticleTime;
     object cleanTimer;
 
     void OnEnable()
@@ -42,7 +42,7 @@ public class ManageDropParticles : MonoBehaviour, IPointerDownHandler, IPointerU
 
     void Update()
     {
-        StickerTimer();
+        ParticleTimer();
     }
 
     /// <summary>
@@ -131,12 +131,12 @@ public class ManageDropParticles : MonoBehaviour, IPointerDownHandler, IPointerU
     /// <summary>
     /// Reopens the gate one second after it was last opened.
     /// </summary>
-    void StickerTimer()
+    void ParticleTimer()
     {
-        if (LastStickerTrigger < Time.time)
+        if (nextParticleTime < Time.time)
         {
             canParticle = true;
-            LastStickerTrigger = Time.time + 1f;
+            nextParticleTime = Time.time + 1f;
         }
     }
 }
