@@ -30,7 +30,7 @@ public class MemoryDanceGame : MonoBehaviour
     /// Static, so the count toward the next coin is shared by all instances and survives the game
     /// being disabled and re-enabled.
     /// </summary>
-    private static int itt = 0;
+    private static int coinProgress = 0;
     /// <summary>
     /// Index of the next step the player must swipe.
     /// </summary>
@@ -185,20 +185,21 @@ public class MemoryDanceGame : MonoBehaviour
 
     void AddStreak()
     {
-        // A wrong swipe never resets itt, so this counts correct swipes, not consecutive ones.
-        // Trace: the first four correct swipes call UpdateBar(0..3) and leave itt at 4. The fifth
-        // pays a coin sticker, and UpdateBar(5) falls to the default case, which empties the bar.
-        if (itt >= 4)
+        // A wrong swipe never resets coinProgress, so this counts correct swipes, not consecutive
+        // ones. Trace: the first four correct swipes call UpdateBar(0..3) and leave coinProgress
+        // at 4. The fifth pays a coin sticker, and UpdateBar(5) falls to the default case, which
+        // empties the bar.
+        if (coinProgress >= 4)
         {
-            itt = 0;
+            coinProgress = 0;
             fill.fillAmount = 0;
             Inventory.SpawnCoinSticker();
             UpdateBar(5);
         }
         else
         {
-            UpdateBar(itt);
-            itt++;
+            UpdateBar(coinProgress);
+            coinProgress++;
         }
     }
 
