@@ -34,7 +34,7 @@ public class MemoryDanceGame : MonoBehaviour
     /// <summary>
     /// Index of the next step the player must swipe.
     /// </summary>
-    private int round;
+    private int stepIndex;
     public Image fill;
 
     private void OnEnable()
@@ -77,7 +77,7 @@ public class MemoryDanceGame : MonoBehaviour
     private void SetRound()
     {
         currentRound.Clear();
-        round = 0;
+        stepIndex = 0;
         SetCurrentRoundDirections();
     }
 
@@ -155,27 +155,27 @@ public class MemoryDanceGame : MonoBehaviour
 
     private void CheckInputDirection(eSwipeDirection value)
     {
-        if (round < 6)
+        if (stepIndex < 6)
         {
             StopCoroutine(StartDanceArrows());
-            arrowImages[round].gameObject.SetActive(true);
+            arrowImages[stepIndex].gameObject.SetActive(true);
             // Compared by name, so eSwipeDirection values must be spelled exactly like Up, Right,
             // Down and Left.
-            if (value.ToString() == currentRound[round].ToString())
+            if (value.ToString() == currentRound[stepIndex].ToString())
             {
-                arrowFillImages[round].sprite = rightSprite;
+                arrowFillImages[stepIndex].sprite = rightSprite;
                 SpriteController.instance.ChangeAnimationTo("Celebrate");
                 AddStreak();
             }
             else
             {
-                arrowFillImages[round].sprite = wrongSprite;
+                arrowFillImages[stepIndex].sprite = wrongSprite;
                 SpriteController.instance.ChangeAnimationTo("Shock");
             }
-            round++;
+            stepIndex++;
             // Five swipes end a round whatever stepNumber is, so currentRound needs at least five
             // entries. Unsubscribing first stops the next StartGame from adding a second handler.
-            if (round >= 5)
+            if (stepIndex >= 5)
             {
                 inpManagerRef.fourDirections -= CheckInputDirection;
                 StartGame();
