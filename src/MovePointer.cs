@@ -17,9 +17,9 @@ public class MovePointer : MonoBehaviour {
 	// Update is called once per frame
 	void Update () {
 
-        Vector3 mouseInWorld = new Vector3(Input.mousePosition.x,this.transform.position.y, this.transform.position.z);
+        Vector3 mouseOnScreen = new Vector3(Input.mousePosition.x,this.transform.position.y, this.transform.position.z);
         // ScreenToWorldPoint reads the z value as the distance from the camera.
-        Vector3 finalpoint= Camera.main.ScreenToWorldPoint(mouseInWorld);
+        Vector3 finalpoint= Camera.main.ScreenToWorldPoint(mouseOnScreen);
 
         pointer.position = new Vector3(finalpoint.x*offset, pointer.position.y, finalpoint.z*offset);
     }
