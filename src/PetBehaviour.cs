@@ -71,9 +71,9 @@ public class PetBehaviour : MonoBehaviour
             // more, about 0.07 at 7.65.
             float speedValue = Mathf.Lerp(0.03f, 0.11f, Mathf.InverseLerp(4.3f, 11f, Mathf.Abs(transform.position.x - (Target.position + randomOffset).x)));
 
-            Vector2 movementDirection = Vector2.MoveTowards(transform.position, Target.position + randomOffset, speedValue);
+            Vector2 nextPosition = Vector2.MoveTowards(transform.position, Target.position + randomOffset, speedValue);
             
-            transform.position = new Vector3(Mathf.Clamp(movementDirection.x, MinX, MaxX), movementDirection.y, transform.position.z);
+            transform.position = new Vector3(Mathf.Clamp(nextPosition.x, MinX, MaxX), nextPosition.y, transform.position.z);
             yield return new WaitForFixedUpdate();
         }
         SpriteController.instance.ChangeAnimationTo("Move Y+", false);
