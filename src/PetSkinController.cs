@@ -89,7 +89,7 @@ public class PetSkinController : MonoBehaviour {
 	{
 		transform.parent.localScale = ageScales[(int)ExperienceBehaviour.currentAge];
 		AxolMaterialPair current = Skinner.instance.GetMaterial(ExperienceBehaviour.currentAge, AxolotlEvolution.GetAxolotlIdentifier());
-		if(egg!=null && (int)ExperienceBehaviour.currentAge == 0)
+		if(egg!=null && ExperienceBehaviour.currentAge == eAxolotlAge.EGG)
 			egg.sprite = Skinner.instance.eggs[(int)AxolotlEvolution.GetAxolotlIdentifier()];
 		for (int i = 0; i < body.Length; i++)
 		{
