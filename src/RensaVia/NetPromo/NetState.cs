@@ -63,8 +63,7 @@ namespace RensaVia.NetPromo
         {
             
             s = s.ToLower();
-            string removeMe = " ";
-            s = s.Replace(removeMe, string.Empty);
+            s = s.Replace(" ", string.Empty);
 
             return s;
         }
