@@ -30,11 +30,11 @@ public class MemoryDanceGame : MonoBehaviour
     /// Static, so the count toward the next coin is shared by all instances and survives the game
     /// being disabled and re-enabled.
     /// </summary>
-    private static int itt = 0;
+    private static int coinProgress = 0;
     /// <summary>
     /// Index of the next step the player must swipe.
     /// </summary>
-    private int round;
+    private int stepIndex;
     public Image fill;
 
     private void OnEnable()
@@ -77,7 +77,7 @@ public class MemoryDanceGame : MonoBehaviour
     private void SetRound()
     {
         currentRound.Clear();
-        round = 0;
+        stepIndex = 0;
         SetCurrentRoundDirections();
     }
 
@@ -155,27 +155,27 @@ public class MemoryDanceGame : MonoBehaviour
 
     private void CheckInputDirection(eSwipeDirection value)
     {
-        if (round < 6)
+        if (stepIndex < 6)
         {
             StopCoroutine(StartDanceArrows());
-            arrowImages[round].gameObject.SetActive(true);
+            arrowImages[stepIndex].gameObject.SetActive(true);
             // Compared by name, so eSwipeDirection values must be spelled exactly like Up, Right,
             // Down and Left.
-            if (value.ToString() == currentRound[round].ToString())
+            if (value.ToString() == currentRound[stepIndex].ToString())
             {
-                arrowFillImages[round].sprite = rightSprite;
+                arrowFillImages[stepIndex].sprite = rightSprite;
                 SpriteController.instance.ChangeAnimationTo("Celebrate");
                 AddStreak();
             }
             else
             {
-                arrowFillImages[round].sprite = wrongSprite;
+                arrowFillImages[stepIndex].sprite = wrongSprite;
                 SpriteController.instance.ChangeAnimationTo("Shock");
             }
-            round++;
+            stepIndex++;
             // Five swipes end a round whatever stepNumber is, so currentRound needs at least five
             // entries. Unsubscribing first stops the next StartGame from adding a second handler.
-            if (round >= 5)
+            if (stepIndex >= 5)
             {
                 inpManagerRef.fourDirections -= CheckInputDirection;
                 StartGame();
@@ -185,20 +185,21 @@ public class MemoryDanceGame : MonoBehaviour
 
     void AddStreak()
     {
-        // A wrong swipe never resets itt, so this counts correct swipes, not consecutive ones.
-        // Trace: the first four correct swipes call UpdateBar(0..3) and leave itt at 4. The fifth
-        // pays a coin sticker, and UpdateBar(5) falls to the default case, which empties the bar.
-        if (itt >= 4)
+        // A wrong swipe never resets coinProgress, so this counts correct swipes, not consecutive
+        // ones. Trace: the first four correct swipes call UpdateBar(0..3) and leave coinProgress
+        // at 4. The fifth pays a coin sticker, and UpdateBar(5) falls to the default case, which
+        // empties the bar.
+        if (coinProgress >= 4)
         {
-            itt = 0;
+            coinProgress = 0;
             fill.fillAmount = 0;
             Inventory.SpawnCoinSticker();
             UpdateBar(5);
         }
         else
         {
-            UpdateBar(itt);
-            itt++;
+            UpdateBar(coinProgress);
+            coinProgress++;
         }
     }
 
