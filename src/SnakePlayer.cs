@@ -136,6 +136,6 @@ public class SnakePlayer : MonoBehaviour {
 
     public void LoadMainScene()
     {
-        SceneManager.LoadScene(1);
+        SceneManager.LoadScene((int)eSceneIndex.GAME);
     }
 }
