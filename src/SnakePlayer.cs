@@ -119,14 +119,14 @@ public class SnakePlayer : MonoBehaviour {
     {
         // Spins 5 to 10 degrees per frame for 2 seconds, then pauses 0.5 seconds; isHurt freezes
         // movement and steering throughout.
-        float f = 2;
+        float spinTimeLeft = 2;
         float angularSpeed = Random.Range(5f, 10f);
         isHurt = true;
-        while (f > 0)
+        while (spinTimeLeft > 0)
         {
             transform.Rotate(new Vector3(0f, 0f, angularSpeed));
 
-            f -= Time.deltaTime;
+            spinTimeLeft -= Time.deltaTime;
             
             yield return null;
         }
