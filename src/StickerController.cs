@@ -161,12 +161,12 @@ public class StickerController : MonoBehaviour
 	{
 		if (sticker.type == eSticker.Coin)
 		{
-			ParticleManager.instance.SpawnParticle(sticker.transform.position, sticker.mRenderer.sprite, ParticleManager.instance.ParticleTargets[3], () => CurrencyRedeem());
+			ParticleManager.instance.SpawnParticle(sticker.transform.position, sticker.mRenderer.sprite, ParticleManager.instance.ParticleTargets[(int)eParticleTarget.coins], () => CurrencyRedeem());
 
 		}
 		else if (sticker.type == eSticker.Map)
 		{
-			ParticleManager.instance.SpawnParticle(sticker.transform.position, sticker.mRenderer.sprite, ParticleManager.instance.ParticleTargets[4], () => MapRedeem());
+			ParticleManager.instance.SpawnParticle(sticker.transform.position, sticker.mRenderer.sprite, ParticleManager.instance.ParticleTargets[(int)eParticleTarget.explore], () => MapRedeem());
 		}
 		else
 		{
