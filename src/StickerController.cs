@@ -116,14 +116,14 @@ public class StickerController : MonoBehaviour
 	{
 		for (int i = 0; i < ammount; i++)
 		{
-			float DistanceA = Random.Range(1.60F, 5.0F);
-			float DistanceB = Random.Range(1.60F, 3.0F);
+			float xOffset = Random.Range(1.60F, 5.0F);
+			float yOffset = Random.Range(1.60F, 3.0F);
 
-			DistanceA *= (Random.Range(0, 100) < 50 ? 1 : -1);
-			DistanceB *= (Random.Range(0, 100) < 50 ? 1 : -1);
+			xOffset *= (Random.Range(0, 100) < 50 ? 1 : -1);
+			yOffset *= (Random.Range(0, 100) < 50 ? 1 : -1);
 
 			// Each sticker uses GetSprite(mainType); the sprite argument is not passed on.
-			TrySpawnSticker(mainType, new Vector3(originPosition.x + DistanceA, originPosition.y + DistanceB, originPosition.z), originPosition, GetSprite(mainType));
+			TrySpawnSticker(mainType, new Vector3(originPosition.x + xOffset, originPosition.y + yOffset, originPosition.z), originPosition, GetSprite(mainType));
 			yield return new WaitForSeconds(Random.Range(0.05f, 0.35f));
 		}
 	}
