@@ -129,24 +129,24 @@ public class StickerController : MonoBehaviour
 	}
 
 	//SPAWN STICKER PARTICLE
-	public void TrySpawnSticker(eSticker type, Vector3 targetPosition, Vector3 originPosition, Sprite sprite, bool AutoTap = false, System.Action OnStickerTap = null)
+	public void TrySpawnSticker(eSticker type, Vector3 targetPosition, Vector3 originPosition, Sprite sprite, bool AutoTap = false, System.Action actionTapped = null)
 	{
 		// The pool grows on demand, so spawning never runs out.
 		if (stickerQueue.Count == 0)
 		{
 			InstantiateParticle();
 		}
-		stickerQueue.Dequeue().Spawn(type, targetPosition, originPosition, sprite, 0.04F, AutoTap, OnStickerTap);
+		stickerQueue.Dequeue().Spawn(type, targetPosition, originPosition, sprite, 0.04F, AutoTap, actionTapped);
 	}
 
-	public void TrySpawnSticker(eSticker type, Vector3 targetPosition, Vector3 originPosition, Vector3 NewScale, Sprite sprite, bool AutoTap = false, System.Action OnStickerTap = null)
+	public void TrySpawnSticker(eSticker type, Vector3 targetPosition, Vector3 originPosition, Vector3 NewScale, Sprite sprite, bool AutoTap = false, System.Action actionTapped = null)
 	{
 		if (stickerQueue.Count == 0)
 		{
 			InstantiateParticle();
 		}
 
-		stickerQueue.Dequeue().Spawn(type, targetPosition, originPosition, NewScale, sprite, 0.04F, AutoTap, OnStickerTap);
+		stickerQueue.Dequeue().Spawn(type, targetPosition, originPosition, NewScale, sprite, 0.04F, AutoTap, actionTapped);
 	}
 
 	void OnParticleFinished(StickerParticle sticker)
