@@ -61,10 +61,10 @@ public class StickerParticle : MonoBehaviour
 	}
 
 	//SPAWN PARTICLE
-	public void Spawn(eSticker type, Vector3 targetPosition, Vector3 originPosition, Sprite sprite, float ispeed, bool AutoTap = false, System.Action OnTap = null)
+	public void Spawn(eSticker type, Vector3 targetPosition, Vector3 originPosition, Sprite sprite, float ispeed, bool AutoTap = false, System.Action actionTapped = null)
 	{
 		interactable = true;
-		ActionTapped = OnTap;
+		ActionTapped = actionTapped;
 		this.type = type;
 		speed = ispeed;
 		TargetPosition = targetPosition;
@@ -81,9 +81,9 @@ public class StickerParticle : MonoBehaviour
 	}
 
 	//SPAWN PARTICLE
-	public void Spawn(eSticker type, Vector3 targetPosition, Vector3 originPosition, Vector3 NewScale, Sprite sprite, float ispeed, bool AutoTap = false, System.Action OnTap = null)
+	public void Spawn(eSticker type, Vector3 targetPosition, Vector3 originPosition, Vector3 NewScale, Sprite sprite, float ispeed, bool AutoTap = false, System.Action actionTapped = null)
 	{
-		Spawn(type, targetPosition, originPosition, sprite, ispeed, AutoTap, OnTap);
+		Spawn(type, targetPosition, originPosition, sprite, ispeed, AutoTap, actionTapped);
 	}
 
 	IEnumerator Move()
