@@ -31,11 +31,11 @@ public class SleepTimer : MonoBehaviour {
     {
         if (sleepNum != null)
             StopCoroutine(sleepNum);
-        sleepNum = SetHungerTimer();
+        sleepNum = SetSleepTimer();
         StartCoroutine(sleepNum);
     }
 
-    private IEnumerator SetHungerTimer()
+    private IEnumerator SetSleepTimer()
     {
         // Stops when sleep reaches zero; only RestartTimer or StartSleepLoop runs it again.
         while(SleepBehaviour.sleepValue > 0)
