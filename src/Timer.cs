@@ -11,12 +11,12 @@ public class Timer : MonoBehaviour {
 
 	eAxolotlStat stat;
 
-	private IEnumerator loveNum;
+	private IEnumerator funNum;
 
 	void Start()
 	{
-        SongOfTime.OnResume += SubstractLoveOnReturn;
-		SubstractLoveOnReturn(DateTime.Now);
+        SongOfTime.OnResume += SubstractFunOnReturn;
+		SubstractFunOnReturn(DateTime.Now);
 		CheckStatus();
 	}
 
@@ -27,13 +27,13 @@ public class Timer : MonoBehaviour {
 
 	public void StartFunLoop()
 	{
-		if (loveNum != null)
-			StopCoroutine(loveNum);
-		loveNum = SetLoveTimer();
-		StartCoroutine(loveNum);
+		if (funNum != null)
+			StopCoroutine(funNum);
+		funNum = SetFunTimer();
+		StartCoroutine(funNum);
     }
 
-	private IEnumerator SetLoveTimer()
+	private IEnumerator SetFunTimer()
 	{
         while(FunBehaviour.funValue > 0)
         {
@@ -54,7 +54,7 @@ public class Timer : MonoBehaviour {
         }
     }
 
-	private void SubstractLoveOnReturn(DateTime ReturnDate)
+	private void SubstractFunOnReturn(DateTime ReturnDate)
 	{
         if(SongOfTime.pauseDate != DateTime.MinValue)
         {
