@@ -31,10 +31,10 @@ public class TravelBehaviour : MonoBehaviour {
 
     void Start() {
         instance = this;
-        UpdateSleepFill();     
+        UpdateEnergyFill();     
     }
 
-    void UpdateSleepFill(){
+    void UpdateEnergyFill(){
         fill.fillAmount = Mathf.InverseLerp(0, 100, value);
     }
 
@@ -81,7 +81,7 @@ public class TravelBehaviour : MonoBehaviour {
         } else {
             value = 100;
         }
-        UpdateSleepFill();
+        UpdateEnergyFill();
     }
 
     public void Finish() {
@@ -110,7 +110,7 @@ public class TravelBehaviour : MonoBehaviour {
             PetBehaviour.instance.CallTargetMovement(new Vector3(PetBehaviour.instance.transform.position.x, PetBehaviour.instance.transform.position.y + 30f, PetBehaviour.instance.transform.position.z), 0.015f, OnTargetFound);
             
             value = 0;
-            UpdateSleepFill();
+            UpdateEnergyFill();
         } else {
             Debug.Log("OH no slots are full!");
         }
