@@ -108,7 +108,7 @@ public class SleepBehaviour : MonoBehaviour {
             // of the 4 particles adds 0.2.
             yield return new WaitForSeconds(sleepTick * 2f);
             if (isSleeping) {
-                ParticleManager.instance.SpawnBunch(4, PetBehaviour.instance.transform.position, ParticleManager.instance.ParticleSprites[0], eParticleTarget.expBar, ParticleManager.instance.particleColors[3],0.1f,null, AddSleep);
+                ParticleManager.instance.SpawnBunch(4, PetBehaviour.instance.transform.position, ParticleManager.instance.ParticleSprites[0], eParticleTarget.expBar, ParticleManager.instance.particleColors[3],0.1f,null, AddSleepExp);
             }
 
             if (!PlayerPrefs.HasKey("FIRST_TUTORIAL_")) {
@@ -117,7 +117,7 @@ public class SleepBehaviour : MonoBehaviour {
         }
     }
 
-    void AddSleep() {
+    void AddSleepExp() {
         AxolotlEvolution.AddExp(0.2f);
     }
 }
