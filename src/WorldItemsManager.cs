@@ -9,7 +9,7 @@ public class WorldItemsManager : MonoBehaviour
     public int worldID;
     public GameObject[] items;
     public GameObject[] toHide;
-    private int showParticles;
+    private int lastItemId;
     public static bool startBFDShowItemRoutine = true;
     private IEnumerator showItemCoroutine;
 
@@ -58,8 +58,8 @@ public class WorldItemsManager : MonoBehaviour
         }
 
         Debug.Log("Set last item id to -1");
-        showParticles = PlayerPrefs.GetInt("LastItemID", -1);
-        if(showParticles >= 0)
+        lastItemId = PlayerPrefs.GetInt("LastItemID", -1);
+        if(lastItemId >= 0)
         {
             // Stops an earlier reveal so two never run at once.
             if(showItemCoroutine != null)
@@ -80,7 +80,7 @@ public class WorldItemsManager : MonoBehaviour
     /// </summary>
     private IEnumerator ShowParticlesAnimation()
     {
-        items[showParticles].SetActive(false);
+        items[lastItemId].SetActive(false);
         Debug.Log("Enter coroutine");
         while(!startBFDShowItemRoutine)
         {
@@ -96,11 +96,11 @@ public class WorldItemsManager : MonoBehaviour
         
         Debug.Log("Camera");
         // The camera follows only on x, clamped to plus or minus 12.627.
-        Camera.main.transform.position = new Vector3(Mathf.Clamp(items[showParticles].transform.position.x, -12.627f, 12.627f), Camera.main.transform.position.y, Camera.main.transform.position.z);
+        Camera.main.transform.position = new Vector3(Mathf.Clamp(items[lastItemId].transform.position.x, -12.627f, 12.627f), Camera.main.transform.position.y, Camera.main.transform.position.z);
         yield return new WaitForSeconds(0.5f);
-        ParticleEmitterController.instance.EmmitAtPosition(ParticleEmitterController.eParticleType.Spark, new Vector3(items[showParticles].transform.position.x, items[showParticles].transform.position.y, items[showParticles].transform.position.z), 25, false);
+        ParticleEmitterController.instance.EmmitAtPosition(ParticleEmitterController.eParticleType.Spark, new Vector3(items[lastItemId].transform.position.x, items[lastItemId].transform.position.y, items[lastItemId].transform.position.z), 25, false);
         yield return new WaitForSeconds(0.1f);
-        items[showParticles].SetActive(true);
+        items[lastItemId].SetActive(true);
         // Clearing the pref to -1 makes the reveal play only once.
         PlayerPrefs.SetInt("LastItemID", -1);
         yield return new WaitForSeconds(0.5f);
