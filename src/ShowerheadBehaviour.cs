@@ -20,7 +20,7 @@ public class ShowerheadBehaviour : MonoBehaviour {
     static public bool isCleaning = false;
 
     public bool isCleaned;
-    float itt;
+    float fadeProgress;
 
     float lastTriggerClean;
 
@@ -55,7 +55,7 @@ public class ShowerheadBehaviour : MonoBehaviour {
     /// Dirt is shown at alpha 0 then faded in by 0.05 every 0.1 s, so full dirt takes about 2 s.
     /// </summary>
     public void TurnOnDirtSlowly(eAxolotlAge age) {
-        itt = 0f;
+        fadeProgress = 0f;
         switch (age) {
             case eAxolotlAge.BABY:
                 TurnOnDirt(eAxolotlAge.BABY, true);
@@ -80,14 +80,14 @@ public class ShowerheadBehaviour : MonoBehaviour {
     }
 
     /// <summary>
-    /// itt is shared, so a second fade started during the first ends both early.
+    /// fadeProgress is shared, so a second fade started during the first ends both early.
     /// </summary>
     IEnumerator DirtAlpha(SpriteRenderer[] array) {
-        while (itt < 1) {
+        while (fadeProgress < 1) {
             for (int a = 0; a < array.Length; a++) {
                 array[a].color = new Color(array[a].color.r, array[a].color.g, array[a].color.b, array[a].color.a + 0.05f);
             }
-            itt = itt + 0.05f;
+            fadeProgress = fadeProgress + 0.05f;
             yield return new WaitForSeconds(0.1f);
         }
     }
