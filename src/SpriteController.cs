@@ -21,9 +21,9 @@ public class SpriteController : MonoBehaviour, IPointerClickHandler {
 	{
 		petAnim.SetTrigger(parameter);
 	}
-	public void ChangeAnimationTo(string parameter,bool boo)
+	public void ChangeAnimationTo(string parameter,bool value)
 	{
-		petAnim.SetBool(parameter, boo);
+		petAnim.SetBool(parameter, value);
 	}
 
 	/// <summary>
