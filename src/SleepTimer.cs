@@ -57,7 +57,7 @@ public class SleepTimer : MonoBehaviour {
         if ((ReturnDate - SongOfTime.pauseDate).TotalSeconds > 0)
         {
             // Takes off one fixed amount, however long the app was away.
-            SleepBehaviour.sleepValue -= AxolotlStats.statLoss[1];
+            SleepBehaviour.sleepValue -= AxolotlStats.statLoss[(int)eAxolotlStat.SLEEP];
             if (SleepBehaviour.sleepValue < 0)
             {
                 SleepBehaviour.sleepValue = 0;
