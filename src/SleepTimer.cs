@@ -31,11 +31,11 @@ public class SleepTimer : MonoBehaviour {
     {
         if (sleepNum != null)
             StopCoroutine(sleepNum);
-        sleepNum = SetHungerTimer();
+        sleepNum = SetSleepTimer();
         StartCoroutine(sleepNum);
     }
 
-    private IEnumerator SetHungerTimer()
+    private IEnumerator SetSleepTimer()
     {
         // Stops when sleep reaches zero; only RestartTimer or StartSleepLoop runs it again.
         while(SleepBehaviour.sleepValue > 0)
@@ -57,7 +57,7 @@ public class SleepTimer : MonoBehaviour {
         if ((ReturnDate - SongOfTime.pauseDate).TotalSeconds > 0)
         {
             // Takes off one fixed amount, however long the app was away.
-            SleepBehaviour.sleepValue -= AxolotlStats.statLoss[1];
+            SleepBehaviour.sleepValue -= AxolotlStats.statLoss[(int)eAxolotlStat.SLEEP];
             if (SleepBehaviour.sleepValue < 0)
             {
                 SleepBehaviour.sleepValue = 0;

@@ -116,37 +116,37 @@ public class StickerController : MonoBehaviour
 	{
 		for (int i = 0; i < ammount; i++)
 		{
-			float DistanceA = Random.Range(1.60F, 5.0F);
-			float DistanceB = Random.Range(1.60F, 3.0F);
+			float xOffset = Random.Range(1.60F, 5.0F);
+			float yOffset = Random.Range(1.60F, 3.0F);
 
-			DistanceA *= (Random.Range(0, 100) < 50 ? 1 : -1);
-			DistanceB *= (Random.Range(0, 100) < 50 ? 1 : -1);
+			xOffset *= (Random.Range(0, 100) < 50 ? 1 : -1);
+			yOffset *= (Random.Range(0, 100) < 50 ? 1 : -1);
 
 			// Each sticker uses GetSprite(mainType); the sprite argument is not passed on.
-			TrySpawnSticker(mainType, new Vector3(originPosition.x + DistanceA, originPosition.y + DistanceB, originPosition.z), originPosition, GetSprite(mainType));
+			TrySpawnSticker(mainType, new Vector3(originPosition.x + xOffset, originPosition.y + yOffset, originPosition.z), originPosition, GetSprite(mainType));
 			yield return new WaitForSeconds(Random.Range(0.05f, 0.35f));
 		}
 	}
 
 	//SPAWN STICKER PARTICLE
-	public void TrySpawnSticker(eSticker type, Vector3 targetPosition, Vector3 originPosition, Sprite sprite, bool AutoTap = false, System.Action OnStickerTap = null)
+	public void TrySpawnSticker(eSticker type, Vector3 targetPosition, Vector3 originPosition, Sprite sprite, bool AutoTap = false, System.Action actionTapped = null)
 	{
 		// The pool grows on demand, so spawning never runs out.
 		if (stickerQueue.Count == 0)
 		{
 			InstantiateParticle();
 		}
-		stickerQueue.Dequeue().Spawn(type, targetPosition, originPosition, sprite, 0.04F, AutoTap, OnStickerTap);
+		stickerQueue.Dequeue().Spawn(type, targetPosition, originPosition, sprite, 0.04F, AutoTap, actionTapped);
 	}
 
-	public void TrySpawnSticker(eSticker type, Vector3 targetPosition, Vector3 originPosition, Vector3 NewScale, Sprite sprite, bool AutoTap = false, System.Action OnStickerTap = null)
+	public void TrySpawnSticker(eSticker type, Vector3 targetPosition, Vector3 originPosition, Vector3 NewScale, Sprite sprite, bool AutoTap = false, System.Action actionTapped = null)
 	{
 		if (stickerQueue.Count == 0)
 		{
 			InstantiateParticle();
 		}
 
-		stickerQueue.Dequeue().Spawn(type, targetPosition, originPosition, NewScale, sprite, 0.04F, AutoTap, OnStickerTap);
+		stickerQueue.Dequeue().Spawn(type, targetPosition, originPosition, NewScale, sprite, 0.04F, AutoTap, actionTapped);
 	}
 
 	void OnParticleFinished(StickerParticle sticker)
@@ -161,12 +161,12 @@ public class StickerController : MonoBehaviour
 	{
 		if (sticker.type == eSticker.Coin)
 		{
-			ParticleManager.instance.SpawnParticle(sticker.transform.position, sticker.mRenderer.sprite, ParticleManager.instance.ParticleTargets[3], () => CurrencyRedeem());
+			ParticleManager.instance.SpawnParticle(sticker.transform.position, sticker.mRenderer.sprite, ParticleManager.instance.ParticleTargets[(int)eParticleTarget.coins], () => CurrencyRedeem());
 
 		}
 		else if (sticker.type == eSticker.Map)
 		{
-			ParticleManager.instance.SpawnParticle(sticker.transform.position, sticker.mRenderer.sprite, ParticleManager.instance.ParticleTargets[4], () => MapRedeem());
+			ParticleManager.instance.SpawnParticle(sticker.transform.position, sticker.mRenderer.sprite, ParticleManager.instance.ParticleTargets[(int)eParticleTarget.explore], () => MapRedeem());
 		}
 		else
 		{
