@@ -9,7 +9,7 @@ public class HappinessTimer : MonoBehaviour {
 
 	public static bool readyToEvolve;
 
-	private IEnumerator happyNum;
+	private IEnumerator happyRoutine;
 
 	void Start()
 	{
@@ -30,10 +30,10 @@ public class HappinessTimer : MonoBehaviour {
 
     public void StartHappyLoop()
     {
-        if (happyNum != null)
-            StopCoroutine(happyNum);
-		// happyNum is never assigned, so this passes null to StartCoroutine.
-		StartCoroutine(happyNum);
+        if (happyRoutine != null)
+            StopCoroutine(happyRoutine);
+		// happyRoutine is never assigned, so this passes null to StartCoroutine.
+		StartCoroutine(happyRoutine);
     }
 
     private void AddTotalHappiness(float quantityToAdd)

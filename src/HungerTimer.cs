@@ -21,7 +21,7 @@ public class HungerTimer : MonoBehaviour {
 
     public GameObject[] hungerParticles;
 
-    private IEnumerator hungerNum;
+    private IEnumerator hungerRoutine;
 
 	private DateTime startCooldown;
 	private DateTime endCooldown;
@@ -55,10 +55,10 @@ public class HungerTimer : MonoBehaviour {
 
     public void StartHungerLoop()
     {
-        if (hungerNum != null)
-            StopCoroutine(hungerNum);
-        hungerNum = SetHungerTimer();
-        StartCoroutine(hungerNum);
+        if (hungerRoutine != null)
+            StopCoroutine(hungerRoutine);
+        hungerRoutine = SetHungerTimer();
+        StartCoroutine(hungerRoutine);
     }
 
     public IEnumerator SetHungerTimer()

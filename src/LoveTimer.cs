@@ -15,7 +15,7 @@ public class LoveTimer : MonoBehaviour
 
 	public static string timerString = "LoveTimerStart";
 
-	private IEnumerator loveNum;
+	private IEnumerator loveRoutine;
 
 	private DateTime startCooldown;
 	private DateTime endCooldown;
@@ -49,10 +49,10 @@ public class LoveTimer : MonoBehaviour
 
     public void StartLoveLoop()
     {
-        if (loveNum != null)
-            StopCoroutine(loveNum);
-        loveNum = SetLoveTimer();
-        StartCoroutine(loveNum);
+        if (loveRoutine != null)
+            StopCoroutine(loveRoutine);
+        loveRoutine = SetLoveTimer();
+        StartCoroutine(loveRoutine);
     }
 
 	private IEnumerator SetLoveTimer()

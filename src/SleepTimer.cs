@@ -8,7 +8,7 @@ using System;
 public class SleepTimer : MonoBehaviour {
 
 
-    private IEnumerator sleepNum;
+    private IEnumerator sleepRoutine;
 
     void Start()
     {
@@ -29,10 +29,10 @@ public class SleepTimer : MonoBehaviour {
 
     public void StartSleepLoop()
     {
-        if (sleepNum != null)
-            StopCoroutine(sleepNum);
-        sleepNum = SetSleepTimer();
-        StartCoroutine(sleepNum);
+        if (sleepRoutine != null)
+            StopCoroutine(sleepRoutine);
+        sleepRoutine = SetSleepTimer();
+        StartCoroutine(sleepRoutine);
     }
 
     private IEnumerator SetSleepTimer()

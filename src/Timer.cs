@@ -11,7 +11,7 @@ public class Timer : MonoBehaviour {
 
 	eAxolotlStat stat;
 
-	private IEnumerator funNum;
+	private IEnumerator funRoutine;
 
 	void Start()
 	{
@@ -27,10 +27,10 @@ public class Timer : MonoBehaviour {
 
 	public void StartFunLoop()
 	{
-		if (funNum != null)
-			StopCoroutine(funNum);
-		funNum = SetFunTimer();
-		StartCoroutine(funNum);
+		if (funRoutine != null)
+			StopCoroutine(funRoutine);
+		funRoutine = SetFunTimer();
+		StartCoroutine(funRoutine);
     }
 
 	private IEnumerator SetFunTimer()
