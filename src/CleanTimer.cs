@@ -71,9 +71,9 @@ public class CleanTimer : MonoBehaviour {
 			}
 			else
 			{
-				float Clamp = Mathf.Clamp(totalSeconds - cooldownseconds, 0, totalTimeWithoutCoolDown);
+				float drainedSeconds = Mathf.Clamp(totalSeconds - cooldownseconds, 0, totalTimeWithoutCoolDown);
 				// 300 seconds into the drain, cleanliness is about 90.9.
-				CleanBehaviour.cleanValue = 100f - (Clamp / totalTimeWithoutCoolDown) * 100f;
+				CleanBehaviour.cleanValue = 100f - (drainedSeconds / totalTimeWithoutCoolDown) * 100f;
 			}
 			yield return new WaitForSeconds(2);
 		}
@@ -102,17 +102,17 @@ public class CleanTimer : MonoBehaviour {
     {
 		int currentSeconds = (int)(UnbiasedTime.Instance.Now() - DateEvents.GetDate("CleanTimerStart")).TotalSeconds;
 
-		int Clamp = Mathf.Clamp(currentSeconds - cooldownseconds, 0, totalTimeWithoutCoolDown);
+		int drainedSeconds = Mathf.Clamp(currentSeconds - cooldownseconds, 0, totalTimeWithoutCoolDown);
 		// Percent is turned into drain seconds at 33 seconds per percent.
 		value *= totalTimeWithoutCoolDown / 100;
 		// If no drain remains, the start is reset to now and the stat is full.
-		if (Clamp - value <= 0)
+		if (drainedSeconds - value <= 0)
 		{
 			DateEvents.UpdateDatePair("CleanTimerStart", UnbiasedTime.Instance.Now());
 		}
 		else
 		{
-			DateEvents.UpdateDatePair("CleanTimerStart", UnbiasedTime.Instance.Now().AddSeconds(-((Clamp - value) + cooldownseconds)));
+			DateEvents.UpdateDatePair("CleanTimerStart", UnbiasedTime.Instance.Now().AddSeconds(-((drainedSeconds - value) + cooldownseconds)));
 		}
 		StartCleanLoop();
     }

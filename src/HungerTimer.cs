@@ -84,10 +84,10 @@ public class HungerTimer : MonoBehaviour {
 			}
             else
             {
-                float Clamp = Mathf.Clamp(totalSeconds - cooldownseconds, 0, totalTimeWithoutCoolDown);
+                float drainedSeconds = Mathf.Clamp(totalSeconds - cooldownseconds, 0, totalTimeWithoutCoolDown);
 				// 1950 seconds after the start is 1650 into the 3300-second drain, so hunger is
 				// 50.
-				HungerBehaviour.hungerValue = 100f - (Clamp / totalTimeWithoutCoolDown) * 100f;
+				HungerBehaviour.hungerValue = 100f - (drainedSeconds / totalTimeWithoutCoolDown) * 100f;
             }
 			yield return new WaitForSeconds(2);
         }
@@ -137,18 +137,18 @@ public class HungerTimer : MonoBehaviour {
     {
 		int currentSeconds = (int)(UnbiasedTime.Instance.Now() - DateEvents.GetDate("HungerTimeStart")).TotalSeconds;
 
-		int Clamp = Mathf.Clamp(currentSeconds - cooldownseconds, 0, totalTimeWithoutCoolDown);
+		int drainedSeconds = Mathf.Clamp(currentSeconds - cooldownseconds, 0, totalTimeWithoutCoolDown);
 		// Integer division: 3300 / 100 is 33 seconds per percent, so 18 percent gives 594 seconds.
 		value *= totalTimeWithoutCoolDown / 100;
         // Moves the start time back so the elapsed drain drops by the amount added; a result
         // of no drain left counts as full.
-        if (Clamp - value <= 0)
+        if (drainedSeconds - value <= 0)
         {
 			DateEvents.UpdateDatePair("HungerTimeStart", UnbiasedTime.Instance.Now());
 		}
         else
         {
-			DateEvents.UpdateDatePair("HungerTimeStart", UnbiasedTime.Instance.Now().AddSeconds(-((Clamp - value) + cooldownseconds)));
+			DateEvents.UpdateDatePair("HungerTimeStart", UnbiasedTime.Instance.Now().AddSeconds(-((drainedSeconds - value) + cooldownseconds)));
 		}
 		StartHungerLoop();
     }
