@@ -170,7 +170,7 @@ public class HungerTimer : MonoBehaviour {
 		}
 		else {
 			// 50 percent places the start 1650 + 300 seconds in the past.
-			DateEvents.UpdateDatePair("HungerTimeStart", UnbiasedTime.Instance.Now().AddSeconds(-(((((float)totalTimeWithoutCoolDown / 100f) * (float)(100 - value)) + cooldownseconds))));
+			DateEvents.UpdateDatePair("HungerTimeStart", UnbiasedTime.Instance.Now().AddSeconds(-((((totalTimeWithoutCoolDown / 100f) * (100 - value)) + cooldownseconds))));
 		}
 		StartHungerLoop();
 	}
