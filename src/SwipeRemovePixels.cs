@@ -25,8 +25,8 @@ public class SwipeRemovePixels : MonoBehaviour {
         texture = new Texture2D(128, 128);
         this.GetComponent<SpriteRenderer>().material.mainTexture = texture;
 
-        Vector3 mouseInWorld = new Vector3(Input.mousePosition.x, Input.mousePosition.y, this.transform.position.z);
-        Vector3 finalpoint = Camera.main.ScreenToWorldPoint(mouseInWorld);
+        Vector3 mouseOnScreen = new Vector3(Input.mousePosition.x, Input.mousePosition.y, this.transform.position.z);
+        Vector3 finalpoint = Camera.main.ScreenToWorldPoint(mouseOnScreen);
 
         pointer.position = new Vector3(finalpoint.x * offset, finalpoint.y * offset, pointer.position.z);
 
