@@ -45,12 +45,12 @@ public class FirstTutorial : MonoBehaviour
         // from the first step.
         if (!PlayerPrefs.HasKey(TutorialManager.firstTutorialKey))
         {
-            TutorialManager.instance.TurnOffFirstTutorial(true);
+            TutorialManager.instance.SetOnMainTutorial(true);
             FirstStep();
         }
         else
         {
-            TutorialManager.instance.TurnOffFirstTutorial(false);
+            TutorialManager.instance.SetOnMainTutorial(false);
         }
     }
     public void NextStep()
@@ -314,9 +314,9 @@ public class FirstTutorial : MonoBehaviour
         // The value written here is not important; all checks only test whether the key exists.
         PlayerPrefs.SetString(TutorialManager.firstTutorialKey, "DONE");
         PetBehaviour.instance.ResumeMoving();
-        // This passes false to TurnOffFirstTutorial, the same value Start passes for a player who
+        // This passes false to SetOnMainTutorial, the same value Start passes for a player who
         // has already finished.
-        TutorialManager.instance.TurnOffFirstTutorial(false);
+        TutorialManager.instance.SetOnMainTutorial(false);
         TutorialManager.instance.mainUI.SetActive(true);
         CanvasManager.instance.EnableActivitiesUI(true);
         CanvasManager.instance.moneysUI.SetActive(true);

@@ -24,7 +24,7 @@ public class TutorialManager : MonoBehaviour
         instance = this;
     }
 
-    public void TurnOffFirstTutorial(bool onTutorial)
+    public void SetOnMainTutorial(bool onTutorial)
     {
         OnMainTutorial = onTutorial;
     }
