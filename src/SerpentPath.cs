@@ -106,8 +106,8 @@ public class SerpentPath : MonoBehaviour
         if (GetPathReward(lastPath).type == eSerpentReward.Decoration)
         {
             bfdTitle.text = "NEW DECORATION!";
-            background.sprite = backgroundSrpites[0];
-            backRawImage.texture = backTextures[0];
+            background.sprite = backgroundSrpites[(int)eSerpentReward.Decoration];
+            backRawImage.texture = backTextures[(int)eSerpentReward.Decoration];
             int decoration = GetPathReward(lastPath).value;
             NewItemScreen.Trigger(0, 0, HabitatItemController.instance.GetSprite(decoration, 0));
             HabitatItemController.instance.Unlock(decoration, 0);
@@ -116,8 +116,8 @@ public class SerpentPath : MonoBehaviour
         {
 
             NewItemScreen.Trigger(0, 0, CoinSprite);
-            background.sprite = backgroundSrpites[1];
-            backRawImage.texture = backTextures[1];
+            background.sprite = backgroundSrpites[(int)eSerpentReward.Gold];
+            backRawImage.texture = backTextures[(int)eSerpentReward.Gold];
             bfdTitle.text = "BONUS GOLD!";
             Inventory.AddCoins(GetPathReward(lastPath).value);
         }
@@ -125,8 +125,8 @@ public class SerpentPath : MonoBehaviour
         {
             NewItemScreen.Trigger(0, 0, GemSprite);
             // Gem uses slot 3 of the background arrays, so both need at least four entries.
-            background.sprite = backgroundSrpites[3];
-            backRawImage.texture = backTextures[3];
+            background.sprite = backgroundSrpites[(int)eSerpentReward.Gem];
+            backRawImage.texture = backTextures[(int)eSerpentReward.Gem];
             bfdTitle.text = "BONUS GEMS!";
             Inventory.AddGem(GetPathReward(lastPath).value);
         }
